@@ -1,0 +1,70 @@
+using UnityEngine;
+using System.Collections;
+
+namespace Tower
+{
+	[AnimatorTrigger("GoToIdle")]
+	[AddComponentMenu("Scripts/AI/StateMachine/States/Tower/Attack")]
+	public class Attack : State
+	{
+		[Tooltip("Attacking anim length in seconds")]
+		public float animLength;
+
+		[HideInInspector]
+		public AIBaseTower aiTower;
+
+		bool goToIdleInvoked;
+
+		Coroutine coroutine;
+
+		public override void Enter()
+		{
+			coroutine = StartCoroutine(OnAttackCompleted());
+			goToIdleInvoked = false;
+
+			if (aiTower == null)
+			{
+				aiTower = GetComponent<AIBaseTower>();
+			}
+		}
+		
+		public override void Exit()
+		{
+			StopCoroutine(coroutine);
+		}
+
+		void Update()
+		{
+			aiTower.LookAtTarget();
+
+			if (aiTower.target == null)
+			{
+				GoToIdle();
+			}
+		}
+
+		public IEnumerator OnAttackCompleted()
+		{
+			if (animLength > 0.0f)
+			{
+				yield return new WaitForSeconds(animLength);
+			}
+
+			GoToIdle();
+			
+			yield return 0;
+		}
+
+		void GoToIdle()
+		{
+			if (goToIdleInvoked)
+			{
+				return;
+			}
+			goToIdleInvoked = true;
+
+			StateMachine FSM = GetComponent<StateMachine>();
+			FSM.ChangeState(typeof(Idle), "GoToIdle");
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+[AddComponentMenu("Scripts/Items/Item Progress Data")]
+public class ItemProgress : MonoBehaviour {
+
+	public int episodeUnlocked;
+
+	public int levelUnlocked;
+
+	public bool IsLocked() {
+		return !(episodeUnlocked < PlayerProgressInstance.instance.data.episodeReached && levelUnlocked < PlayerProgressInstance.instance.data.levelReached);
+	}
+
+	public bool IsLocked(int episode, int level) {
+		return !(episodeUnlocked < episode && levelUnlocked < level);
+	}
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[AddComponentMenu("Scripts/Items/Item UI Data")]
+public class ItemUI : MonoBehaviour {
+
+    public Sprite icon;
+
+    public Sprite dragIcon;
+
+}

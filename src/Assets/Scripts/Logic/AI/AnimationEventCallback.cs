@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[System.AttributeUsage(System.AttributeTargets.Method)]
+public sealed class AnimationEventCallback : System.Attribute {
+
+}

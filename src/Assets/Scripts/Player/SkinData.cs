@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SkinData : ScriptableObject {
+
+	public Skin[] skins;
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[AddComponentMenu("Scripts/Scene/Level Data")]
+public class LevelData : MonoBehaviour {
+
+	public int moneyBonus;
+
+}

@@ -1,0 +1,91 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SurvivalModeStarter : MonoBehaviour
+{
+    public GameStructure gameData;
+    public SceneManager sceneManager;
+	public int unlockedOnLevelReached;
+	public Menu lockedNotification;
+
+	private bool IsLocked()
+	{
+		return PlayerProgressInstance.instance.data.levelReached < unlockedOnLevelReached;
+	}
+
+	private string[] GetAvailableScenes()
+	{
+		List<string> availableScenes = new List<string>();
+
+		foreach (SceneStructure scene in gameData.episodes[0].scenes)
+		{
+			if (PlayerProgressInstance.instance.data.levelReached > scene.levelStart)
+			{
+				availableScenes.Add(scene.sceneName);
+			}
+		}
+
+		return availableScenes.ToArray();
+	}
+
+	public void StartSurvivalMode()
+    {
+		if (IsLocked())
+		{
+			lockedNotification.Show();
+			
+			return;
+		}
+		
+		string[] availableScenes = GetAvailableScenes();
+		
+		int randomIndex = UnityEngine.Random.Range(0, availableScenes.Length);
+		string scene = availableScenes[randomIndex];
+		sceneManager.LoadLevelSurvivalMode(scene);
+		
+		GameObject surivalModeObject = new GameObject("survivalMode", typeof(SurvivalMode));
+		
+		SurvivalMode survivalMode = surivalModeObject.GetComponent<SurvivalMode>();
+		SurvivalMode.isSurvivalMode = true;
+		
+		survivalMode.gameStructure = gameData;
+		
+		for (int i = 0; i < gameData.episodes[0].scenes.Length; ++i)
+		{
+			if (scene.Equals(gameData.episodes[0].scenes[i].sceneName))
+			{
+				survivalMode.scenePathData = gameData.episodes[0].scenes[i].pathInScene;
+			}
+		}
+		
+		GameObject.DontDestroyOnLoad(surivalModeObject);
+	}
+}
+
+namespace Menus
+{
+    [AddComponentMenu("Scripts/GUI/Menus/UpgradeBar")]
+    public class UpgradeBar : GUIUtils.Stack
+    {
+        public Sprite full;
+        public Sprite empty;
+        public GameObject prefab;
+
+		[HideInInspector]
+        public int maxUpgrades;
+        [HideInInspector]
+        public int currentUpgrades;
+
+        public void UpdateData(int current, int max)
+        {
+            maxUpgrades = max;
+            currentUpgrades = current;
+			DestroyChild();
+            CreateStackChild(currentUpgrades, maxUpgrades, full.texture.width / 2, prefab, full, empty, false);
+			UpdateStackChild(currentUpgrades, maxUpgrades);
+		}
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ItemData
+{
+    public int currentAmmo, ammoLevel, damageLevel, durationLevel;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[AddComponentMenu("Scripts/Effects/Flames")]
+public class Flames : Effect {
+        
+}

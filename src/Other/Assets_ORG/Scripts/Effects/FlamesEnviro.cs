@@ -1,0 +1,7 @@
+using UnityEngine;
+
+
+[AddComponentMenu("Scripts/Effects/Flames")]
+public class FlamesEnviro : MonoBehaviour {
+    
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[AddComponentMenu("Scripts/Actor/Trooper")]
+public class Trooper : MonoBehaviour {
+	public Trooper() {}
+}
