@@ -97,7 +97,7 @@ public class MonsterSpawner : MonoBehaviour
     /// 'localTargetToMoveTo' is local target. From markers or players.
     /// </summary>
     public static IEnumerator SpawnWave(MonsterGroup wave, Path walkPath, Vector3 baseOffset, float range,
-       float progress, bool sceneSpawner)
+       float progress, bool sceneSpawner = false)
     {
 		if (sceneSpawner) {
 			spawnersInProgress++;

@@ -13,7 +13,7 @@ public class MonsterKillEventListener : EventListener <MonsterKilledEvent> {
 	private int prevMonsterDying;
 	
 	public override void OnEvent(MonsterKilledEvent e) {
-		if (e.state == MonsterKilledState.Attacked) {
+		if (e.state == MonsterKilledState.Dying) {
 			monstersDying++;
 		} else if (e.state == MonsterKilledState.Dead) {
 			monstersDying--;

@@ -1,0 +1,75 @@
+// Host-side helpers to make what the Unity editor would hold: prefabs, UI rects, placeholder art, animator data.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Build
+{
+	public static T Add<T>(GameObject go) where T : Component
+	{
+		return go.GetComponent<T>() ?? go.AddComponent<T>();
+	}
+
+	public static GameObject Prefab(string name, params Type[] components)
+	{
+		return Host.Prefab(name, components);
+	}
+
+	public static GameObject Child(GameObject parent, string name, Vector3 localPosition, params Type[] components)
+	{
+		GameObject go = Host.Child(parent, name);
+		go.transform.localPosition = localPosition;
+		foreach (Type t in components) go.AddComponent(t);
+		return go;
+	}
+
+	/// <summary>A UI element: a rect of the given size at a screen position under its parent.</summary>
+	public static GameObject UI(GameObject parent, string name, Vector2 position, Vector2 size, params Type[] components)
+	{
+		GameObject go = parent == null ? new GameObject(name) : Host.Child(parent, name);
+		var rect = go.AddComponent<RectTransform>();
+		rect.sizeDelta = size;
+		rect.localPosition = position;
+		foreach (Type t in components) go.AddComponent(t);
+		foreach (Graphic g in go.GetComponents<Graphic>()) g.raycastTarget = false;
+		return go;
+	}
+
+	/// <summary>Blank placeholder art.</summary>
+	public static Sprite Sprite(string name, int size = 32)
+	{
+		return new Sprite { name = name, texture = new Texture2D(size, size), textureRect = new Rect(0, 0, size, size) };
+	}
+
+	public static AudioClip Clip(string name, float length = 0.5f)
+	{
+		return new AudioClip { name = name, length = length };
+	}
+
+	public static Mesh Mesh(Vector3 size)
+	{
+		return new Mesh { bounds = new Bounds(Vector3.zero, size) };
+	}
+
+	/// <summary>An animator controller with one state that ends with the given events, as effects have.</summary>
+	public static RuntimeAnimatorController Effect(float length, params string[] events)
+	{
+		var controller = new RuntimeAnimatorController { name = "Effect" };
+		RuntimeAnimatorController.State state = controller.AddState("Play", null, length);
+		for (int i = 0; i < events.Length; i++) state.Event(length * (i + 1) / events.Length, events[i]);
+		return controller;
+	}
+
+	public static Upgrade Upgrade(params int[] valuesAndPrices)
+	{
+		var upgrade = new Upgrade { levels = new Upgrade.Level[valuesAndPrices.Length / 2] };
+		for (int i = 0; i < upgrade.levels.Length; i++)
+			upgrade.levels[i] = new Upgrade.Level { value = valuesAndPrices[2 * i], price = valuesAndPrices[2 * i + 1] };
+		return upgrade;
+	}
+
+	public static LocalizedStringId Str(string id)
+	{
+		return new LocalizedStringId { id = id };
+	}
+}

@@ -1,0 +1,184 @@
+// Host-side scene of one level, built in code the way the Unity scene holds it:
+// camera, canvas with the HUD, player with weapons and a skin, a path, spawners, waves, zones and managers.
+using System;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using CameraEffects;
+using HUD;
+using Menus;
+using static Build;
+
+public static class LevelScene
+{
+	public const string Name = "Level1";
+
+	public static LevelAssets assets;
+
+	/// <summary>Makes the assets and registers the level's scene and resources, as the Unity build holds them.</summary>
+	public static LevelAssets Register()
+	{
+		assets = new LevelAssets();
+		Host.RegisterResource("Items/Weapons", assets.weapons);
+		Host.RegisterResource("Items/Explosives", assets.explosives);
+		Host.RegisterResource("Items/Potions", assets.potions);
+		Host.RegisterResource("Skins", assets.skins);
+
+		GameObject levelData = Prefab("LevelData", typeof(LevelData));
+		levelData.GetComponent<LevelData>().moneyBonus = 100;
+		Host.RegisterResource(ResourcePath.LevelDataPrefabName(1, 1), levelData);
+
+		GameObject intro = Prefab("LevelIntro", typeof(LevelIntro));
+		GameObject screen = Prefab("IntroScreen");
+		screen.AddComponent<RectTransform>();
+		Menu introMenu = screen.AddComponent<Menu>();
+		introMenu.closeBtn = Child(screen, "Close", Vector3.zero, typeof(RectTransform), typeof(Button)).GetComponent<Button>();
+		intro.GetComponent<LevelIntro>().screens = new[] { introMenu };
+		Host.RegisterResource(ResourcePath.LevelIntroPrefabName(1, 1), intro);
+
+		Host.RegisterScene(Name, Scene);
+		return assets;
+	}
+
+	static T MenuUI<T>(GameObject parent, string name) where T : Menu
+	{
+		return UI(parent, name, new Vector2(Screen.width / 2, Screen.height / 2), new Vector2(10, 10)).AddComponent<T>();
+	}
+
+	static Text Label(GameObject parent, string name, Vector2 position)
+	{
+		return UI(parent, name, position, new Vector2(80, 20), typeof(Text)).GetComponent<Text>();
+	}
+
+	static MonsterGroup Group(int wave, Monster first, int firstCount, Monster second = null, int secondCount = 0)
+	{
+		var types = second == null
+			? new[] { new MonsterType { entity = first, count = firstCount } }
+			: new[] { new MonsterType { entity = first, count = firstCount }, new MonsterType { entity = second, count = secondCount } };
+		return new MonsterGroup { monsters = types, monsterSpawnInterval = 1.5f, waveIndex = wave };
+	}
+
+	static MonsterSpawner PathWithSpawner(string name, float side)
+	{
+		GameObject path = new GameObject(name + "Path", typeof(Path));
+		Child(path, "P0", new Vector3(side * 6, 0, 34));
+		Child(path, "P1", new Vector3(side * 9, 0, 22));
+		Child(path, "P2", new Vector3(side * 2, 0, 12));
+		Child(path, "P3", new Vector3(side * 1, 0, 3));
+		GameObject spawner = new GameObject(name + "Spawner", typeof(MonsterSpawner));
+		spawner.GetComponent<MonsterSpawner>().path = path.GetComponent<Path>();
+		spawner.GetComponent<MonsterSpawner>().spawnRange = 1f;
+		return spawner.GetComponent<MonsterSpawner>();
+	}
+
+	static void Scene()
+	{
+		LevelAssets a = assets;
+
+		GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(Setup));
+		cam.tag = "MainCamera";
+		cam.transform.position = new Vector3(0, 9, -9);
+		cam.transform.rotation = Quaternion.Euler(30, 0, 0);
+		cam.GetComponent<Setup>().screenFlashShader = new Shader { name = "ScreenFlash" };
+
+		new GameObject("EventSystem", typeof(EventSystem));
+		new GameObject("InputManager", typeof(InputManager));
+		new GameObject("Localization", typeof(LocalizationManager)).GetComponent<LocalizationManager>().languageData = a.languages;
+		new GameObject("ResourceManager", typeof(ResourceManager));
+		new GameObject("LevelIntroManager", typeof(LevelIntroManager));
+
+		// Canvas and HUD.
+		GameObject canvas = new GameObject("Canvas", typeof(Canvas), typeof(TextFadeUpEventListener));
+		GameObject healthbarParent = UI(canvas, "HealthbarParent", Vector2.zero, Vector2.zero);
+		canvas.GetComponent<TextFadeUpEventListener>().textPrefab = a.fadeUpText;
+		canvas.GetComponent<TextFadeUpEventListener>().parent = healthbarParent.transform;
+
+		GameObject waves = UI(canvas, "WaveCounter", new Vector2(60, 700), new Vector2(100, 20), typeof(WaveCounter));
+		Label(waves, "Counter", Vector2.zero);
+		GameObject money = UI(canvas, "Money", new Vector2(200, 700), new Vector2(100, 20), typeof(Money));
+		Label(money, "Amount", Vector2.zero);
+		money.GetComponent<Money>().moneyData = Money.MoneyData.LevelMoney;
+		GameObject health = UI(canvas, "Healthbar", new Vector2(340, 700), new Vector2(100, 20), typeof(Healthbar), typeof(Animator));
+		health.GetComponent<Healthbar>().health = UI(health, "Health", Vector2.zero, new Vector2(100, 20), typeof(Image)).GetComponent<Image>();
+		health.GetComponent<Healthbar>().healthFlash = health.GetComponent<Animator>();
+		health.GetComponent<Animator>().runtimeAnimatorController = Effect(0.3f);
+		GameObject bullets = UI(canvas, "BulletStack", new Vector2(1100, 40), new Vector2(200, 20), typeof(BulletStack));
+		bullets.GetComponent<BulletStack>().bulletPrefab = a.bulletIcon;
+
+		GameObject messages = new GameObject("Messages", typeof(OnStartMessages), typeof(WaveClearedEventListener), typeof(MonsterKillEventListener));
+		messages.GetComponent<OnStartMessages>().messages = new[] { new OnStartMessages.StartupMessage { localizedText = Str("Strings/Start/Defend"), duration = 2 } };
+		messages.GetComponent<WaveClearedEventListener>().localizedText = new[] { Str("Strings/WaveCleared/Good"), Str("Strings/WaveCleared/Great") };
+		messages.GetComponent<MonsterKillEventListener>().localizedText = new[] { Str("Strings/MultiKill/Double"), Str("Strings/MultiKill/Triple"), Str("Strings/MultiKill/Massacre") };
+
+		// Menus.
+		GameObject menus = UI(canvas, "Menus", Vector2.zero, Vector2.zero, typeof(MenuManager), typeof(LevelCompletedEventListener));
+		Menu hud = MenuUI<Menu>(menus, "HUD");
+		hud.pauseGame = false;
+		LevelCompleted completed = MenuUI<LevelCompleted>(menus, "LevelCompleted");
+		completed.levelIndex = Label(completed.gameObject, "Level", Vector2.zero);
+		completed.episodeIndex = Label(completed.gameObject, "Episode", Vector2.zero);
+		completed.money = Label(completed.gameObject, "Money", Vector2.zero);
+		completed.winner = UI(completed.gameObject, "Winner", Vector2.zero, Vector2.zero, typeof(Image)).GetComponent<Image>();
+		completed.loser = UI(completed.gameObject, "Loser", Vector2.zero, Vector2.zero, typeof(Image)).GetComponent<Image>();
+		completed.winnerText = Label(completed.gameObject, "WinnerText", Vector2.zero);
+		completed.loserText = Label(completed.gameObject, "LoserText", Vector2.zero);
+		PotionScreen potionScreen = MenuUI<PotionScreen>(menus, "PotionScreen");
+		potionScreen.textCountdown = Label(potionScreen.gameObject, "Countdown", Vector2.zero);
+		potionScreen.potionItems = a.potions;
+		Menu potionShop = MenuUI<Menu>(menus, "PotionShop");
+		MenuManager menuManager = menus.GetComponent<MenuManager>();
+		menuManager.currentMenu = hud;
+		menus.GetComponent<LevelCompletedEventListener>().menu = completed;
+		menus.GetComponent<LevelCompletedEventListener>().potionMenu = potionScreen;
+		potionScreen.goToLevelMenu.AddListener(() => menuManager.ShowMenu(completed));
+		potionScreen.showPotionIAPMenu.AddListener(() => menuManager.ShowMenu(potionShop));
+
+		// Player, facing the path.
+		GameObject player = new GameObject("Player", typeof(Player), typeof(Arsenal), typeof(AudioSource));
+		player.GetComponent<Animator>().runtimeAnimatorController = a.playerController;
+		player.GetComponent<SphereCollider>().center = new Vector3(0, 1, 0);
+		player.GetComponent<Player>().skinData = a.skins;
+		player.GetComponent<Player>().weaponsAudioSource = player.GetComponent<AudioSource>();
+		Arsenal arsenal = player.GetComponent<Arsenal>();
+		arsenal.weaponData = a.weapons;
+		arsenal.explosiveData = a.explosives;
+		potionScreen.onResurrect.AddListener(() => {
+			arsenal.OnItemSelected(a.potion);
+			menuManager.ShowMenu(hud);
+		});
+
+		// Two paths from the woods to the farm, a spawner on each, and the melee zone before the player.
+		MonsterSpawner left = PathWithSpawner("Left", -1);
+		MonsterSpawner right = PathWithSpawner("Right", 1);
+		GameObject zone = new GameObject("ZoneMelee", typeof(BoxCollider), typeof(ZoneMelee));
+		zone.transform.position = new Vector3(0, 1, 5);
+		zone.GetComponent<BoxCollider>().size = new Vector3(16, 2, 2);
+		zone.GetComponent<BoxCollider>().isTrigger = true;
+
+		// Groups are handed to the spawners in turn: wave 1 is the first two, wave 2 the third.
+		GameObject container = new GameObject("Waves", typeof(GroupContainer));
+		container.GetComponent<GroupContainer>().groups = new[] {
+			Group(0, a.zombie, 2),
+			Group(0, a.zombie, 1, a.brute, 1),
+			Group(1, a.brute, 2),
+		};
+		new GameObject("SpawningManager", typeof(SpawningManager)).GetComponent<SpawningManager>().spawners = new[] { left, right };
+
+		GameObject level = new GameObject("Level", typeof(VictoryManager), typeof(LevelReachedEventListener));
+		LevelReachedEventListener reached = level.GetComponent<LevelReachedEventListener>();
+		reached.itemPools = new[] { a.weapons, a.explosives, a.potions };
+		reached.effectParent = canvas.transform;
+		reached.presentEffect = a.itemPresent;
+
+		GameObject jukebox = new GameObject("Jukebox", typeof(Jukebox), typeof(JukebokLevelStartListener), typeof(JukebokLevelEndListener), typeof(JukeboxLevelCompletedListener));
+		Jukebox music = jukebox.GetComponent<Jukebox>();
+		music.mixer = a.mixer;
+		music.startLevel = new AudioMixerSnapshot { name = "StartLevel", audioMixer = a.mixer };
+		music.winnerPresets = new AudioMixerSnapshot { name = "Winner", audioMixer = a.mixer };
+		music.loserPresets = new AudioMixerSnapshot { name = "Loser", audioMixer = a.mixer };
+		music.menuPresets = new AudioMixerSnapshot { name = "Menu", audioMixer = a.mixer };
+		music.ingamePresets = new AudioMixerSnapshot { name = "Ingame", audioMixer = a.mixer };
+		music.backgroundPreset = new AudioMixerSnapshot { name = "Background", audioMixer = a.mixer };
+	}
+}

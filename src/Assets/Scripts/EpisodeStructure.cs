@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class EpisodeStructure
+{
+    public Monster[] monsters;
+    public SceneStructure[] scenes;
+}

@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class SceneStructure
+{
+    public string sceneName;
+    public int levelStart;
+    public Balance.ScenePathData pathInScene;
+}
