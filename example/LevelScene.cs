@@ -72,6 +72,29 @@ public static class LevelScene
 		return spawner.GetComponent<MonsterSpawner>();
 	}
 
+	/// <summary>A bar of item slots along the bottom of the screen, each a button with its ammo count.</summary>
+	static ItemBar Bar(GameObject canvas, string name, ItemPool items, float x)
+	{
+		GameObject bar = UI(canvas, name, new Vector2(x, 40), new Vector2(56 * items.items.Length, 56), typeof(ItemBar));
+		var slots = new Button[items.items.Length];
+		for (int i = 0; i < slots.Length; i++) {
+			GameObject slot = UI(bar, "Slot" + i, new Vector2(56 * i, 0), new Vector2(48, 48), typeof(Image), typeof(Button));
+			slot.GetComponent<Image>().raycastTarget = true;
+			Label(slot, "Ammo", Vector2.zero);
+			slots[i] = slot.GetComponent<Button>();
+			if (items.items[i].GetComponent<Explosive>() != null) slot.AddComponent<ExplosiveButton>().explosive = items.items[i].GetComponent<Explosive>();
+		}
+		ItemBar itemBar = bar.GetComponent<ItemBar>();
+		itemBar.itemData = items;
+		itemBar.slots = slots;
+		itemBar.hideLockedItems = false;
+		itemBar.lockedIcon = assets.bulletIcon.GetComponent<Image>();
+		itemBar.lockedItemColor = new Color(0.5f, 0.5f, 0.5f);
+		itemBar.selectedItem = new Color(1, 1, 0);
+		itemBar.emptyAmmo = new Color(1, 0, 0);
+		return itemBar;
+	}
+
 	static void Scene()
 	{
 		LevelAssets a = assets;
@@ -127,7 +150,20 @@ public static class LevelScene
 		potionScreen.textCountdown = Label(potionScreen.gameObject, "Countdown", Vector2.zero);
 		potionScreen.potionItems = a.potions;
 		Menu potionShop = MenuUI<Menu>(menus, "PotionShop");
+		ItemInfoMenu itemInfo = MenuUI<ItemInfoMenu>(menus, "ItemInfo");
+		itemInfo.image = UI(itemInfo.gameObject, "Image", Vector2.zero, new Vector2(64, 64), typeof(Image)).GetComponent<Image>();
+		itemInfo.itemName = Label(itemInfo.gameObject, "Name", Vector2.zero);
+		itemInfo.description = Label(itemInfo.gameObject, "Description", Vector2.zero);
+		itemInfo.unlockedEpisode = Label(itemInfo.gameObject, "Episode", Vector2.zero);
+		itemInfo.unlockedLevel = Label(itemInfo.gameObject, "Level", Vector2.zero);
+		itemInfo.closeBtn = UI(itemInfo.gameObject, "Close", Vector2.zero, new Vector2(40, 40), typeof(Button)).GetComponent<Button>();
+		menus.AddComponent<ShowItemInfoListener>().menu = itemInfo;
 		MenuManager menuManager = menus.GetComponent<MenuManager>();
+		itemInfo.closeBtn.onClick.AddListener(() => menuManager.ShowMenu(hud));
+		foreach (ItemBar bar in new[] { Bar(canvas, "Weapons", a.weapons, 400), Bar(canvas, "Explosives", a.explosives, 560), Bar(canvas, "Potions", a.potions, 680) }) {
+			bar.itemInfoMenu = itemInfo;
+			bar.clickOnLockedItem.AddListener(() => menuManager.ShowMenu(itemInfo));
+		}
 		menuManager.currentMenu = hud;
 		menus.GetComponent<LevelCompletedEventListener>().menu = completed;
 		menus.GetComponent<LevelCompletedEventListener>().potionMenu = potionScreen;
@@ -143,6 +179,7 @@ public static class LevelScene
 		Arsenal arsenal = player.GetComponent<Arsenal>();
 		arsenal.weaponData = a.weapons;
 		arsenal.explosiveData = a.explosives;
+		arsenal.roosterData.rooster = a.rooster;
 		potionScreen.onResurrect.AddListener(() => {
 			arsenal.OnItemSelected(a.potion);
 			menuManager.ShowMenu(hud);
@@ -155,6 +192,24 @@ public static class LevelScene
 		zone.transform.position = new Vector3(0, 1, 5);
 		zone.GetComponent<BoxCollider>().size = new Vector3(16, 2, 2);
 		zone.GetComponent<BoxCollider>().isTrigger = true;
+
+		GameObject field = new GameObject("ZoneExplosive", typeof(ZoneExplosive));
+		field.transform.position = new Vector3(0, -0.5f, 12);
+		field.GetComponent<BoxCollider>().size = new Vector3(40, 1, 46);
+
+		GameObject milestone = new GameObject("TowerMilestone", typeof(BoxCollider), typeof(TowerMilestone));
+		milestone.transform.position = new Vector3(5, 0, 10);
+		milestone.GetComponent<BoxCollider>().center = new Vector3(0, 1, 0);
+		milestone.GetComponent<BoxCollider>().size = new Vector3(2, 2, 2);
+		milestone.GetComponent<TowerMilestone>().towerPool = a.towers;
+		milestone.GetComponent<TowerMilestone>().guiPrefab = a.towerCreator.gameObject;
+
+		GiftManager gifts = new GameObject("GiftManager", typeof(GiftManager)).GetComponent<GiftManager>();
+		gifts.giftPrefab = a.gifts;
+		gifts.minGiftTime = 8;
+		gifts.maxGiftTime = 15;
+		gifts.minTimeSurvivalMode = 5;
+		gifts.maxTimeSurvivalMode = 10;
 
 		// Groups are handed to the spawners in turn: wave 1 is the first two, wave 2 the third.
 		GameObject container = new GameObject("Waves", typeof(GroupContainer));

@@ -38,6 +38,11 @@ public static class Program
 				Console.WriteLine("Intro shown; the player closes it");
 				intro.closeBtn.onClick.Invoke();
 			}
+			Menus.ItemInfoMenu info = UnityEngine.Object.FindObjectOfType<Menus.ItemInfoMenu>();
+			if (info != null) {
+				Console.WriteLine("Unlocked item presented: " + info.itemName.text + "; the player closes it");
+				info.closeBtn.onClick.Invoke();
+			}
 			TapNearestMonster(frame);
 			Host.Step();
 			if (spawning.currentWave != wave) Console.WriteLine("Wave " + (wave = spawning.currentWave) + "/" + spawning.waveCount);
@@ -47,7 +52,7 @@ public static class Program
 		for (int frame = 0; frame < 10; frame++) Host.Step();
 
 		Console.WriteLine(victory == true ? "Victory!" : victory == false ? "Defeat." : "The level did not end.");
-		PlayerProgressData saved = Serializer.Load();
+		PlayerProgressData saved = Serializer.SaveExists() ? Serializer.Load() : new PlayerProgressData();
 		Console.WriteLine("Saved progress: episode " + saved.episodeReached + ", level " + saved.levelReached + ", money " + saved.money + ", skin " + saved.skinId);
 		foreach (string error in Host.errors.Distinct()) Console.WriteLine("Error logged: " + error);
 		return victory == null ? 1 : 0;

@@ -48,6 +48,37 @@ public abstract class GameTest : IDisposable
 		Find<Menu>(m => m.name.StartsWith("IntroScreen")).closeBtn.onClick.Invoke();
 	}
 
+	/// <summary>Loads level 1 without its waves, victory check and gifts (unless kept): a field to place monsters on.</summary>
+	protected void LoadArena(bool keepGifts = false)
+	{
+		assets = LevelScene.Register();
+		Host.LoadScene(LevelScene.Name);
+		Find<GroupContainer>().groups = new MonsterGroup[0];
+		UnityEngine.Object.DestroyImmediate(Find<VictoryManager>());
+		if (!keepGifts) UnityEngine.Object.DestroyImmediate(Find<GiftManager>());
+		Host.Step();
+		Find<Menu>(m => m.name.StartsWith("IntroScreen")).closeBtn.onClick.Invoke();
+	}
+
+	/// <summary>Puts a monster on a path of the scene at a progress, as the spawners do.</summary>
+	protected static Monster Spawn(Monster prefab, string path, float progress)
+	{
+		Path p = Find<Path>(x => x.name == path);
+		GameObject go = UnityEngine.Object.Instantiate(prefab.gameObject, p.GetPos(progress), Quaternion.identity);
+		MonsterSpawner.SetupEntityOnPath(go, p, Vector3.zero, progress);
+		return go.GetComponent<Monster>();
+	}
+
+	/// <summary>A monster standing at a point (it has no path to walk).</summary>
+	protected static Monster Stand(Monster prefab, Vector3 position, float health = 30)
+	{
+		Monster m = UnityEngine.Object.Instantiate(prefab, position, Quaternion.identity);
+		m.GetComponent<Health>().health = m.GetComponent<Health>().maxHealth = health;
+		return m;
+	}
+
+	protected static State StateOf(Component c) { return c.GetComponent<StateMachine>().currentState; }
+
 	protected static T Find<T>(Func<T, bool> match = null) where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(match ?? (x => true));

@@ -168,7 +168,11 @@ public class LevelTests : GameTest
 		Assert.Null(victory);
 		Assert.Equal(assets.rifle.GetComponent<ItemUI>().icon, Find<ItemPresent>().transform.FindChild("Icon").GetComponent<Image>().sprite);
 
-		Until(() => victory != null, 5);
+		Until(() => Find<ItemInfoMenu>() != null, 5);
+		Assert.Null(victory);
+		Assert.Equal("Rifle", Find<ItemInfoMenu>().itemName.text);
+		Find<ItemInfoMenu>().closeBtn.onClick.Invoke();
+		Until(() => victory != null, 2);
 		Assert.True(victory);
 		Host.Run(2);
 		Assert.Equal(20 * 3 + 40 * 3 + 100, Progress.data.money);

@@ -20,10 +20,18 @@ namespace UnityEngine
 		public static void InitState(int seed)
 		{
 			uint s = (uint)seed;
-			current.s0 = s;
-			current.s1 = s = s * 1812433253u + 1u;
-			current.s2 = s = s * 1812433253u + 1u;
-			current.s3 = s * 1812433253u + 1u;
+			current.s0 = Mix(ref s);
+			current.s1 = Mix(ref s);
+			current.s2 = Mix(ref s);
+			current.s3 = Mix(ref s);
+		}
+
+		static uint Mix(ref uint s)
+		{
+			uint z = s += 0x9E3779B9u;
+			z = (z ^ (z >> 16)) * 0x85EBCA6Bu;
+			z = (z ^ (z >> 13)) * 0xC2B2AE35u;
+			return z ^ (z >> 16);
 		}
 
 		static uint Next()

@@ -41,7 +41,7 @@ public class Explosion : Effect {
 					bool critical = false;
 					int d = damageRef.GetDamage(ref critical);
 
-					damage = d*normalizedDist;
+					damage = d*(1 - normalizedDist);
 				}
 
 				health.ApplyDamage(damage, damageRef.type);
