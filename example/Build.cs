@@ -35,6 +35,17 @@ public static class Build
 		return go;
 	}
 
+	/// <summary>A UI prefab: an image of the given size that is not a raycast target.</summary>
+	public static GameObject PrefabUI(string name, Vector2 size, params Type[] components)
+	{
+		GameObject go = Prefab(name);
+		go.AddComponent<RectTransform>().sizeDelta = size;
+		go.AddComponent<Image>().raycastTarget = false;
+		foreach (Type t in components) go.AddComponent(t);
+		foreach (Graphic g in go.GetComponents<Graphic>()) g.raycastTarget = false;
+		return go;
+	}
+
 	/// <summary>Blank placeholder art.</summary>
 	public static Sprite Sprite(string name, int size = 32)
 	{

@@ -24,7 +24,7 @@ public class LevelAssets
 	public Effect fadeUpText;
 	public GameObject bulletIcon;
 	public ItemPresent itemPresent;
-	public AudioMixer mixer;
+	public AudioMixer mixer, backgroundMixer;
 
 	/// <summary>The folder of the game's language files.</summary>
 	public static string LanguageFolder()
@@ -41,7 +41,8 @@ public class LevelAssets
 			new Language { textData = new TextAsset(File.ReadAllText(System.IO.Path.Combine(LanguageFolder(), "English.xml"))) },
 			new Language { textData = new TextAsset(File.ReadAllText(System.IO.Path.Combine(LanguageFolder(), "Hebrew.xml"))), reversed = true },
 		};
-		mixer = new AudioMixer { name = "Mixer" };
+		mixer = new AudioMixer { name = "Music" };
+		backgroundMixer = new AudioMixer { name = "Background" };
 
 		playerController = new RuntimeAnimatorController { name = "Player" };
 		playerController.AddState("Idle", "GoToIdle", 1f, loop: true);
@@ -58,13 +59,15 @@ public class LevelAssets
 		coin = Add<Coin>(Prefab("Coin", typeof(Animator)));
 		coin.GetComponent<Animator>().runtimeAnimatorController = Effect(1f, "OnMoneyTake", "OnEffectCompleted");
 
-		healthbar = MakePrefabUI("MonsterHealthbar", new Vector2(60, 8)).AddComponent<MonsterHealthbar>();
+		GameObject bar = PrefabUI("MonsterHealthbar", new Vector2(60, 8));
+		Child(bar, "Health", Vector3.zero, typeof(Image)).GetComponent<Image>().raycastTarget = false;
+		healthbar = bar.AddComponent<MonsterHealthbar>();
 
-		fadeUpText = MakePrefabUI("FadeUpText", new Vector2(200, 30), typeof(Text), typeof(Animator)).AddComponent<Effect>();
+		fadeUpText = PrefabUI("FadeUpText", new Vector2(200, 30), typeof(Text), typeof(Animator)).AddComponent<Effect>();
 		fadeUpText.GetComponent<Animator>().runtimeAnimatorController = Effect(1f, "OnEffectCompleted");
 
-		bulletIcon = MakePrefabUI("Bullet", new Vector2(16, 16));
-		itemPresent = MakePrefabUI("ItemPresent", new Vector2(64, 64), typeof(Animator)).AddComponent<ItemPresent>();
+		bulletIcon = PrefabUI("Bullet", new Vector2(16, 16));
+		itemPresent = PrefabUI("ItemPresent", new Vector2(64, 64), typeof(Animator)).AddComponent<ItemPresent>();
 		itemPresent.GetComponent<Animator>().runtimeAnimatorController = Effect(2f, "OnEffectCompleted");
 		Child(itemPresent.gameObject, "Icon", Vector3.zero, typeof(Image));
 
@@ -108,7 +111,7 @@ public class LevelAssets
 
 		towers = ScriptableObject.CreateInstance<ItemPool>();
 		towers.items = new[] { MakeTower("GunTower", typeof(AITower)), MakeTower("Catapult", typeof(AICatapult)), MakeTower("MageTower", typeof(AIMage)), MakeTower("Puncher", typeof(AIPunching)) };
-		towerCreator = MakePrefabUI("TowerCreator", new Vector2(64, 64), typeof(TowerCreator), typeof(UIOverSceneObject), typeof(UIButtonOverObject)).GetComponent<TowerCreator>();
+		towerCreator = PrefabUI("TowerCreator", new Vector2(64, 64), typeof(TowerCreator), typeof(UIOverSceneObject), typeof(UIButtonOverObject)).GetComponent<TowerCreator>();
 		towerCreator.towers = towers;
 		towerCreator.GetComponent<UIButtonOverObject>().image = towerCreator.GetComponent<Image>();
 		towerCreator.mainButton = Child(towerCreator.gameObject, "MainButton", Vector3.zero, typeof(RectTransform), typeof(Button)).GetComponent<Button>();
@@ -117,7 +120,7 @@ public class LevelAssets
 
 		var gold = Add<GiftGold>(Prefab("GiftGold"));
 		gold.coin = coin;
-		giftAmmoEffect = MakePrefabUI("GiftAmmoEffect", new Vector2(48, 48), typeof(Animator)).GetComponent<RectTransform>();
+		giftAmmoEffect = PrefabUI("GiftAmmoEffect", new Vector2(48, 48), typeof(Animator)).GetComponent<RectTransform>();
 		giftAmmoEffect.GetComponent<Animator>().runtimeAnimatorController = Effect(1f);
 		Child(giftAmmoEffect.gameObject, "Amount", Vector3.zero, typeof(Text));
 		var ammoGift = Add<GiftAmmo>(Prefab("GiftAmmo"));
@@ -138,20 +141,6 @@ public class LevelAssets
 
 		skins = ScriptableObject.CreateInstance<SkinData>();
 		skins.skins = new[] { MakeSkin("Farmer", false), MakeSkin("Cowboy", true) };
-	}
-
-	static GameObject MakePrefabUI(string name, Vector2 size, params System.Type[] components)
-	{
-		GameObject go = Prefab(name);
-		go.AddComponent<RectTransform>().sizeDelta = size;
-		go.AddComponent<Image>().raycastTarget = false;
-		foreach (System.Type t in components) go.AddComponent(t);
-		if (name == "MonsterHealthbar") {
-			GameObject fill = Child(go, "Health", Vector3.zero, typeof(Image));
-			fill.GetComponent<Image>().raycastTarget = false;
-		}
-		foreach (Graphic g in go.GetComponents<Graphic>()) g.raycastTarget = false;
-		return go;
 	}
 
 	/// <summary>A monster of the given kind (its AI) with a body, a capsule, a coin to drop and a healthbar.</summary>
@@ -201,7 +190,8 @@ public class LevelAssets
 	/// <summary>A tower item of the given kind: a range trigger and an attack state whose animation hits halfway.</summary>
 	Item MakeTower(string name, System.Type ai)
 	{
-		GameObject go = Prefab(name, ai, typeof(Item), typeof(ItemProgress));
+		GameObject go = Prefab(name, ai, typeof(Item), typeof(ItemProgress), typeof(ItemUI));
+		go.GetComponent<ItemUI>().icon = Sprite(name + "Icon");
 		go.GetComponent<ItemProgress>().levelUnlocked = 1;
 		var range = go.GetComponent<SphereCollider>();
 		range.radius = 7f;

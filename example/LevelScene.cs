@@ -234,6 +234,6 @@ public static class LevelScene
 		music.loserPresets = new AudioMixerSnapshot { name = "Loser", audioMixer = a.mixer };
 		music.menuPresets = new AudioMixerSnapshot { name = "Menu", audioMixer = a.mixer };
 		music.ingamePresets = new AudioMixerSnapshot { name = "Ingame", audioMixer = a.mixer };
-		music.backgroundPreset = new AudioMixerSnapshot { name = "Background", audioMixer = a.mixer };
+		music.backgroundPreset = new AudioMixerSnapshot { name = "Background", audioMixer = a.backgroundMixer };
 	}
 }

@@ -55,6 +55,8 @@ public class LevelTests : GameTest
 		Assert.True(PauseGame.IsPaused());
 		intro.closeBtn.onClick.Invoke();
 		Assert.False(PauseGame.IsPaused());
+		Assert.Equal("Ingame", assets.mixer.snapshot.name);
+		Assert.Equal("Background", assets.backgroundMixer.snapshot.name);
 
 		Health player = Find<Player>().GetComponent<Health>();
 		Until(() => player.health < player.maxHealth, 60);
@@ -193,6 +195,10 @@ public class LevelTests : GameTest
 		PotionScreen potions = Find<PotionScreen>();
 		Assert.True(potions.gameObject.activeSelf);
 		Assert.True(PauseGame.IsPaused());
+		Vector3 cameraAt = Camera.main.transform.position;
+		EventManager.instance.RaiseEvent(new ScreenShakeEvent());
+		Host.Step();
+		Assert.Equal(cameraAt, Camera.main.transform.position);
 		Assert.Contains(Analytics.events, e => e.Key == "LevelDefeat");
 		Assert.Equal("Loser", assets.mixer.snapshot.name);
 

@@ -38,6 +38,9 @@ public class ProgressTests : GameTest
 		Progress.data.money = 1234;
 		Progress.data.skinId = 1;
 		Progress.data.settings.musicOn = false;
+		Progress.data.energyData.currentEnergy = 4;
+		Progress.data.energyData.lastEnergyRefillStart = new System.DateTime(2026, 12, 1, 10, 0, 0);
+		Progress.data.monsterInfo = new[] { new InfoBannerProgress { shown = true }, new InfoBannerProgress() };
 		assets.rifle.GetComponent<Ammo>().currentAmmo = 7;
 		assets.rifle.GetComponent<Damage>().damage.level = 2;
 		assets.pistol.GetComponent<Ammo>().ammo.level = 1;
@@ -55,6 +58,9 @@ public class ProgressTests : GameTest
 		Assert.Equal(1234, Progress.data.money);
 		Assert.Equal(1, Progress.data.skinId);
 		Assert.False(Progress.data.settings.musicOn);
+		Assert.Equal(4, Progress.data.energyData.currentEnergy);
+		Assert.Equal(new System.DateTime(2026, 12, 1, 10, 0, 0), Progress.data.energyData.lastEnergyRefillStart);
+		Assert.Equal(new[] { true, false }, System.Linq.Enumerable.Select(Progress.data.monsterInfo, i => i.shown));
 		Assert.Equal(7, assets.rifle.GetComponent<Ammo>().currentAmmo);
 		Assert.Equal(2, assets.rifle.GetComponent<Damage>().damage.level);
 		Assert.Equal(1, assets.pistol.GetComponent<Ammo>().ammo.level);

@@ -160,6 +160,12 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>The application goes to the background (true) or comes back (false): OnApplicationPause.</summary>
+		public static void ApplicationPause(bool paused)
+		{
+			foreach (MonoBehaviour b in Live().ToList()) if (b) Messages.Send(b, "OnApplicationPause", paused, true);
+		}
+
 		/// <summary>Steps frames for the given number of seconds of game time.</summary>
 		public static void Run(float seconds, float dt = 1f / 60f)
 		{

@@ -1,0 +1,146 @@
+using System;
+using CameraEffects;
+using HUD;
+using Menus;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using static Build;
+
+/// <summary>The level map scene as the Unity scene holds it: milestones along a scrolling camera, energy, menus,
+/// settings, monster info and the music; the host's part for the jobs between levels.</summary>
+public static class MapScene
+{
+	public const string Name = "Map";
+
+	public static void Register(LevelAssets a)
+	{
+		a.zombie.levelUnlocked = 1;
+		a.brute.levelUnlocked = 2;
+		NotificationData notifications = ScriptableObject.CreateInstance<NotificationData>();
+		notifications.monsterNotifications = new[] { Banner(a.zombie, "Zombie"), Banner(a.brute, "Brute") };
+
+		GameObject label = PrefabUI("Label", new Vector2(80, 20), typeof(Text), typeof(UIOverSceneObject));
+		GameObject button = PrefabUI("Button", new Vector2(80, 80), typeof(Button), typeof(UIOverSceneObject), typeof(UIButtonOverObject));
+		button.GetComponent<UIButtonOverObject>().image = button.GetComponent<Image>();
+		GameObject slot = PrefabUI("ItemSlot", new Vector2(32, 32), typeof(UIOverSceneObject));
+		GameObject reached = PrefabUI("LevelReachedEffect", new Vector2(90, 90));
+		GameObject lockMesh = Prefab("Lock", typeof(MeshFilter));
+
+		Host.RegisterScene(Name, () => Scene(a, notifications, label, button, slot, reached, lockMesh));
+	}
+
+	static InfoBanner Banner(Monster monster, string name)
+	{
+		return new InfoBanner { target = monster, image = Sprite(name + "Picture"), info = Str("Strings/Monsters/" + name) };
+	}
+
+	static T MenuUI<T>(GameObject parent, string name) where T : Menu
+	{
+		return UI(parent, name, new Vector2(640, 360), new Vector2(10, 10)).AddComponent<T>();
+	}
+
+	static Text Label(GameObject parent, string name)
+	{
+		return UI(parent, name, Vector2.zero, new Vector2(80, 20), typeof(Text)).GetComponent<Text>();
+	}
+
+	static void Scene(LevelAssets a, NotificationData notifications, GameObject label, GameObject button, GameObject slot, GameObject reached, GameObject lockMesh)
+	{
+		GameObject milestones = new GameObject("Milestones");
+		new GameObject("Localization", typeof(LocalizationManager)).GetComponent<LocalizationManager>().languageData = a.languages;
+		var sceneManager = new GameObject("SceneManager", typeof(global::SceneManager)).GetComponent<global::SceneManager>();
+		sceneManager.loadingMessage = Str("Strings/Loading");
+		new GameObject("EventSystem", typeof(EventSystem));
+		new GameObject("InputSpecial", typeof(InputManagerSpecial)).GetComponent<InputManagerSpecial>().onEscapeAction.AddListener(() => UnityEngine.Object.FindObjectOfType<InputManagerSpecial>().ApplicationQuit());
+
+		GameObject ground = new GameObject("Ground");
+		GameObject bounds = new GameObject("Bounds", typeof(BoxCollider));
+		bounds.transform.position = new Vector3(0, 10, 20);
+		bounds.GetComponent<BoxCollider>().size = new Vector3(10, 10, 50);
+		GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(SideScrolling));
+		cam.tag = "MainCamera";
+		cam.transform.position = new Vector3(0, 10, 0);
+		cam.transform.rotation = Quaternion.Euler(60, 90, 0);
+		SideScrolling scrolling = cam.GetComponent<SideScrolling>();
+		scrolling.boundingCollider = bounds.GetComponent<BoxCollider>();
+		scrolling.levelMilestones = milestones;
+		scrolling.planeBase = ground.transform;
+
+		GameObject canvas = new GameObject("Canvas", typeof(Canvas), typeof(TextFadeUpEventListener), typeof(ShowInfoBannerListener));
+		GameObject parent = UI(canvas, "LevelMillestoneParent", Vector2.zero, Vector2.zero);
+		canvas.GetComponent<TextFadeUpEventListener>().textPrefab = a.fadeUpText;
+		canvas.GetComponent<TextFadeUpEventListener>().parent = parent.transform;
+		Energy energy = UI(canvas, "Energy", new Vector2(60, 700), new Vector2(80, 20), typeof(Energy)).GetComponent<Energy>();
+		energy.amount = Label(energy.gameObject, "Amount");
+		energy.refillTime = 60;
+		energy.refillPrice = 200;
+		Money money = UI(canvas, "Money", new Vector2(200, 700), new Vector2(80, 20), typeof(Money)).GetComponent<Money>();
+		Label(money.gameObject, "Amount");
+		money.moneyData = Money.MoneyData.TotalMoney;
+		Button infoButton = UI(canvas, "InfoButton", new Vector2(1200, 600), new Vector2(60, 60), typeof(Image), typeof(Button), typeof(InfoButton), typeof(Animator)).GetComponent<Button>();
+		infoButton.gameObject.SetActive(false);
+		canvas.GetComponent<ShowInfoBannerListener>().infoButton = infoButton;
+		new GameObject("InfoBanners", typeof(InfoBannerManager)).GetComponent<InfoBannerManager>().notifications = notifications;
+
+		GameObject menus = UI(canvas, "Menus", Vector2.zero, Vector2.zero, typeof(MenuManager));
+		MenuManager menuManager = menus.GetComponent<MenuManager>();
+		Menu hud = MenuUI<Menu>(menus, "MapMenu");
+		hud.pauseGame = false;
+		menuManager.currentMenu = hud;
+		EnergyInfo energyInfo = MenuUI<EnergyInfo>(menus, "EnergyInfo");
+		energyInfo.energyCmp = energy;
+		energyInfo.refillIn = Label(energyInfo.gameObject, "RefillIn");
+		energyInfo.countdown = Label(energyInfo.gameObject, "Countdown");
+		energyInfo.refillOption = UI(energyInfo.gameObject, "RefillOption", Vector2.zero, Vector2.zero).GetComponent<RectTransform>();
+		energyInfo.refillButton = UI(energyInfo.refillOption.gameObject, "RefillButton", Vector2.zero, new Vector2(40, 40), typeof(Button)).GetComponent<Button>();
+		Label(energyInfo.refillButton.gameObject, "MoneyText");
+		Settings settings = MenuUI<Settings>(menus, "Settings");
+		settings.musicOnOff = UI(settings.gameObject, "Music", Vector2.zero, new Vector2(40, 40), typeof(Toggle)).GetComponent<Toggle>();
+		settings.soundOnOff = UI(settings.gameObject, "Sound", Vector2.zero, new Vector2(40, 40), typeof(Toggle)).GetComponent<Toggle>();
+		Label(settings.gameObject, "Title").gameObject.AddComponent<LocalizedString>().strId = Str("Strings/Start/Defend");
+		foreach (Menu m in new Menu[] { energyInfo, settings }) {
+			m.closeBtn = UI(m.gameObject, "Close", Vector2.zero, new Vector2(40, 40), typeof(Button)).GetComponent<Button>();
+			m.closeBtn.onClick.AddListener(() => menuManager.ShowMenu(hud));
+		}
+		InfoMenu infoMenu = MenuUI<InfoMenu>(menus, "InfoMenu");
+		infoMenu.GetComponent<ShowInfoBannerListener>().infoButton = infoButton;
+		infoMenu.image = UI(infoMenu.gameObject, "Picture", Vector2.zero, new Vector2(64, 64), typeof(Image)).GetComponent<Image>();
+		infoMenu.text = Label(infoMenu.gameObject, "Text");
+		infoMenu.reward = Label(infoMenu.gameObject, "Reward");
+		infoButton.onClick.AddListener(() => {
+			infoButton.GetComponent<InfoButton>().SetupInfoMenu(infoMenu);
+			menuManager.ShowMenu(infoMenu);
+			infoButton.gameObject.SetActive(false);
+		});
+
+		GameObject jukebox = new GameObject("Jukebox", typeof(Jukebox), typeof(JukebokLevelEndListener));
+		Jukebox music = jukebox.GetComponent<Jukebox>();
+		music.mixer = a.mixer;
+		music.startLevel = new AudioMixerSnapshot { name = "StartLevel", audioMixer = a.mixer };
+		music.menuPresets = new AudioMixerSnapshot { name = "Menu", audioMixer = a.mixer };
+
+		for (int level = 1; level <= 3; level++) {
+			GameObject m = Host.Child(milestones, "Level" + level);
+			m.transform.position = new Vector3(0, 0, 15 * (level - 1));
+			m.AddComponent<CapsuleCollider>().radius = 1;
+			m.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
+			m.AddComponent<AudioSource>().clip = Clip("Go", 0.2f);
+			LevelMilestone milestone = m.AddComponent<LevelMilestone>();
+			milestone.notifications = notifications;
+			milestone.itemInfo = new[] { a.weapons, a.towers };
+			milestone.itemSlotPrefab = slot.GetComponent<Image>();
+			milestone.itemInfoTrans = Build.Child(m, "ItemInfo", new Vector3(0, 2, 0)).transform;
+			milestone.label = label.GetComponent<Text>();
+			milestone.button = button.GetComponent<Button>();
+			milestone.levelReachedEffect = reached;
+			milestone.lockMesh = lockMesh;
+			milestone.levelString = Str("Strings/Level");
+			milestone.episodeIndex = 1;
+			milestone.levelIndex = level;
+			milestone.loadLevelEvent.AddListener(() => sceneManager.LoadLevel(LevelScene.Name));
+			milestone.unableToLoadLevel.AddListener(() => menuManager.ShowMenu(energyInfo));
+		}
+	}
+}
