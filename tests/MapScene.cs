@@ -14,6 +14,8 @@ public static class MapScene
 {
 	public const string Name = "Map";
 
+	public static ProductsIAP products;
+
 	public static void Register(LevelAssets a)
 	{
 		a.zombie.levelUnlocked = 1;
@@ -27,6 +29,11 @@ public static class MapScene
 		GameObject slot = PrefabUI("ItemSlot", new Vector2(32, 32), typeof(UIOverSceneObject));
 		GameObject reached = PrefabUI("LevelReachedEffect", new Vector2(90, 90));
 		GameObject lockMesh = Prefab("Lock", typeof(MeshFilter));
+
+		products = ScriptableObject.CreateInstance<ProductsIAP>();
+		products.iapGoldProductIds = new[] { new ProductsIAP.ConsumableIAP { id = "gold_1000", amount = 1000 } };
+		products.iapPotionProductIds = new[] { new ProductsIAP.ConsumableIAP { id = "potions_3", amount = 3 } };
+		products.iapSkinIds = new[] { new ProductsIAP.SkinIAP { id = "skin_cowboy", skin = a.skins.skins[1] } };
 
 		Host.RegisterScene(Name, () => Scene(a, notifications, label, button, slot, reached, lockMesh));
 	}
@@ -44,6 +51,85 @@ public static class MapScene
 	static Text Label(GameObject parent, string name)
 	{
 		return UI(parent, name, Vector2.zero, new Vector2(80, 20), typeof(Text)).GetComponent<Text>();
+	}
+
+	static Button ButtonUI(GameObject parent, string name, params string[] children)
+	{
+		GameObject go = UI(parent, name, Vector2.zero, new Vector2(60, 30), typeof(Image), typeof(Button), typeof(AudioSource));
+		foreach (string child in children) Label(go, child);
+		return go.GetComponent<Button>();
+	}
+
+	/// <summary>The garage: the item shop and the skins (home) menus, the IAP shop and the player to dress.</summary>
+	static void Garage(LevelAssets a, GameObject menus, MenuManager menuManager, Menu hud)
+	{
+		GameObject player = new GameObject("Player", typeof(Player), typeof(Arsenal), typeof(AudioSource));
+		player.GetComponent<Animator>().runtimeAnimatorController = a.playerController;
+		player.GetComponent<Player>().skinData = a.skins;
+		player.GetComponent<Player>().weaponsAudioSource = player.GetComponent<AudioSource>();
+		player.GetComponent<Arsenal>().weaponData = a.weapons;
+		player.GetComponent<Arsenal>().explosiveData = a.explosives;
+		new GameObject("StoreBinder", typeof(StoreBinder)).GetComponent<StoreBinder>().products = products;
+
+		Garage garage = MenuUI<Garage>(menus, "Garage");
+		ItemShop shop = MenuUI<ItemShop>(menus, "ItemShop");
+		shop.itemName = Label(shop.gameObject, "ItemName");
+		shop.itemName.gameObject.AddComponent<LocalizedString>();
+		shop.buttonBullets = ButtonUI(shop.gameObject, "Bullets", "LabelBiggerClip", "LabelBuyAmmo", "MoneyText");
+		shop.buttonUpgrade = ButtonUI(shop.gameObject, "Upgrade", "Price");
+		shop.soundBuy = Clip("Buy");
+		shop.soundMax = Clip("Max");
+		shop.textMaxId = Str("Strings/Max");
+		shop.weaponUpgrade = UI(shop.gameObject, "UpgradeBar", Vector2.zero, new Vector2(100, 20), typeof(UpgradeBar)).GetComponent<UpgradeBar>();
+		shop.weaponUpgrade.full = Sprite("UpgradeFull", 16);
+		shop.weaponUpgrade.empty = Sprite("UpgradeEmpty", 16);
+		shop.weaponUpgrade.prefab = a.bulletIcon;
+		ItemBar bar = UI(shop.gameObject, "ShopWeapons", Vector2.zero, new Vector2(120, 60), typeof(ItemBar)).GetComponent<ItemBar>();
+		bar.itemData = a.weapons;
+		bar.hideLockedItems = false;
+		bar.lockedIcon = a.bulletIcon.GetComponent<Image>();
+		bar.slots = new[] { ButtonUI(bar.gameObject, "Slot0", "Ammo"), ButtonUI(bar.gameObject, "Slot1", "Ammo") };
+		shop.weaponbar = bar;
+
+		Home home = MenuUI<Home>(menus, "Home");
+		home.products = products;
+		home.skinData = a.skins;
+		home.scrollRect = UI(home.gameObject, "Scroll", Vector2.zero, new Vector2(100, 300), typeof(ScrollRect)).GetComponent<ScrollRect>();
+		home.scrollRect.content = UI(home.scrollRect.gameObject, "Content", Vector2.zero, new Vector2(100, 300)).GetComponent<RectTransform>();
+		home.skinImagePrefab = PrefabUI("SkinImage", new Vector2(100, 100)).GetComponent<Image>();
+		home.skinPreview = UI(home.gameObject, "Preview", Vector2.zero, new Vector2(100, 100), typeof(Image)).GetComponent<Image>();
+		home.buttonUp = ButtonUI(home.gameObject, "Up");
+		home.buttonDown = ButtonUI(home.gameObject, "Down");
+		home.buttonEquip = ButtonUI(home.gameObject, "Equip");
+		home.buttonBuy = ButtonUI(home.gameObject, "Buy", "Price", "FetchingPrice", "BuyText");
+		home.buttonRestorePurchase = ButtonUI(home.gameObject, "Restore");
+
+		garage.submenus = new[] {
+			new Garage.Submenu { menu = shop, button = ButtonUI(garage.gameObject, "ShopTab") },
+			new Garage.Submenu { menu = home, button = ButtonUI(garage.gameObject, "HomeTab") },
+		};
+		foreach (Garage.Submenu submenu in garage.submenus) {
+			submenu.button.gameObject.AddComponent<Pulsing>();
+			Menu target = submenu.menu;
+			submenu.button.onClick.AddListener(() => { foreach (Garage.Submenu other in garage.submenus) other.menu.Hide(); target.Show(); });
+		}
+
+		ShopIAP iap = new GameObject("ShopIAP", typeof(ShopIAP)).GetComponent<ShopIAP>();
+		iap.products = products;
+		iap.potionItems = a.potions;
+		iap.statusMenu = MenuUI<Menu>(menus, "IAPStatus");
+		iap.iapSucceeded = MenuUI<Menu>(menus, "IAPSucceeded");
+		iap.iapFailed = MenuUI<Menu>(menus, "IAPFailed");
+		iap.skinMenu = home;
+		home.shopIAP = iap;
+
+		IAPItem gold = UI(menus, "GoldOffer", Vector2.zero, new Vector2(100, 40), typeof(IAPItem)).GetComponent<IAPItem>();
+		gold.iapShop = iap;
+		gold.type = IAPItem.IAPType.Gold;
+		gold.text = Label(gold.gameObject, "Price");
+		Label(gold.text.gameObject, "BuyText");
+		gold.amount = Label(gold.gameObject, "Amount");
+		gold.buyButton = ButtonUI(gold.gameObject, "BuyGold", "FetchingPrice");
 	}
 
 	static void Scene(LevelAssets a, NotificationData notifications, GameObject label, GameObject button, GameObject slot, GameObject reached, GameObject lockMesh)
@@ -114,6 +200,8 @@ public static class MapScene
 			menuManager.ShowMenu(infoMenu);
 			infoButton.gameObject.SetActive(false);
 		});
+
+		Garage(a, menus, menuManager, hud);
 
 		GameObject jukebox = new GameObject("Jukebox", typeof(Jukebox), typeof(JukebokLevelEndListener));
 		Jukebox music = jukebox.GetComponent<Jukebox>();
