@@ -48,6 +48,16 @@ public abstract class GameTest : IDisposable
 		Find<Menu>(m => m.name.StartsWith("IntroScreen")).closeBtn.onClick.Invoke();
 	}
 
+	/// <summary>Loads the level map with the given level reached.</summary>
+	protected void LoadMap(int levelReached = 1)
+	{
+		assets = LevelScene.Register();
+		MapScene.Register(assets);
+		Progress.data.levelReached = levelReached;
+		Host.LoadScene(MapScene.Name);
+		Host.Step();
+	}
+
 	/// <summary>Loads level 1 without its waves, victory check and gifts (unless kept): a field to place monsters on.</summary>
 	protected void LoadArena(bool keepGifts = false)
 	{

@@ -12,15 +12,6 @@ using Xunit;
 /// <summary>Jobs 9, 10, 14, 15, 17 and 21: the level map, energy, first start, settings, monster info and menus.</summary>
 public class MapTests : GameTest
 {
-	void LoadMap(int levelReached = 1)
-	{
-		assets = LevelScene.Register();
-		MapScene.Register(assets);
-		Progress.data.levelReached = levelReached;
-		Host.LoadScene(MapScene.Name);
-		Host.Step();
-	}
-
 	static LevelMilestone Milestone(int level) { return Find<LevelMilestone>(m => m.levelIndex == level); }
 
 	static Button ButtonOver(LevelMilestone m)

@@ -14,11 +14,7 @@ public class ShopTests : GameTest
 {
 	void LoadGarage(int levelReached = 1)
 	{
-		assets = LevelScene.Register();
-		MapScene.Register(assets);
-		Progress.data.levelReached = levelReached;
-		Host.LoadScene(MapScene.Name);
-		Host.Step();
+		LoadMap(levelReached);
 		Find<MenuManager>().ShowMenu(Find<MenuManager>().GetComponentsInChildren<Garage>(true)[0]);
 		Host.Step();
 	}
