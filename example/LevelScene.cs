@@ -125,7 +125,9 @@ public static class LevelScene
 		GameObject health = UI(canvas, "Healthbar", new Vector2(340, 700), new Vector2(100, 20), typeof(Healthbar), typeof(Animator));
 		health.GetComponent<Healthbar>().health = UI(health, "Health", Vector2.zero, new Vector2(100, 20), typeof(Image)).GetComponent<Image>();
 		health.GetComponent<Healthbar>().healthFlash = health.GetComponent<Animator>();
-		health.GetComponent<Animator>().runtimeAnimatorController = Effect(0.3f);
+		health.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { name = "Healthbar" };
+		health.GetComponent<Animator>().runtimeAnimatorController.AddState("Idle", null, 1f, loop: true);
+		health.GetComponent<Animator>().runtimeAnimatorController.AddState("Flash", "GoToFlash", 0.3f, next: "Idle");
 		GameObject bullets = UI(canvas, "BulletStack", new Vector2(1100, 40), new Vector2(200, 20), typeof(BulletStack));
 		bullets.GetComponent<BulletStack>().bulletPrefab = a.bulletIcon;
 

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -146,6 +147,7 @@ namespace UnityEngine
 			RunCoroutines(false);
 			foreach (Animator a in Object.FindObjectsOfType<Animator>()) if (a && a.enabled) a.Tick(Time.deltaTime);
 			Call("LateUpdate");
+			foreach (Camera cam in Object.FindObjectsOfType<Camera>()) if (cam.enabled) RenderImage(cam);
 			Call("OnGUI");
 			RunCoroutines(true);
 			foreach (var d in destroyQueue.Where(d => d.Value <= Time.time).ToList()) {
@@ -164,6 +166,20 @@ namespace UnityEngine
 		public static void ApplicationPause(bool paused)
 		{
 			foreach (MonoBehaviour b in Live().ToList()) if (b) Messages.Send(b, "OnApplicationPause", paused, true);
+		}
+
+		/// <summary>Image effects: OnRenderImage(source, destination) on the camera's scripts; nothing is drawn.</summary>
+		static void RenderImage(Camera cam)
+		{
+			foreach (MonoBehaviour b in cam.GetComponents<MonoBehaviour>()) {
+				MethodInfo m = b.GetType().GetMethod("OnRenderImage", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				if (m == null || !b.enabled || !b.started) continue;
+				try {
+					m.Invoke(b, new object[] { new RenderTexture(), new RenderTexture() });
+				} catch (TargetInvocationException e) {
+					Debug.LogException(e.InnerException);
+				}
+			}
 		}
 
 		/// <summary>Steps frames for the given number of seconds of game time.</summary>
