@@ -97,7 +97,7 @@ public class ExtrasTests : GameTest
 
 	T Tutorial<T>(bool replay = false) where T : TutorialBase
 	{
-		T tutorial = new GameObject(typeof(T).Name, typeof(T), typeof(ItemSelectedEventListener)).GetComponent<T>();
+		T tutorial = new GameObject(typeof(T).Name, typeof(T)).GetComponent<T>();
 		tutorial.tutorialPrefab = Build.PrefabUI("Arrow", new Vector2(40, 40), typeof(UIOverSceneObject)).GetComponent<RectTransform>();
 		tutorial.replay = replay;
 		tutorial.secondsBeforeReplay = 2;
@@ -141,8 +141,8 @@ public class ExtrasTests : GameTest
 	{
 		Progress.data.levelReached = 2;
 		LoadArena();
-		WeaponSwitchTutorial weapons = Tutorial<WeaponSwitchTutorial>();
-		TowerCreateTutorial towers = Tutorial<TowerCreateTutorial>();
+		Tutorial<WeaponSwitchTutorial>().gameObject.AddComponent<ItemSelectedEventListener>();
+		Tutorial<TowerCreateTutorial>();
 		Host.Step();
 		Host.Step();
 		UIOverSceneObject[] arrows = Arrows();

@@ -111,7 +111,9 @@ public abstract class GameTest : IDisposable
 
 	public void Dispose()
 	{
+		string[] errors = Host.errors.ToArray();
 		Host.Reset();
 		if (Directory.Exists(saveFolder)) Directory.Delete(saveFolder, true);
+		Assert.True(errors.Length == 0, "errors logged: " + string.Join("\n", errors));
 	}
 }

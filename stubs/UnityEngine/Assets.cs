@@ -63,7 +63,6 @@ namespace UnityEngine
 		public void SetTextureScale(string name, Vector2 value) { properties[name + ".scale"] = value; }
 		public void SetColor(string name, Color value) { properties[name] = value; }
 		public void SetFloat(string name, float value) { properties[name] = value; }
-		public float GetFloat(string name) { return Get(name, 0f); }
 	}
 
 	public class Mesh : Object

@@ -10,7 +10,6 @@ namespace UnityEngine
 		public float fieldOfView { get; set; } = 60f;
 		public float aspect { get { return aspectRatio > 0 ? aspectRatio : (float)Screen.width / Screen.height; } set { aspectRatio = value; } }
 		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
 
 		public static Camera main
 		{

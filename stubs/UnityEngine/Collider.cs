@@ -118,7 +118,6 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public bool isKinematic;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public void MovePosition(Vector3 position) { transform.position = position; }
 		public void MoveRotation(Quaternion rot) { transform.rotation = rot; }

@@ -35,8 +35,6 @@ namespace UnityEngine
 				?? candidates.FirstOrDefault(m => value == null && !m.GetParameters()[0].ParameterType.IsValueType);
 		}
 
-		internal static bool Has(Component c, string name) { return Candidates(c.GetType(), name).Length > 0; }
-
 		internal static bool Send(Component c, string name, object value, bool includeDisabled)
 		{
 			if (!(c is MonoBehaviour) || !c) return false;

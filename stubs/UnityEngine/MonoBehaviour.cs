@@ -26,11 +26,6 @@ namespace UnityEngine
 			if (routine != null) routine.done = true;
 		}
 
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine co in Host.coroutines) if (co.owner == this) co.done = true;
-		}
-
 		public void Invoke(string methodName, float time)
 		{
 			Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, time = Time.time + time });

@@ -8,7 +8,6 @@ namespace UnityEngine
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float fixedDeltaTime { get { return deltaTime; } }
 		public static int frameCount { get; private set; }
 		public static float timeScale = 1f;
 

@@ -14,7 +14,7 @@ namespace Balance
 		const float shotCycle = 0.583f;
 		const int maxMonsters = 100;
 
-		public static WeaponData GetWeaponData(int episodeReached, int levelReached)
+		static WeaponData GetWeaponData(int episodeReached, int levelReached)
 		{
 			WeaponData weaponData = new WeaponData();
 			Arsenal arsenal = Object.FindObjectOfType<Arsenal>();
