@@ -35,6 +35,18 @@ public static class Build
 		return go;
 	}
 
+	/// <summary>A menu in the middle of the screen.</summary>
+	public static T MenuUI<T>(GameObject parent, string name) where T : Menu
+	{
+		return UI(parent, name, new Vector2(Screen.width / 2, Screen.height / 2), new Vector2(10, 10)).AddComponent<T>();
+	}
+
+	/// <summary>A text label.</summary>
+	public static Text Label(GameObject parent, string name, Vector2 position = default(Vector2))
+	{
+		return UI(parent, name, position, new Vector2(80, 20), typeof(Text)).GetComponent<Text>();
+	}
+
 	/// <summary>A UI prefab: an image of the given size that is not a raycast target.</summary>
 	public static GameObject PrefabUI(string name, Vector2 size, params Type[] components)
 	{

@@ -41,16 +41,6 @@ public static class LevelScene
 		return assets;
 	}
 
-	static T MenuUI<T>(GameObject parent, string name) where T : Menu
-	{
-		return UI(parent, name, new Vector2(Screen.width / 2, Screen.height / 2), new Vector2(10, 10)).AddComponent<T>();
-	}
-
-	static Text Label(GameObject parent, string name, Vector2 position)
-	{
-		return UI(parent, name, position, new Vector2(80, 20), typeof(Text)).GetComponent<Text>();
-	}
-
 	static MonsterGroup Group(int wave, Monster first, int firstCount, Monster second = null, int secondCount = 0)
 	{
 		var types = second == null

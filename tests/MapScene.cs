@@ -43,16 +43,6 @@ public static class MapScene
 		return new InfoBanner { target = monster, image = Sprite(name + "Picture"), info = Str("Strings/Monsters/" + name) };
 	}
 
-	static T MenuUI<T>(GameObject parent, string name) where T : Menu
-	{
-		return UI(parent, name, new Vector2(640, 360), new Vector2(10, 10)).AddComponent<T>();
-	}
-
-	static Text Label(GameObject parent, string name)
-	{
-		return UI(parent, name, Vector2.zero, new Vector2(80, 20), typeof(Text)).GetComponent<Text>();
-	}
-
 	static Button ButtonUI(GameObject parent, string name, params string[] children)
 	{
 		GameObject go = UI(parent, name, Vector2.zero, new Vector2(60, 30), typeof(Image), typeof(Button), typeof(AudioSource));
