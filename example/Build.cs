@@ -23,6 +23,12 @@ public static class Build
 		return go;
 	}
 
+	/// <summary>States start disabled in the prefab, as their checkbox is in Unity; the state machine enables the current one.</summary>
+	public static void DisableStates(GameObject go)
+	{
+		foreach (State state in go.GetComponents<State>()) state.enabled = false;
+	}
+
 	/// <summary>A UI element: a rect of the given size at a screen position under its parent.</summary>
 	public static GameObject UI(GameObject parent, string name, Vector2 position, Vector2 size, params Type[] components)
 	{

@@ -16,7 +16,14 @@ public class LevelAssets
 	public Gift[] gifts;
 	public RectTransform giftAmmoEffect;
 	public SkinData skins;
-	public Monster zombie, brute;
+	public Monster zombie, brute, shooter, kamikaze, rusher, doctor, spawner, general, napoleon, transit, meleeAction;
+	public RuntimeAnimatorController chickenController;
+	public Item firebomb, icebomb, sparkbomb, poisonbomb;
+	public AchievementData killer;
+	public ProductsIAP products;
+	public GameStructure gameStructure;
+	public NotificationData notifications;
+	public RectTransform tutorialArrow;
 	public LanguageData languages;
 	public RuntimeAnimatorController playerController, monsterController;
 	public Coin coin;
@@ -53,8 +60,8 @@ public class LevelAssets
 		monsterController = new RuntimeAnimatorController { name = "Monster" };
 		monsterController.AddState("Walk", "GoToWalk", 1f, loop: true, rootSpeed: 1.2f, speedParameter: "WalkSpeed").Event(0.5f, "OnFootstep");
 		monsterController.AddState("Attack", "GoToAttack", 1f, loop: true).Event(0.5f, "OnAttack");
-		monsterController.AddState("Dead", "GoToDead", 1.5f).Event(1.5f, "Dead");
-		monsterController.AddState("DeadExplosion", "GoToDeadExplosion", 1.5f).Event(1.5f, "Dead");
+		monsterController.AddState("Dead", "GoToDead", 1.5f, final: true).Event(1.5f, "Dead");
+		monsterController.AddState("DeadExplosion", "GoToDeadExplosion", 1.5f, final: true).Event(1.5f, "Dead");
 
 		coin = Add<Coin>(Prefab("Coin", typeof(Animator)));
 		coin.GetComponent<Animator>().runtimeAnimatorController = Effect(1f, "OnMoneyTake", "OnEffectCompleted");
@@ -71,8 +78,14 @@ public class LevelAssets
 		itemPresent.GetComponent<Animator>().runtimeAnimatorController = Effect(2f, "OnEffectCompleted");
 		Child(itemPresent.gameObject, "Icon", Vector3.zero, typeof(Image));
 
+		killer = ScriptableObject.CreateInstance<AchievementData>();
+		killer.id = "killer";
+		killer.reportCount = 100;
 		zombie = MakeMonster("Zombie", typeof(AIMelee), monsterController, 30f, 20, 10);
+		zombie.gameObject.AddComponent<Trooper>();
+		zombie.levelUnlocked = 1;
 		brute = MakeMonster("Brute", typeof(AIMelee), monsterController, 60f, 40, 15);
+		brute.levelUnlocked = 2;
 
 		pistol = MakeWeapon("Pistol", infinite: true, clip: 6, ammo: 0, levelUnlocked: 0);
 		rifle = MakeWeapon("Rifle", infinite: false, clip: 10, ammo: 30, levelUnlocked: 1);
@@ -87,19 +100,22 @@ public class LevelAssets
 		potion.GetComponent<ItemUI>().icon = Sprite("PotionIcon");
 		potions = ScriptableObject.CreateInstance<ItemPool>();
 		potions.items = new[] { potion };
-		explosion = Add<Explosion>(Prefab("Explosion", typeof(ExplosionEventRaiser), typeof(Animator), typeof(Damage)));
-		Damage blast = explosion.GetComponent<Damage>();
-		blast.type = Health.DamageFrom.Explosive;
-		blast.minDamage = 40;
-		blast.maxDamage = 60;
-		blast.criticalHitChance = 0;
-		explosion.GetComponent<SphereCollider>().radius = 4f;
-		explosion.GetComponent<SphereCollider>().isTrigger = true;
-		explosion.GetComponent<ExplosionEventRaiser>().flashColor = new Color(1, 1, 1, 0.5f);
-		explosion.GetComponent<Animator>().runtimeAnimatorController = Effect(0.5f, "OnEffectCompleted");
+		explosion = MakeExplosion("Explosion", 4f);
 		grenade = MakeExplosive("Grenade", typeof(Explosive), 2);
 		explosives = ScriptableObject.CreateInstance<ItemPool>();
-		explosives.items = new[] { grenade };
+		firebomb = MakeGroundExplosive("Firebomb", 1, Ground("Flames", MakeBurning(), typeof(FlamesEnviro)));
+		Effect ice = Ground("Ice", MakeFrozen(), typeof(Ice), typeof(Duration));
+		ice.GetComponent<Ice>().durationReference = ice.GetComponent<Duration>();
+		icebomb = MakeGroundExplosive("Icebomb", 1, ice);
+		GameObject sparks = Prefab("Sparks", typeof(Effect), typeof(ElSparks), typeof(Animator));
+		sparks.GetComponent<ElSparks>().damage = grenade.GetComponent<Damage>();
+		sparks.GetComponent<Animator>().runtimeAnimatorController = Effect(1f, "OnEffectCompleted");
+		sparkbomb = MakeGroundExplosive("Sparkbomb", 2, Ground("SparkField", sparks));
+		GameObject poison = Prefab("Poisoned", typeof(Effect), typeof(DPSActor), typeof(Animator));
+		poison.GetComponent<DPSActor>().damagePerSecond = 15;
+		poison.GetComponent<Animator>().runtimeAnimatorController = Effect(3f, "OnEffectCompleted");
+		poisonbomb = MakeGroundExplosive("Poisonbomb", 2, Ground("PoisonCloud", poison));
+		explosives.items = new[] { grenade, firebomb, icebomb, sparkbomb, poisonbomb };
 
 		rooster = Add<AIRooster>(Prefab("Rooster"));
 		rooster.GetComponent<SphereCollider>().radius = 2f;
@@ -108,6 +124,7 @@ public class LevelAssets
 		var roosterAnimator = rooster.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { name = "Rooster" };
 		roosterAnimator.AddState("Walk", "GoToWalk", 1f, loop: true, rootSpeed: 4f);
 		roosterAnimator.AddState("Throw", "GoToThrow", 0.6f).Event(0.3f, "OnExplosiveThrown");
+		DisableStates(rooster.gameObject);
 
 		towers = ScriptableObject.CreateInstance<ItemPool>();
 		towers.items = new[] { MakeTower("GunTower", typeof(AITower)), MakeTower("Catapult", typeof(AICatapult)), MakeTower("MageTower", typeof(AIMage)), MakeTower("Puncher", typeof(AIPunching)) };
@@ -141,19 +158,140 @@ public class LevelAssets
 
 		skins = ScriptableObject.CreateInstance<SkinData>();
 		skins.skins = new[] { MakeSkin("Farmer", false), MakeSkin("Cowboy", true) };
+
+		MakeMonsterKinds();
+		notifications = ScriptableObject.CreateInstance<NotificationData>();
+		notifications.monsterNotifications = new[] { Banner(zombie), Banner(brute), Banner(shooter), Banner(kamikaze), Banner(rusher), Banner(doctor),
+			Banner(transit), Banner(spawner), Banner(general), Banner(meleeAction), Banner(napoleon) };
+		tutorialArrow = PrefabUI("Arrow", new Vector2(40, 40), typeof(UIOverSceneObject)).GetComponent<RectTransform>();
+
+		// The survival mode's data: the episode's monsters and its scenes with their paths' lengths and range zones.
+		var path = new Balance.PathData { length = 35, rangeZoneStart = 0.4f, rangeZoneEnd = 0.8f };
+		gameStructure = ScriptableObject.CreateInstance<GameStructure>();
+		gameStructure.episodes = new[] { new EpisodeStructure {
+			monsters = new[] { zombie, brute, shooter, kamikaze, rusher, doctor, transit, spawner, general, meleeAction },
+			scenes = new[] { new SceneStructure { sceneName = LevelScene.Name, levelStart = 1, pathInScene = new Balance.ScenePathData { pathData = new[] { path, path } } } },
+		} };
+
+		products = ScriptableObject.CreateInstance<ProductsIAP>();
+		products.iapGoldProductIds = new[] { new ProductsIAP.ConsumableIAP { id = "gold_1000", amount = 1000 } };
+		products.iapPotionProductIds = new[] { new ProductsIAP.ConsumableIAP { id = "potions_3", amount = 3 } };
+		products.iapSkinIds = new[] { new ProductsIAP.SkinIAP { id = "skin_cowboy", skin = skins.skins[1] } };
+	}
+
+	static InfoBanner Banner(Monster monster)
+	{
+		return new InfoBanner { target = monster, image = Sprite(monster.name + "Picture"), info = Str("Strings/Monsters/" + monster.name) };
+	}
+
+	/// <summary>Animator data of a walking monster: root-motion walk, an attack and a death that ends with the Dead event.</summary>
+	static RuntimeAnimatorController Walker(string name, float speed = 1.5f)
+	{
+		var c = new RuntimeAnimatorController { name = name };
+		c.AddState("Walk", "GoToWalk", 1f, loop: true, rootSpeed: speed, speedParameter: "WalkSpeed");
+		c.AddState("Dead", "GoToDead", 1f, final: true).Event(1f, "Dead");
+		c.AddState("DeadExplosion", "GoToDeadExplosion", 1f, final: true).Event(1f, "Dead");
+		c.AddState("Attack", "GoToAttack", 1f, loop: true).Event(0.5f, "OnAttack");
+		return c;
+	}
+
+	static MonsterGroup Group(Monster m, int count)
+	{
+		return new MonsterGroup { monsters = new[] { new MonsterType { entity = m, count = count } }, monsterSpawnInterval = 0.5f };
+	}
+
+	/// <summary>The monster kinds after the zombie and the brute, each with the animator data its scripts' events need.</summary>
+	void MakeMonsterKinds()
+	{
+		RuntimeAnimatorController c = Walker("Shooter");
+		c.AddState("Shoot", "GoToShoot", 0.6f, loop: true).Event(0.3f, "ShotHit").Event(0.6f, "ShotCompleted");
+		shooter = MakeMonster("Shooter", typeof(AIShooter), c, 40f, 30, 5, 2);
+		var shoot = shooter.GetComponent<Shooter.Shoot>();
+		shoot.minShots = 2;
+		shoot.maxShots = 3;
+		shoot.rifleFireEffect.parent = Child(shooter.gameObject, "Muzzle", new Vector3(0, 1, 1)).transform;
+		shoot.rifleFireEffect.effect = pistol.GetComponent<Weapon>().visual.shootFireEffect.gameObject;
+		shoot.bullets = Add<BulletsNPC>(Prefab("NpcBullets"));
+		shoot.bullets.speed = 0.5f;
+
+		c = Walker("Kamikaze");
+		c.AddState("Run", "GoToRun", 1f, loop: true, rootSpeed: 3f);
+		c.AddState("Rest", "GoToRest", 1f, loop: true);
+		kamikaze = MakeMonster("Kamikaze", typeof(AIKamikaze), c, 30f, 25, 0, 2);
+		Damage blast = kamikaze.gameObject.AddComponent<Damage>();
+		blast.minDamage = blast.maxDamage = 20;
+		blast.criticalHitChance = 0;
+		kamikaze.GetComponent<AIKamikaze>().explosion.effect = MakeExplosion("KamikazeExplosion", 10f).gameObject;
+		kamikaze.GetComponent<AIKamikaze>().explosion.parent = kamikaze.transform;
+
+		c = Walker("Rusher");
+		c.AddState("Rush", "GoToRush", 1f, loop: true, rootSpeed: 3f).Event(0.2f, "OnRush");
+		rusher = MakeMonster("Rusher", typeof(AIRusher), c, 50f, 30, 15, 2);
+
+		c = Walker("Doctor");
+		c.AddState("Heal", "GoToRangeAction", 1f).Event(1f, "OnHealCompleted");
+		doctor = MakeMonster("Doctor", typeof(AIDoctor), c, 40f, 30, 5, 2);
+		var heal = doctor.GetComponent<Doctor.Heal>();
+		heal.healRange = doctor.gameObject.AddComponent<SphereCollider>();
+		heal.healRange.radius = 50f;
+		heal.healRange.isTrigger = true;
+		GameObject healEffect = Prefab("HealEffect", typeof(Renderer), typeof(AnimatedTexture));
+		healEffect.GetComponent<Renderer>().material = new Material(new Shader { name = "Effect" });
+		healEffect.GetComponent<AnimatedTexture>().loop = false;
+		heal.healEffect = heal.monsterHealEffect = healEffect.GetComponent<AnimatedTexture>();
+
+		transit = MakeMonster("Transit", typeof(AITransit), Walker("Transit"), 30f, 10, 0, 2);
+
+		c = Walker("Spawner");
+		c.states.Find(s => s.name == "Dead").events.Insert(0, new System.Collections.Generic.KeyValuePair<float, string>(0.1f, "OnSpawn"));
+		spawner = MakeMonster("Spawner", typeof(AISpawner), c, 40f, 30, 10, 3);
+		spawner.GetComponent<Spawner.Spawn>().group = Group(zombie, 2);
+
+		c = Walker("General");
+		c.AddState("Spawn", "GoToSpawn", 1f).Event(0.3f, "OnSpawn");
+		general = MakeMonster("General", typeof(AIGeneral), c, 60f, 40, 10, 3);
+		general.GetComponent<Spawner.Spawn>().group = Group(zombie, 1);
+
+		c = Walker("MeleeAction");
+		c.AddState("Action", "GoToAction", 1f).Event(0.3f, "OnActionEvent").Event(1f, "OnActionCompleted");
+		meleeAction = MakeMonster("StoneThrower", typeof(AIMeleeAction), c, 50f, 30, 10, 3);
+		var action = meleeAction.GetComponent<MeleeAction.Action>();
+		action.stoneTrans = Child(meleeAction.gameObject, "Stone", new Vector3(1, 0, 0)).transform;
+		action.stoneGroup = Group(zombie, 1);
+
+		c = new RuntimeAnimatorController { name = "Napoleon" };
+		c.AddState("Idle", "GoToIdle", 1f, loop: true);
+		c.AddState("Spawn", "GoToSpawn", 1f).Event(0.3f, "OnSpawn").Event(1f, "OnSpawnCompleted");
+		c.AddState("Dead", "GoToDead", 1f, final: true).Event(1f, "Dead");
+		c.AddState("DeadExplosion", "GoToDeadExplosion", 1f, final: true).Event(1f, "Dead");
+		napoleon = MakeMonster("Napoleon", typeof(AINapoleon), c, 300f, 200, 0, 3);
+		napoleon.GetComponent<Napoleon.Idle>().idleTimeMin = 3;
+		napoleon.GetComponent<Napoleon.Idle>().idleTimeMax = 6;
+		napoleon.GetComponent<Napoleon.Spawn>().groups = new[] { Group(zombie, 1), Group(brute, 1) };
+		AwakeBoss awake = Add<AwakeBoss>(Prefab("AwakeBoss", typeof(Animator)));
+		awake.GetComponent<Animator>().runtimeAnimatorController = Effect(1f, "OnBossAwake", "OnEffectCompleted");
+		napoleon.GetComponent<AINapoleon>().awakeEffect = awake;
+
+		chickenController = Walker("Chicken", 1f);
+		chickenController.AddState("Pose", "GoToPose", 1f).Event(1f, "OnPoseCompleted");
 	}
 
 	/// <summary>A monster of the given kind (its AI) with a body, a capsule, a coin to drop and a healthbar.</summary>
-	public Monster MakeMonster(string name, System.Type ai, RuntimeAnimatorController controller, float health, int moneyDrop, int damage)
+	Monster MakeMonster(string name, System.Type ai, RuntimeAnimatorController controller, float health, int moneyDrop, int damage, int levelUnlocked = 1)
 	{
-		GameObject go = Prefab(name, ai);
+		GameObject go = Prefab(name, ai, typeof(AchievementReporter));
 		go.GetComponent<Animator>().runtimeAnimatorController = controller;
+		go.GetComponent<AchievementReporter>().onDead = new[] { killer };
 		var capsule = go.GetComponent<CapsuleCollider>();
 		capsule.center = new Vector3(0, 1, 0);
 		capsule.radius = 0.5f;
 		capsule.height = 2f;
-		Child(go, "Body", new Vector3(0, 1, 0), typeof(MeshFilter), typeof(Renderer)).GetComponent<MeshFilter>().mesh = Mesh(new Vector3(1, 2, 1));
+		GameObject body = Child(go, "Body", new Vector3(0, 1, 0), typeof(MeshFilter), typeof(Renderer));
+		body.GetComponent<MeshFilter>().mesh = Mesh(new Vector3(1, 2, 1));
+		body.GetComponent<Renderer>().material = new Material(new Shader { name = "Custom/UnlitRimLight" });
+		DisableStates(go);
 		var monster = go.GetComponent<Monster>();
+		monster.levelUnlocked = levelUnlocked;
 		monster.moneyDrop = moneyDrop;
 		monster.damage = damage;
 		monster.moneyMesh = coin.gameObject;
@@ -165,8 +303,67 @@ public class LevelAssets
 		return monster;
 	}
 
+	static Explosion MakeExplosion(string name, float radius)
+	{
+		Explosion e = Add<Explosion>(Prefab(name, typeof(ExplosionEventRaiser), typeof(Animator), typeof(Damage)));
+		Damage blast = e.GetComponent<Damage>();
+		blast.type = Health.DamageFrom.Explosive;
+		blast.minDamage = 40;
+		blast.maxDamage = 60;
+		blast.criticalHitChance = 0;
+		e.GetComponent<SphereCollider>().radius = radius;
+		e.GetComponent<SphereCollider>().isTrigger = true;
+		e.GetComponent<ExplosionEventRaiser>().flashColor = new Color(1, 1, 1, 0.5f);
+		e.GetComponent<Animator>().runtimeAnimatorController = Effect(0.5f, "OnEffectCompleted");
+		return e;
+	}
+
+	/// <summary>A ground effect that puts an actor effect on the monsters in its range when it starts.</summary>
+	static Effect Ground(string name, GameObject actorEffect, params System.Type[] components)
+	{
+		GameObject go = Prefab(name, components);
+		var dps = go.AddComponent<DPSEnviro>();
+		dps.range = Add<SphereCollider>(go);
+		dps.range.radius = 4;
+		dps.actorEffect = actorEffect.GetComponent<Effect>();
+		dps.applyOnStart = true;
+		go.AddComponent<Animator>().runtimeAnimatorController = Effect(3f, "OnEffectCompleted");
+		return Add<Effect>(go);
+	}
+
+	/// <summary>Burning: damage over time and the burning material on the monster's body.</summary>
+	static GameObject MakeBurning()
+	{
+		GameObject go = Prefab("Burning", typeof(Flames), typeof(DPSActor), typeof(MaterialChange), typeof(Animator));
+		go.GetComponent<DPSActor>().damagePerSecond = 60;
+		go.GetComponent<MaterialChange>().changeMaterial = new Material(new Shader { name = "Burning" });
+		go.GetComponent<Animator>().runtimeAnimatorController = Effect(3f, "OnEffectCompleted");
+		return go;
+	}
+
+	/// <summary>Frozen: stops the monster's animator for a while and puts out its flames.</summary>
+	static GameObject MakeFrozen()
+	{
+		GameObject go = Prefab("Frozen", typeof(Effect), typeof(Frozen), typeof(IncompatibleEffects), typeof(Duration));
+		go.GetComponent<Frozen>().durationReference = go.GetComponent<Duration>();
+		go.GetComponent<Duration>().basicDuration = 2;
+		go.GetComponent<IncompatibleEffects>().typeNames = new[] { "Flames" };
+		return go;
+	}
+
+	/// <summary>An explosive that leaves a ground effect where it lands.</summary>
+	Item MakeGroundExplosive(string name, int levelUnlocked, Effect groundEffect)
+	{
+		Item item = MakeExplosive(name, typeof(ExplosiveEnviro), 1);
+		item.GetComponent<ItemProgress>().levelUnlocked = levelUnlocked;
+		item.GetComponent<ExplosiveEnviro>().groundEffect = groundEffect;
+		item.GetComponent<Damage>().minDamage = 10;
+		item.GetComponent<Damage>().maxDamage = 20;
+		return item;
+	}
+
 	/// <summary>An explosive item that flies in an arc and detonates into the explosion.</summary>
-	public Item MakeExplosive(string name, System.Type type, int ammo)
+	Item MakeExplosive(string name, System.Type type, int ammo)
 	{
 		GameObject go = Prefab(name, type, typeof(MoveParabolic), typeof(Damage));
 		go.GetComponent<ItemUI>().icon = Sprite(name + "Icon");
@@ -241,6 +438,7 @@ public class LevelAssets
 			fist.isTrigger = true;
 			go.GetComponent<Tower.Punch>().colliders = new[] { fist };
 		}
+		DisableStates(go);
 		return go.GetComponent<Item>();
 	}
 

@@ -1,5 +1,6 @@
-// Host-side scene of one level, built in code the way the Unity scene holds it:
-// camera, canvas with the HUD, player with weapons and a skin, a path, spawners, waves, zones and managers.
+// Host-side level scene, built in code the way the Unity scene holds it: camera, canvas with the HUD and menus,
+// player with weapons and a skin, two paths with spawners, zones and managers; and each level's LevelData prefab,
+// which ResourceManager instantiates into it (how one scene plays several levels).
 using System;
 using UnityEngine;
 using UnityEngine.Audio;
@@ -25,20 +26,70 @@ public static class LevelScene
 		Host.RegisterResource("Items/Potions", assets.potions);
 		Host.RegisterResource("Skins", assets.skins);
 
-		GameObject levelData = Prefab("LevelData", typeof(LevelData));
-		levelData.GetComponent<LevelData>().moneyBonus = 100;
-		Host.RegisterResource(ResourcePath.LevelDataPrefabName(1, 1), levelData);
-
-		GameObject intro = Prefab("LevelIntro", typeof(LevelIntro));
-		GameObject screen = Prefab("IntroScreen");
-		screen.AddComponent<RectTransform>();
-		Menu introMenu = screen.AddComponent<Menu>();
-		introMenu.closeBtn = Child(screen, "Close", Vector3.zero, typeof(RectTransform), typeof(Button)).GetComponent<Button>();
-		intro.GetComponent<LevelIntro>().screens = new[] { introMenu };
-		Host.RegisterResource(ResourcePath.LevelIntroPrefabName(1, 1), intro);
+		for (int level = 1; level <= 3; level++) {
+			Host.RegisterResource(ResourcePath.LevelDataPrefabName(1, level), LevelData(level));
+			GameObject intro = Prefab("LevelIntro", typeof(LevelIntro));
+			GameObject screen = Prefab("IntroScreen");
+			screen.AddComponent<RectTransform>();
+			Menu introMenu = screen.AddComponent<Menu>();
+			introMenu.closeBtn = Child(screen, "Close", Vector3.zero, typeof(RectTransform), typeof(Button)).GetComponent<Button>();
+			intro.GetComponent<LevelIntro>().screens = new[] { introMenu };
+			Host.RegisterResource(ResourcePath.LevelIntroPrefabName(1, level), intro);
+		}
 
 		Host.RegisterScene(Name, Scene);
 		return assets;
+	}
+
+	/// <summary>A level's own content, instantiated into the level scene by ResourceManager: its waves, money bonus,
+	/// tutorials, weather and the monsters that are not spawned in waves.</summary>
+	static GameObject LevelData(int level)
+	{
+		LevelAssets a = assets;
+		GameObject data = Prefab("LevelData", typeof(LevelData), typeof(GroupContainer));
+		data.GetComponent<LevelData>().moneyBonus = 50 + 50 * level;
+		GroupContainer waves = data.GetComponent<GroupContainer>();
+		// Groups are handed to the two spawners in turn: a wave is two groups.
+		if (level == 1) {
+			waves.groups = new[] { Group(0, a.zombie, 2), Group(0, a.zombie, 1, a.brute, 1), Group(1, a.brute, 2) };
+			Tutorial<ShootingTutorial>(data);
+			Tutorial<ExplosiveTutorial>(data).replay = true;
+		} else if (level == 2) {
+			waves.groups = new[] {
+				Group(0, a.zombie, 2, a.shooter, 1), Group(0, a.kamikaze, 1, a.transit, 1),
+				Group(1, a.rusher, 1, a.zombie, 2), Group(1, a.doctor, 1, a.zombie, 1),
+			};
+			Tutorial<WeaponSwitchTutorial>(data).gameObject.AddComponent<ItemSelectedEventListener>();
+			Tutorial<TowerCreateTutorial>(data);
+			Enviro.Fog fog = Child(data, "Fog", Vector3.zero, typeof(Enviro.Fog)).GetComponent<Enviro.Fog>();
+			fog.color = new Color(0.7f, 0.7f, 0.75f);
+			fog.start = 10;
+			fog.end = 60;
+			GameObject yard = Child(data, "ChickenPath", Vector3.zero, typeof(Path));
+			yard.GetComponent<Path>().points = new[] { new Vector3(-6, 0, 1), new Vector3(-9, 0, 2), new Vector3(-8, 0, -2), new Vector3(-6, 0, 1) };
+			GameObject chicken = Child(data, "Chicken", new Vector3(-6, 0, 1), typeof(AIPoser), typeof(Rigidbody));
+			chicken.GetComponent<Animator>().runtimeAnimatorController = a.chickenController;
+			chicken.GetComponent<CapsuleCollider>().center = new Vector3(0, 1, 0);
+			chicken.GetComponent<PathWalker>().path = yard.GetComponent<Path>();
+			chicken.GetComponent<PathWalker>().loop = true;
+			DisableStates(chicken);
+		} else {
+			waves.groups = new[] {
+				Group(0, a.spawner, 1, a.zombie, 1), Group(0, a.general, 1),
+				Group(1, a.meleeAction, 1, a.brute, 1), Group(1, a.napoleon, 1),
+			};
+			Child(data, "Rain", Vector3.zero, typeof(Enviro.Rain));
+			Child(data, "NapoleonStatue", new Vector3(3, 0, 24)).tag = "NapoleonStatue";
+		}
+		return data;
+	}
+
+	static T Tutorial<T>(GameObject levelData) where T : TutorialBase
+	{
+		T tutorial = Child(levelData, typeof(T).Name, Vector3.zero, typeof(T)).GetComponent<T>();
+		tutorial.tutorialPrefab = assets.tutorialArrow;
+		tutorial.secondsBeforeReplay = 10;
+		return tutorial;
 	}
 
 	static MonsterGroup Group(int wave, Monster first, int firstCount, Monster second = null, int secondCount = 0)
@@ -100,6 +151,8 @@ public static class LevelScene
 		new GameObject("Localization", typeof(LocalizationManager)).GetComponent<LocalizationManager>().languageData = a.languages;
 		new GameObject("ResourceManager", typeof(ResourceManager));
 		new GameObject("LevelIntroManager", typeof(LevelIntroManager));
+		var sceneManager = new GameObject("SceneManager", typeof(global::SceneManager)).GetComponent<global::SceneManager>();
+		sceneManager.loadingMessage = Str("Strings/Loading");
 
 		// Canvas and HUD.
 		GameObject canvas = new GameObject("Canvas", typeof(Canvas), typeof(TextFadeUpEventListener));
@@ -125,6 +178,8 @@ public static class LevelScene
 		messages.GetComponent<OnStartMessages>().messages = new[] { new OnStartMessages.StartupMessage { localizedText = Str("Strings/Start/Defend"), duration = 2 } };
 		messages.GetComponent<WaveClearedEventListener>().localizedText = new[] { Str("Strings/WaveCleared/Good"), Str("Strings/WaveCleared/Great") };
 		messages.GetComponent<MonsterKillEventListener>().localizedText = new[] { Str("Strings/MultiKill/Double"), Str("Strings/MultiKill/Triple"), Str("Strings/MultiKill/Massacre") };
+		messages.GetComponent<OnStartMessages>().size = messages.GetComponent<WaveClearedEventListener>().size = messages.GetComponent<MonsterKillEventListener>().size = 36;
+		messages.GetComponent<OnStartMessages>().color = messages.GetComponent<WaveClearedEventListener>().color = messages.GetComponent<MonsterKillEventListener>().color = Color.white;
 
 		// Menus.
 		GameObject menus = UI(canvas, "Menus", Vector2.zero, Vector2.zero, typeof(MenuManager), typeof(LevelCompletedEventListener));
@@ -138,10 +193,27 @@ public static class LevelScene
 		completed.loser = UI(completed.gameObject, "Loser", Vector2.zero, Vector2.zero, typeof(Image)).GetComponent<Image>();
 		completed.winnerText = Label(completed.gameObject, "WinnerText", Vector2.zero);
 		completed.loserText = Label(completed.gameObject, "LoserText", Vector2.zero);
+		completed.closeBtn = UI(completed.gameObject, "ToMap", Vector2.zero, new Vector2(80, 40), typeof(Button)).GetComponent<Button>();
+		completed.closeBtn.onClick.AddListener(completed.ProceedToMenu);
+		completed.defaultEvents.AddListener(() => sceneManager.LoadScene(MapScene.Name));
 		PotionScreen potionScreen = MenuUI<PotionScreen>(menus, "PotionScreen");
 		potionScreen.textCountdown = Label(potionScreen.gameObject, "Countdown", Vector2.zero);
 		potionScreen.potionItems = a.potions;
 		Menu potionShop = MenuUI<Menu>(menus, "PotionShop");
+		ShopIAP iap = potionShop.gameObject.AddComponent<ShopIAP>();
+		iap.products = a.products;
+		iap.potionItems = a.potions;
+		iap.statusMenu = MenuUI<Menu>(menus, "IAPStatus");
+		iap.iapSucceeded = MenuUI<Menu>(menus, "IAPSucceeded");
+		iap.iapFailed = MenuUI<Menu>(menus, "IAPFailed");
+		IAPItem offer = UI(potionShop.gameObject, "PotionOffer", Vector2.zero, new Vector2(100, 40), typeof(IAPItem)).GetComponent<IAPItem>();
+		offer.iapShop = iap;
+		offer.type = IAPItem.IAPType.Potion;
+		offer.text = Label(offer.gameObject, "Price");
+		Label(offer.text.gameObject, "BuyText");
+		offer.amount = Label(offer.gameObject, "Amount");
+		offer.buyButton = UI(offer.gameObject, "BuyPotions", Vector2.zero, new Vector2(60, 30), typeof(Button)).GetComponent<Button>();
+		Label(offer.buyButton.gameObject, "FetchingPrice");
 		ItemInfoMenu itemInfo = MenuUI<ItemInfoMenu>(menus, "ItemInfo");
 		itemInfo.image = UI(itemInfo.gameObject, "Image", Vector2.zero, new Vector2(64, 64), typeof(Image)).GetComponent<Image>();
 		itemInfo.itemName = Label(itemInfo.gameObject, "Name", Vector2.zero);
@@ -152,11 +224,15 @@ public static class LevelScene
 		menus.AddComponent<ShowItemInfoListener>().menu = itemInfo;
 		MenuManager menuManager = menus.GetComponent<MenuManager>();
 		itemInfo.closeBtn.onClick.AddListener(() => menuManager.ShowMenu(hud));
-		foreach (ItemBar bar in new[] { Bar(canvas, "Weapons", a.weapons, 400), Bar(canvas, "Explosives", a.explosives, 560), Bar(canvas, "Potions", a.potions, 680) }) {
+		foreach (ItemBar bar in new[] { Bar(canvas, "Weapons", a.weapons, 400), Bar(canvas, "Explosives", a.explosives, 560), Bar(canvas, "Potions", a.potions, 880) }) {
 			bar.itemInfoMenu = itemInfo;
 			bar.clickOnLockedItem.AddListener(() => menuManager.ShowMenu(itemInfo));
 		}
 		menuManager.currentMenu = hud;
+		foreach (Menu m in new[] { potionShop, iap.statusMenu, iap.iapSucceeded, iap.iapFailed }) {
+			m.closeBtn = UI(m.gameObject, "Close", Vector2.zero, new Vector2(40, 40), typeof(Button)).GetComponent<Button>();
+			m.closeBtn.onClick.AddListener(m == potionShop ? () => menuManager.ShowMenu(completed) : (UnityEngine.Events.UnityAction)m.Hide);
+		}
 		menus.GetComponent<LevelCompletedEventListener>().menu = completed;
 		menus.GetComponent<LevelCompletedEventListener>().potionMenu = potionScreen;
 		potionScreen.goToLevelMenu.AddListener(() => menuManager.ShowMenu(completed));
@@ -203,13 +279,6 @@ public static class LevelScene
 		gifts.minTimeSurvivalMode = 5;
 		gifts.maxTimeSurvivalMode = 10;
 
-		// Groups are handed to the spawners in turn: wave 1 is the first two, wave 2 the third.
-		GameObject container = new GameObject("Waves", typeof(GroupContainer));
-		container.GetComponent<GroupContainer>().groups = new[] {
-			Group(0, a.zombie, 2),
-			Group(0, a.zombie, 1, a.brute, 1),
-			Group(1, a.brute, 2),
-		};
 		new GameObject("SpawningManager", typeof(SpawningManager)).GetComponent<SpawningManager>().spawners = new[] { left, right };
 
 		GameObject level = new GameObject("Level", typeof(VictoryManager), typeof(LevelReachedEventListener));

@@ -132,36 +132,20 @@ public class CombatTests : GameTest
 		Assert.Equal(player.maxHealth, player.health);
 	}
 
-	/// <summary>A ground effect that puts an actor effect on the monsters in its range when it starts.</summary>
-	static Effect Ground(string name, GameObject actorEffect, params System.Type[] components)
+	static void Throw(Item explosive, Vector3 at)
 	{
-		GameObject go = Build.Prefab(name, components);
-		var dps = go.AddComponent<DPSEnviro>();
-		dps.range = Build.Add<SphereCollider>(go);
-		dps.range.radius = 4;
-		dps.actorEffect = actorEffect.GetComponent<Effect>();
-		dps.applyOnStart = true;
-		go.AddComponent<Animator>().runtimeAnimatorController = Build.Effect(3f, "OnEffectCompleted");
-		return Build.Add<Effect>(go);
+		Object.Instantiate(explosive, at, Quaternion.identity).GetComponent<Explosive>().target = at;
 	}
 
 	[Fact]
-	public void GroundEffectsBurnFreezeAndSparkMonstersAndIceRemovesFlamesButRainStopsThem()
+	public void GroundEffectsBurnFreezeAndSparkMonstersAndIceRemovesFlames()
 	{
 		LoadArena();
 		Monster monster = Stand(assets.zombie, new Vector3(-5, 0, 20), 1000);
 		Renderer body = monster.GetComponentInChildren<Renderer>();
-		body.material = new Material(new Shader { name = "Custom/UnlitRimLight" });
 		Host.Step();
 
-		GameObject burning = Build.Prefab("Burning", typeof(Flames), typeof(DPSActor), typeof(MaterialChange));
-		burning.GetComponent<DPSActor>().damagePerSecond = 60;
-		burning.GetComponent<MaterialChange>().changeMaterial = new Material(new Shader { name = "Burning" });
-		Item firebomb = assets.MakeExplosive("Firebomb", typeof(ExplosiveEnviro), 1);
-		firebomb.GetComponent<ExplosiveEnviro>().groundEffect = Ground("Flames", burning, typeof(FlamesEnviro));
-		firebomb.GetComponent<Damage>().minDamage = firebomb.GetComponent<Damage>().maxDamage = 0;
-
-		Object.Instantiate(firebomb, new Vector3(-5, 0, 20), Quaternion.identity).GetComponent<Explosive>().target = new Vector3(-5, 0, 20);
+		Throw(assets.firebomb, monster.transform.position);
 		Until(() => monster.GetComponentInChildren<Flames>() != null, 2);
 		Host.Step();
 		Assert.Equal("Burning", body.material.shader.name);
@@ -169,32 +153,31 @@ public class CombatTests : GameTest
 		Host.Run(1);
 		Assert.InRange(health - monster.GetComponent<Health>().health, 58, 62);
 
-		GameObject frozen = Build.Prefab("Frozen", typeof(Effect), typeof(Frozen), typeof(IncompatibleEffects), typeof(Duration));
-		frozen.GetComponent<Frozen>().durationReference = frozen.GetComponent<Duration>();
-		frozen.GetComponent<Duration>().basicDuration = 2;
-		frozen.GetComponent<IncompatibleEffects>().typeNames = new[] { "Flames" };
-		Effect ice = Ground("Ice", frozen, typeof(Ice), typeof(Duration));
-		ice.GetComponent<Ice>().durationReference = ice.GetComponent<Duration>();
-		Object.Instantiate(ice, new Vector3(-5, 0, 20), Quaternion.identity);
-		Host.Step();
+		Throw(assets.icebomb, monster.transform.position);
+		Until(() => monster.GetComponentInChildren<Frozen>() != null, 2);
 		Host.Step();
 		Assert.Null(monster.GetComponentInChildren<Flames>());
 		Assert.Equal("Custom/UnlitRimLight", body.material.shader.name);
 		Assert.False(monster.GetComponent<Animator>().enabled);
 		Until(() => monster.GetComponent<Animator>().enabled, 3);
 
-		GameObject sparks = Object.Instantiate(Build.Prefab("Sparks", typeof(ElSparks)));
-		sparks.GetComponent<ElSparks>().damage = assets.grenade.GetComponent<Damage>();
-		sparks.transform.SetParent(monster.transform);
-		health = monster.GetComponent<Health>().health;
-		Host.Run(1);
-		Assert.InRange(health - monster.GetComponent<Health>().health, 30, 70);
-		Object.Destroy(sparks);
-
-		new GameObject("Rain", typeof(Enviro.Rain));
+		Throw(assets.sparkbomb, monster.transform.position);
+		Until(() => monster.GetComponentInChildren<ElSparks>() != null, 2);
 		Host.Step();
-		Object.Instantiate(firebomb, new Vector3(-5, 0, 20), Quaternion.identity).GetComponent<Explosive>().target = new Vector3(-5, 0, 20);
+		health = monster.GetComponent<Health>().health;
+		Host.Run(0.5f);
+		Assert.InRange(health - monster.GetComponent<Health>().health, 15, 35);
+	}
+
+	[Fact]
+	public void TheThirdLevelsRainStopsFlames()
+	{
+		LoadArena(level: 3);
+		Monster monster = Stand(assets.zombie, new Vector3(-5, 0, 20), 1000);
+		Host.Step();
+		Throw(assets.firebomb, monster.transform.position);
 		Host.Run(2);
+		Assert.True(monster.GetComponent<Health>().health < 1000);
 		Assert.Null(Find<FlamesEnviro>());
 		Assert.Null(monster.GetComponentInChildren<Flames>());
 	}
@@ -235,11 +218,9 @@ public class CombatTests : GameTest
 		Progress.data.levelReached = 2;
 		LoadArena();
 		var healths = new List<Health>();
-		for (int i = 1; i < assets.towers.items.Length; i++) {
-			Vector3 at = new Vector3(-20 + 20 * i, 0, 60);
-			Object.Instantiate(assets.towers.items[i], at, Quaternion.identity);
-			healths.Add(Stand(assets.zombie, at + new Vector3(0, 0, 2), 1000).GetComponent<Health>());
-		}
+		for (int i = 1; i < assets.towers.items.Length; i++) Object.Instantiate(assets.towers.items[i], new Vector3(-20 + 20 * i, 0, 60), Quaternion.identity);
+		Host.Run(1);
+		for (int i = 1; i < assets.towers.items.Length; i++) healths.Add(Stand(assets.zombie, new Vector3(-20 + 20 * i, 0, 62), 1000).GetComponent<Health>());
 		Until(() => healths.All(h => h.health < 1000), 5);
 		Assert.NotNull(Find<LineRenderer>());
 	}

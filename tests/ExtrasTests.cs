@@ -10,45 +10,29 @@ using Xunit;
 /// <summary>Jobs 16, 19, 20 and 22: survival mode, tutorials, HUD and effects, the animation viewer.</summary>
 public class ExtrasTests : GameTest
 {
-	GameStructure Structure()
+	/// <summary>Presses the map's survival mode button.</summary>
+	void StartSurvivalMode(int levelReached)
 	{
-		var path = new PathData { length = 35, rangeZoneStart = 0.4f, rangeZoneEnd = 0.8f };
-		var structure = ScriptableObject.CreateInstance<GameStructure>();
-		structure.episodes = new[] { new EpisodeStructure {
-			monsters = new[] { assets.zombie, assets.brute },
-			scenes = new[] { new SceneStructure { sceneName = LevelScene.Name, levelStart = 1, pathInScene = new ScenePathData { pathData = new[] { path, path } } } },
-		} };
-		return structure;
-	}
-
-	SurvivalModeStarter Starter(int levelReached)
-	{
-		assets = LevelScene.Register();
-		assets.brute.levelUnlocked = 3;
-		Progress.data.levelReached = levelReached;
-		var starter = new GameObject("Survival", typeof(SurvivalModeStarter)).GetComponent<SurvivalModeStarter>();
-		starter.gameData = Structure();
-		starter.sceneManager = new GameObject("SceneManager", typeof(global::SceneManager)).GetComponent<global::SceneManager>();
-		starter.unlockedOnLevelReached = 2;
-		starter.lockedNotification = Build.UI(null, "Locked", Vector2.zero, Vector2.zero).AddComponent<Menu>();
-		Host.Step();
-		return starter;
+		LoadMap(levelReached);
+		Find<Button>(b => b.name == "SurvivalButton").onClick.Invoke();
 	}
 
 	[Fact]
 	public void SurvivalModeIsLockedUntilItsLevelIsReached()
 	{
-		Starter(1).StartSurvivalMode();
+		StartSurvivalMode(1);
 		Host.Step();
-		Assert.NotNull(Find<Menu>(m => m.name == "Locked"));
-		Assert.Null(Host.loadedScene);
+		Menu locked = Find<Menu>(m => m.name == "SurvivalLocked");
+		Assert.Equal(MapScene.Name, Host.loadedScene);
 		Assert.False(SurvivalMode.isSurvivalMode);
+		locked.closeBtn.onClick.Invoke();
+		Assert.False(locked.gameObject.activeSelf);
 	}
 
 	[Fact]
 	public void SurvivalModePlaysEndlessWavesOfUnlockedMonstersThatGrowUntilTheSceneIsLeft()
 	{
-		Starter(2).StartSurvivalMode();
+		StartSurvivalMode(2);
 		Host.Step();
 		Assert.Equal(LevelScene.Name, Host.loadedScene);
 		Assert.True(SurvivalMode.isSurvivalMode);
@@ -56,9 +40,12 @@ public class ExtrasTests : GameTest
 		Assert.False(PauseGame.IsPaused());
 
 		var killed = new Dictionary<int, HashSet<Monster>> { { 1, new HashSet<Monster>() }, { 2, new HashSet<Monster>() } };
+		// The wave is killed once it has all spawned and started (a kamikaze's explosion kills those around it).
 		Until(() => {
 			int wave = Find<SpawningManager>().currentWave;
-			foreach (Monster m in Object.FindObjectsOfType<Monster>().Where(m => m.GetComponent<Health>().IsAlive() && m.GetComponent<StateMachine>().currentState != null)) {
+			Monster[] living = Object.FindObjectsOfType<Monster>().Where(m => m.GetComponent<Health>().IsAlive()).ToArray();
+			if (MonsterSpawner.SpawnInProgress() || living.Any(m => m.GetComponent<StateMachine>().currentState == null)) return false;
+			foreach (Monster m in living) {
 				if (killed.ContainsKey(wave)) killed[wave].Add(m);
 				m.GetComponent<Health>().Kill();
 			}
@@ -66,7 +53,7 @@ public class ExtrasTests : GameTest
 		}, 120);
 		Host.Step();
 		Assert.Equal("3", Find<Text>(t => t.name == "Counter").text);
-		Assert.All(killed.Values.SelectMany(k => k), m => Assert.StartsWith("Zombie", m.name));
+		Assert.All(killed.Values.SelectMany(k => k), m => Assert.True(m.levelUnlocked <= 2));
 		Assert.True(killed[2].Count > killed[1].Count);
 		Assert.Null(Find<Menus.LevelCompleted>());
 
@@ -80,7 +67,7 @@ public class ExtrasTests : GameTest
 	public void TheCalculatorSizesGroupsByDifficultyAndTheWeaponsUnlockedFromTheGivenMonsters()
 	{
 		LoadArena();
-		GameStructure structure = Structure();
+		GameStructure structure = assets.gameStructure;
 		PathData path = structure.episodes[0].scenes[0].pathInScene.pathData[0];
 		Monster[] zombies = { assets.zombie };
 		int Count(MonsterGroup g) { return g.monsters.Sum(t => t.count); }
@@ -95,29 +82,23 @@ public class ExtrasTests : GameTest
 		Assert.All(mixed.monsters, t => Assert.Contains(t.entity, new[] { assets.zombie, assets.brute }));
 	}
 
-	T Tutorial<T>(bool replay = false) where T : TutorialBase
+	/// <summary>Tutorial arrows over a scene object (monster or milestone), or over the UI when overScene is false.</summary>
+	static UIOverSceneObject[] Arrows(bool overScene)
 	{
-		T tutorial = new GameObject(typeof(T).Name, typeof(T)).GetComponent<T>();
-		tutorial.tutorialPrefab = Build.PrefabUI("Arrow", new Vector2(40, 40), typeof(UIOverSceneObject)).GetComponent<RectTransform>();
-		tutorial.replay = replay;
-		tutorial.secondsBeforeReplay = 2;
-		return tutorial;
+		return Object.FindObjectsOfType<UIOverSceneObject>().Where(u => u.name.StartsWith("Arrow") && (u.root != null) == overScene).ToArray();
 	}
-
-	static UIOverSceneObject[] Arrows() { return Object.FindObjectsOfType<UIOverSceneObject>().Where(u => u.name.StartsWith("Arrow")).ToArray(); }
 
 	[Fact]
 	public void TheShootingTutorialPointsAtTheFirstMonsterUntilItIsACorpse()
 	{
 		LoadLevel();
-		Tutorial<ShootingTutorial>();
-		Until(() => Arrows().Length == 1, 5);
-		Transform monster = Arrows()[0].root;
+		Until(() => Arrows(true).Length == 1, 5);
+		Transform monster = Arrows(true)[0].root;
 		Host.Step();
-		Assert.Equal(Camera.main.WorldToScreenPoint(monster.position), Arrows()[0].transform.position);
+		Assert.Equal(Camera.main.WorldToScreenPoint(monster.position), Arrows(true)[0].transform.position);
 
 		monster.GetComponent<Health>().Kill();
-		Until(() => Arrows().Length == 0, 3);
+		Until(() => Arrows(true).Length == 0, 3);
 		Assert.NotNull(monster.GetComponent<Corpse>());
 	}
 
@@ -125,39 +106,33 @@ public class ExtrasTests : GameTest
 	public void TheExplosiveTutorialReplaysWhileNoExplosiveIsUsed()
 	{
 		LoadLevel();
-		Tutorial<ExplosiveTutorial>(replay: true);
 		Host.Step();
-		Assert.Single(Arrows());
-		Host.Run(2.1f);
-		Assert.Equal(2, Arrows().Length);
+		Assert.Single(Arrows(false));
+		Host.Run(10.1f);
+		Assert.Equal(2, Arrows(false).Length);
 
 		assets.grenade.GetComponent<Ammo>().currentAmmo--;
-		Host.Run(4.1f);
-		Assert.Equal(2, Arrows().Length);
+		Host.Run(20.1f);
+		Assert.Equal(2, Arrows(false).Length);
 	}
 
 	[Fact]
 	public void TheWeaponSwitchAndTowerTutorialsCloseOnceTheirActionIsDone()
 	{
 		Progress.data.levelReached = 2;
-		LoadArena();
-		Tutorial<WeaponSwitchTutorial>().gameObject.AddComponent<ItemSelectedEventListener>();
-		Tutorial<TowerCreateTutorial>();
+		LoadArena(level: 2);
 		Host.Step();
-		Host.Step();
-		UIOverSceneObject[] arrows = Arrows();
-		Assert.Equal(2, arrows.Length);
-		Assert.Contains(arrows, a => a.transform.parent.name == "Slot1");
-		Assert.Contains(arrows, a => a.root == Find<TowerMilestone>().transform);
+		Assert.Equal("Slot1", Arrows(false).Single().transform.parent.name);
+		Assert.Equal(Find<TowerMilestone>().transform, Arrows(true).Single().root);
 
 		Find<ItemBar>(b => b.name == "Weapons").slots[0].onClick.Invoke();
 		Host.Step();
 		Host.Step();
-		Assert.Single(Arrows());
+		Assert.Empty(Arrows(false));
 		Find<TowerCreator>().slotParent.GetComponentsInChildren<Button>()[0].onClick.Invoke();
 		Host.Step();
 		Host.Step();
-		Assert.Empty(Arrows());
+		Assert.Empty(Arrows(true));
 	}
 
 	[Fact]
@@ -183,11 +158,13 @@ public class ExtrasTests : GameTest
 	public void StartAndMultiKillMessagesFadeUp()
 	{
 		LoadLevel();
-		Assert.NotNull(Find<Text>(t => t.text == "Defend the farm!"));
+		Text start = Find<Text>(t => t.text == "Defend the farm!");
+		Assert.True(start.fontSize > 0 && start.color.a > 0);
 		Until(() => Object.FindObjectsOfType<Monster>().Count(m => m.GetComponent<StateMachine>().currentState != null) >= 2, 5);
 		foreach (Monster m in Object.FindObjectsOfType<Monster>().Take(2)) m.GetComponent<Health>().Kill();
 		Host.Step();
-		Assert.NotNull(Find<Text>(t => t.text == "Double kill!"));
+		Text kill = Find<Text>(t => t.text == "Double kill!");
+		Assert.True(kill.fontSize > 0 && kill.color.a > 0);
 	}
 
 	[Fact]
@@ -211,72 +188,43 @@ public class ExtrasTests : GameTest
 	}
 
 	[Fact]
-	public void FogPulsingAndUIOverSceneObjectsFollowTheirSettings()
+	public void TheSecondLevelsFogSetsTheRenderSettings()
 	{
-		LoadArena();
-		Enviro.Fog fog = new GameObject("Fog").AddComponent<Enviro.Fog>();
-		fog.color = Color.red;
-		fog.start = 5;
-		fog.end = 40;
-		Pulsing pulsing = new GameObject("Pulse").AddComponent<Pulsing>();
-		pulsing.startAtTime0 = true;
-		pulsing.duration = 1;
-		GameObject box = new GameObject("Box", typeof(BoxCollider));
-		box.transform.position = new Vector3(0, 0, 20);
-		GameObject ui = Build.UI(null, "Over", Vector2.zero, Vector2.zero, typeof(Image), typeof(UIOverSceneObject), typeof(UIButtonOverObject));
-		ui.GetComponent<UIOverSceneObject>().root = ui.GetComponent<UIButtonOverObject>().root = box.transform;
-		ui.GetComponent<UIButtonOverObject>().image = ui.GetComponent<Image>();
-		Host.Step();
-
-		Assert.Equal(Color.red, RenderSettings.fogColor);
-		Assert.Equal(40, RenderSettings.fogEndDistance);
-		Assert.Equal(Camera.main.WorldToScreenPoint(box.transform.position), ui.transform.position);
-		Assert.True(ui.GetComponent<RectTransform>().sizeDelta.x > 10);
-		var scales = new List<float>();
-		for (int i = 0; i < 120; i++) {
-			Host.Step();
-			scales.Add(pulsing.transform.localScale.x);
-		}
-		Assert.InRange(scales.Min(), 1f, 1.02f);
-		Assert.InRange(scales.Max(), 1.18f, 1.2f);
+		LoadArena(level: 2);
+		Enviro.Fog fog = Find<Enviro.Fog>();
+		Assert.Equal(fog.color, RenderSettings.fogColor);
+		Assert.Equal(fog.start, RenderSettings.fogStartDistance);
+		Assert.Equal(fog.end, RenderSettings.fogEndDistance);
 	}
 
 	[Fact]
 	public void TheAnimationViewerShowsTheChosenMonstersClipsWithoutItsLogic()
 	{
-		assets = LevelScene.Register();
-		GameObject canvas = new GameObject("Canvas", typeof(Canvas));
-		GameObject panel = Host.Child(canvas, "MonsterPanel");
-		foreach (string list in new[] { "MonstersList", "AnimationList" }) {
-			Dropdown dropdown = Host.Child(panel, list, typeof(Dropdown)).GetComponent<Dropdown>();
-			dropdown.captionText = Host.Child(dropdown.gameObject, "Caption", typeof(Text)).GetComponent<Text>();
-		}
-		Host.Child(panel, "AnimLength", typeof(Text));
-		Host.Child(panel, "Frames", typeof(Text));
-		AnimationViewer viewer = new GameObject("Viewer").AddComponent<AnimationViewer>();
-		viewer.monsters = new[] { assets.zombie, assets.brute };
-		viewer.animationData.Add(new AnimationViewer.MonsterAnimations { monster = assets.zombie, clips = new[] { new AnimationClip { name = "Walk", length = 1.5f, frameRate = 24 } } });
-		viewer.animationData.Add(new AnimationViewer.MonsterAnimations { monster = assets.brute, clips = new[] { new AnimationClip { name = "Smash", length = 2f, frameRate = 30 }, new AnimationClip { name = "Roar", length = 3f } } });
+		StartGame();
+		Host.LoadScene(ViewerScene.Name);
 		Host.Step();
+		Transform panel = Find<Canvas>().transform.FindChild("MonsterPanel");
 
-		Assert.Equal("Length: 1.5 sec", panel.transform.FindChild("AnimLength").GetComponent<Text>().text);
-		Assert.Equal("FPS: 24", panel.transform.FindChild("Frames").GetComponent<Text>().text);
-		Dropdown monsters = panel.transform.FindChild("MonstersList").GetComponent<Dropdown>();
-		Dropdown clips = panel.transform.FindChild("AnimationList").GetComponent<Dropdown>();
-		monsters.value = 1;
+		Assert.Equal("Length: 1 sec", panel.FindChild("AnimLength").GetComponent<Text>().text);
+		Assert.Equal("FPS: 30", panel.FindChild("Frames").GetComponent<Text>().text);
+		Dropdown monsters = panel.FindChild("MonstersList").GetComponent<Dropdown>();
+		Dropdown clips = panel.FindChild("AnimationList").GetComponent<Dropdown>();
+		Assert.Contains("Napoleon", monsters.options);
+		monsters.value = monsters.options.IndexOf("Shooter");
+		AnimationViewer viewer = Find<AnimationViewer>();
 		viewer.SelectMonster();
 		Host.Step();
 		GameObject shown = Find<Animation>().gameObject;
-		Assert.StartsWith("Brute", shown.name);
+		Assert.StartsWith("Shooter", shown.name);
 		Assert.Empty(shown.GetComponents<MonoBehaviour>());
 		Assert.Null(shown.GetComponent<Animator>());
 		Assert.Single(Object.FindObjectsOfType<Animation>());
-		Assert.Equal(new[] { "Smash", "Roar" }, clips.options);
+		Assert.Equal(new[] { "Walk", "Dead", "DeadExplosion", "Attack", "Shoot" }, clips.options);
 
-		clips.value = 1;
+		clips.value = 4;
 		viewer.SelectAnimation();
-		Assert.Equal("Length: 3 sec", panel.transform.FindChild("AnimLength").GetComponent<Text>().text);
+		Assert.Equal("Length: 0.6 sec", panel.FindChild("AnimLength").GetComponent<Text>().text);
 		viewer.PlayAnimation();
-		Assert.Equal("Roar", shown.GetComponent<Animation>().playing);
+		Assert.Equal("Shoot", shown.GetComponent<Animation>().playing);
 	}
 }

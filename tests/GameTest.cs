@@ -37,12 +37,20 @@ public abstract class GameTest : IDisposable
 
 	protected static PlayerProgressInstance Progress { get { return PlayerProgressInstance.instance; } }
 
-	/// <summary>Loads the example's level 1 scene and closes its intro screen.</summary>
-	protected void LoadLevel()
+	/// <summary>Registers the start's scenes and loads the game's first scene, as the game starts.</summary>
+	protected void StartGame()
 	{
-		assets = LevelScene.Register();
+		assets = IntroScene.Register();
+		Host.LoadScene(IntroScene.Name);
+		Host.Step();
+	}
+
+	/// <summary>Loads the start's level scene with a level's data and closes its intro screen.</summary>
+	protected void LoadLevel(int level = 1)
+	{
+		StartGame();
 		Progress.currentEpisode = 1;
-		Progress.currentLevel = 1;
+		Progress.currentLevel = level;
 		Host.LoadScene(LevelScene.Name);
 		Host.Step();
 		Find<Menu>(m => m.name.StartsWith("IntroScreen")).closeBtn.onClick.Invoke();
@@ -51,17 +59,17 @@ public abstract class GameTest : IDisposable
 	/// <summary>Loads the level map with the given level reached.</summary>
 	protected void LoadMap(int levelReached = 1)
 	{
-		assets = LevelScene.Register();
-		MapScene.Register(assets);
+		StartGame();
 		Progress.data.levelReached = levelReached;
 		Host.LoadScene(MapScene.Name);
 		Host.Step();
 	}
 
-	/// <summary>Loads level 1 without its waves, victory check and gifts (unless kept): a field to place monsters on.</summary>
-	protected void LoadArena(bool keepGifts = false)
+	/// <summary>Loads a level without its waves, victory check and gifts (unless kept): a field to place monsters on.</summary>
+	protected void LoadArena(int level = 1, bool keepGifts = false)
 	{
-		assets = LevelScene.Register();
+		StartGame();
+		Progress.currentLevel = level;
 		Host.LoadScene(LevelScene.Name);
 		Find<GroupContainer>().groups = new MonsterGroup[0];
 		UnityEngine.Object.DestroyImmediate(Find<VictoryManager>());

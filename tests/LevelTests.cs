@@ -170,11 +170,17 @@ public class LevelTests : GameTest
 		Assert.Null(victory);
 		Assert.Equal(assets.rifle.GetComponent<ItemUI>().icon, Find<ItemPresent>().transform.FindChild("Icon").GetComponent<Image>().sprite);
 
-		Until(() => Find<ItemInfoMenu>() != null, 5);
-		Assert.Null(victory);
-		Assert.Equal("Rifle", Find<ItemInfoMenu>().itemName.text);
-		Find<ItemInfoMenu>().closeBtn.onClick.Invoke();
-		Until(() => victory != null, 2);
+		var presented = new List<string>();
+		Until(() => {
+			ItemInfoMenu info = Find<ItemInfoMenu>();
+			if (info != null) {
+				Assert.Null(victory);
+				presented.Add(info.itemName.text);
+				info.closeBtn.onClick.Invoke();
+			}
+			return victory != null;
+		}, 10);
+		Assert.Equal(new[] { "Rifle", "Firebomb", "Ice bomb" }, presented);
 		Assert.True(victory);
 		Host.Run(2);
 		Assert.Equal(20 * 3 + 40 * 3 + 100, Progress.data.money);
@@ -184,6 +190,10 @@ public class LevelTests : GameTest
 		Assert.Equal(2, Serializer.Load().levelReached);
 		Assert.Contains(Analytics.events, e => e.Key == "LevelVictory");
 		Assert.Equal("Winner", assets.mixer.snapshot.name);
+
+		Find<LevelCompleted>().closeBtn.onClick.Invoke();
+		Host.Step();
+		Assert.Equal(MapScene.Name, Host.loadedScene);
 	}
 
 	[Fact]
@@ -224,7 +234,11 @@ public class LevelTests : GameTest
 		player.ApplyDamage(player.health, Health.DamageFrom.Bullets);
 		Host.Step();
 		Find<PotionScreen>().Resurrect();
-		Assert.NotNull(Find<Menu>(m => m.name == "PotionShop"));
+		Menu shop = Find<Menu>(m => m.name == "PotionShop");
+		Assert.Equal("3", shop.GetComponentInChildren<IAPItem>().amount.text);
 		Assert.False(player.IsAlive());
+		shop.closeBtn.onClick.Invoke();
+		Assert.NotNull(Find<LevelCompleted>());
+		Assert.Null(Find<Menu>(m => m.name == "PotionShop"));
 	}
 }

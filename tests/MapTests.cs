@@ -45,20 +45,20 @@ public class MapTests : GameTest
 	[Fact]
 	public void ATappedMilestoneSpendsEnergyAndLoadsItsLevelAfterItsSound()
 	{
-		LoadMap();
+		LoadMap(levelReached: 2);
 		Energy energy = Find<Energy>();
 		Assert.Equal(6, energy.energy);
-		ButtonOver(Milestone(1)).onClick.Invoke();
+		ButtonOver(Milestone(2)).onClick.Invoke();
 
 		Assert.Equal(5, energy.energy);
 		Assert.Equal("StartLevel", assets.mixer.snapshot.name);
-		Assert.Single(Milestone(1).GetComponent<AudioSource>().played);
+		Assert.Single(Milestone(2).GetComponent<AudioSource>().played);
 		Host.Step();
 		Assert.Equal(MapScene.Name, Host.loadedScene);
 		Until(() => Host.loadedScene == LevelScene.Name, 1);
 		Assert.Equal(1, Progress.currentEpisode);
-		Assert.Equal(1, Progress.currentLevel);
-		Assert.NotNull(Find<LevelData>());
+		Assert.Equal(2, Progress.currentLevel);
+		Assert.Equal(150, Find<LevelData>().moneyBonus);
 	}
 
 	[Fact]
@@ -131,43 +131,40 @@ public class MapTests : GameTest
 		Host.Step();
 		Assert.True(info.refillOption.gameObject.activeSelf);
 		Assert.Equal("200", info.refillButton.transform.FindChild("MoneyText").GetComponent<Text>().text);
-		info.RefillNow();
+		info.refillButton.onClick.Invoke();
 		Assert.Equal(0, energy.energy);
 		Progress.data.money = 500;
-		info.RefillNow();
+		info.refillButton.onClick.Invoke();
 		Assert.Equal(6, energy.energy);
 		Assert.Equal(300, Progress.data.money);
 		Assert.Equal(6, Serializer.Load().energyData.currentEnergy);
 	}
 
-	static IntroManager Intro(int[] calls)
-	{
-		IntroManager intro = new GameObject("Intro").AddComponent<IntroManager>();
-		UnityEvent[] all = { intro.proceedToIntro, intro.proceedToMainMenu, intro.proceedToFirstLevel };
-		for (int i = 0; i < 3; i++) {
-			int index = i;
-			all[i].AddListener(() => calls[index]++);
-		}
-		Host.Step();
-		return intro;
-	}
-
 	[Fact]
-	public void AFirstStartGoesToTheIntroAndFirstLevelAndLaterStartsToTheMainMenu()
+	public void AFirstStartGoesToTheFirstLevelAndLaterStartsToTheMapKeepingOneStoreAndAchievements()
 	{
-		var calls = new int[3];
-		IntroManager intro = Intro(calls);
-		intro.ProceedToComics();
-		intro.ProceedToGame();
-		Assert.Equal(new[] { 1, 0, 1 }, calls);
+		StartGame();
+		Find<Button>(b => b.name == "Play").onClick.Invoke();
+		Host.Step();
+		Assert.Equal(LevelScene.Name, Host.loadedScene);
+		Assert.Equal(1, Progress.currentLevel);
+		Assert.NotNull(Find<LevelIntro>());
+		Find<global::SceneManager>().LoadScene(MapScene.Name);
+		Host.Step();
+		Host.Step();
+		ButtonOver(Milestone(1)).onClick.Invoke();
+		Until(() => Host.loadedScene == LevelScene.Name, 1);
+		Host.LoadScene(MapScene.Name);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<StoreBinder>());
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<AchievementManager>());
 
 		Progress.SaveToFile();
+		Host.Reset();
 		RestartGame();
-		calls = new int[3];
-		intro = Intro(calls);
-		intro.ProceedToComics();
-		intro.ProceedToGame();
-		Assert.Equal(new[] { 0, 2, 0 }, calls);
+		StartGame();
+		Find<Button>(b => b.name == "Intro").onClick.Invoke();
+		Host.Step();
+		Assert.Equal(MapScene.Name, Host.loadedScene);
 	}
 
 	[Fact]
@@ -187,7 +184,7 @@ public class MapTests : GameTest
 		Assert.True(assets.mixer.GetFloat("SfxVolume", out volume) && volume == -80);
 		Assert.False(Progress.data.settings.musicOn || Progress.data.settings.sfxOn);
 
-		settings.LanguageChange();
+		settings.transform.FindChild("Language").GetComponent<Button>().onClick.Invoke();
 		Assert.Equal("!הווחה לע ןגה", title.text);
 		settings.LanguageChange();
 		Assert.Equal(0, Progress.data.settings.languageIndex);
@@ -206,15 +203,16 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void MenusShowOneAtATimePauseTheGameAndEscapePressesTheirCloseButton()
+	public void MapMenusShowOneAtATimeWithoutPausingAndEscapePressesTheirCloseButton()
 	{
 		LoadMap();
 		MenuManager menus = Find<MenuManager>();
 		Settings settings = menus.GetComponentsInChildren<Settings>(true)[0];
 
-		menus.ShowMenu(settings);
+		Find<Button>(b => b.name == "SettingsButton").onClick.Invoke();
+		Assert.True(settings.gameObject.activeSelf);
 		Assert.False(Find<Menu>(m => m.name == "MapMenu") != null);
-		Assert.True(PauseGame.IsPaused());
+		Assert.False(PauseGame.IsPaused());
 
 		Input.ReleaseKey(KeyCode.Escape);
 		Host.Step();
@@ -251,14 +249,16 @@ public class MapTests : GameTest
 		Assert.Equal("A zombie walks to the farm and bites.", menu.text.text);
 		Assert.Equal("20", menu.reward.text);
 		Assert.Equal("ZombiePicture", menu.image.sprite.name);
-		Assert.True(PauseGame.IsPaused());
+		menu.closeBtn.onClick.Invoke();
+		Assert.NotNull(Find<Menu>(m => m.name == "MapMenu"));
 
-		Host.Step();
-		Find<Button>(b => b.name == "InfoButton").onClick.Invoke();
-		Assert.Equal("40", Find<InfoMenu>().reward.text);
-		Host.Step();
-		Assert.Null(Find<Button>(b => b.name == "InfoButton"));
-		Assert.True(Progress.data.monsterInfo.All(i => i.shown));
+		var rewards = new System.Collections.Generic.List<string>();
+		for (Host.Step(); Find<Button>(b => b.name == "InfoButton") != null; Host.Step()) {
+			Find<Button>(b => b.name == "InfoButton").onClick.Invoke();
+			rewards.Add(Find<InfoMenu>().reward.text);
+		}
+		Assert.Equal(new[] { "40", "30", "25", "30", "30", "10" }, rewards);
+		Assert.Equal(new[] { true, true, true, true, true, true, true, false, false, false, false }, Progress.data.monsterInfo.Select(i => i.shown));
 
 		Progress.SaveToFile();
 		RestartGame();

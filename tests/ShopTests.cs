@@ -97,9 +97,11 @@ public class ShopTests : GameTest
 
 		gold.buyButton.onClick.Invoke();
 		Assert.False(Find<Menu>(m => m.name == "IAPStatus") != null);
-		Assert.NotNull(Find<Menu>(m => m.name == "IAPFailed"));
+		Menu failed = Find<Menu>(m => m.name == "IAPFailed");
 		Assert.Equal(0, Progress.data.money);
 		Assert.False(Serializer.SaveExists());
+		failed.closeBtn.onClick.Invoke();
+		Assert.False(failed.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -118,12 +120,12 @@ public class ShopTests : GameTest
 		Find<MenuManager>().ShowMenu(home);
 		home.ScrollDown();
 		Assert.True(home.buttonBuy.gameObject.activeSelf);
-		home.BuySkin();
+		home.buttonBuy.onClick.Invoke();
 		Assert.False(assets.skins.skins[1].locked);
 		Assert.False(home.buttonBuy.gameObject.activeSelf);
 		Assert.True(home.buttonEquip.interactable);
 		Assert.Equal(new[] { false, false }, Serializer.Load().skinsLocked);
-		Assert.Equal(4, Serializer.Load().items[3].currentAmmo);
+		Assert.Equal(4, Serializer.Load().items[assets.weapons.items.Length + assets.explosives.items.Length].currentAmmo);
 	}
 
 	[Fact]
@@ -135,7 +137,7 @@ public class ShopTests : GameTest
 		shop.RestorePurchases();
 		Assert.Null(Find<Menu>(m => m.name == "IAPStatus"));
 		Host.platform = RuntimePlatform.IPhonePlayer;
-		shop.RestorePurchases();
+		Menu<Home>().buttonRestorePurchase.onClick.Invoke();
 		Assert.Null(Find<Menu>(m => m.name == "IAPStatus"));
 		Assert.Contains("RestorePurchases Succeeded!", Host.log);
 	}
@@ -151,7 +153,7 @@ public class ShopTests : GameTest
 		Assert.True(home.buttonEquip.interactable);
 		Assert.False(home.buttonBuy.gameObject.activeSelf);
 
-		home.ScrollDown();
+		home.buttonDown.onClick.Invoke();
 		Assert.Equal("CowboyPicture", home.skinPreview.sprite.name);
 		Assert.False(home.buttonDown.interactable);
 		Assert.False(home.buttonEquip.interactable);
@@ -160,7 +162,7 @@ public class ShopTests : GameTest
 		Assert.Equal("CowboyPicture", home.skinPreview.sprite.name);
 
 		assets.skins.skins[1].locked = false;
-		home.EquipSkin();
+		home.buttonEquip.onClick.Invoke();
 		Host.Step();
 		Assert.Equal(1, Progress.data.skinId);
 		Assert.Equal(1, Serializer.Load().skinId);
@@ -173,15 +175,10 @@ public class ShopTests : GameTest
 	[Fact]
 	public void KilledMonstersReportAchievementProgressUntilItCompletes()
 	{
-		LoadArena();
-		AchievementData killer = ScriptableObject.CreateInstance<AchievementData>();
-		killer.id = "killer";
-		killer.reportCount = 4;
 		Social.ReportProgress("killer", 50, null);
-		GameObject manager = new GameObject("Achievements", typeof(AchievementManager), typeof(AchievementReporterListener));
-		manager.GetComponent<AchievementManager>().achievementData = new[] { killer };
-		assets.zombie.gameObject.AddComponent<AchievementReporter>().onDead = new[] { killer };
-		Host.Step();
+		LoadArena();
+		AchievementData killer = assets.killer;
+		killer.reportCount = 4;
 		Assert.Equal(50, killer.currenProgress);
 
 		for (int i = 0; i < 2; i++) {

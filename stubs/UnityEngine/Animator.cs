@@ -19,6 +19,8 @@ namespace UnityEngine
 			public string next;
 			public float rootSpeed;
 			public string speedParameter;
+			/// <summary>No transition leaves the state (a death): triggers are ignored once it is entered.</summary>
+			public bool final;
 			public List<KeyValuePair<float, string>> events = new List<KeyValuePair<float, string>>();
 
 			public State Event(float time, string message)
@@ -31,9 +33,9 @@ namespace UnityEngine
 		public List<State> states = new List<State>();
 		public List<string> parameters = new List<string>();
 
-		public State AddState(string name, string trigger, float length, bool loop = false, string next = null, float rootSpeed = 0, string speedParameter = null)
+		public State AddState(string name, string trigger, float length, bool loop = false, string next = null, float rootSpeed = 0, string speedParameter = null, bool final = false)
 		{
-			var s = new State { name = name, trigger = trigger, length = length, loop = loop, next = next, rootSpeed = rootSpeed, speedParameter = speedParameter };
+			var s = new State { name = name, trigger = trigger, length = length, loop = loop, next = next, rootSpeed = rootSpeed, speedParameter = speedParameter, final = final };
 			states.Add(s);
 			if (speedParameter != null && !parameters.Contains(speedParameter)) parameters.Add(speedParameter);
 			return s;
@@ -84,7 +86,7 @@ namespace UnityEngine
 		public void SetTrigger(string name)
 		{
 			RuntimeAnimatorController.State s = controller?.states.FirstOrDefault(x => x.trigger == name);
-			if (s != null) Enter(s);
+			if (s != null && (state == null || !state.final)) Enter(s);
 		}
 
 		public void SetFloat(string name, float value) { floats[name] = value; }

@@ -14,15 +14,8 @@ public static class MapScene
 {
 	public const string Name = "Map";
 
-	public static ProductsIAP products;
-
 	public static void Register(LevelAssets a)
 	{
-		a.zombie.levelUnlocked = 1;
-		a.brute.levelUnlocked = 2;
-		NotificationData notifications = ScriptableObject.CreateInstance<NotificationData>();
-		notifications.monsterNotifications = new[] { Banner(a.zombie, "Zombie"), Banner(a.brute, "Brute") };
-
 		GameObject label = PrefabUI("Label", new Vector2(80, 20), typeof(Text), typeof(UIOverSceneObject));
 		GameObject button = PrefabUI("Button", new Vector2(80, 80), typeof(Button), typeof(UIOverSceneObject), typeof(UIButtonOverObject));
 		button.GetComponent<UIButtonOverObject>().image = button.GetComponent<Image>();
@@ -30,17 +23,7 @@ public static class MapScene
 		GameObject reached = PrefabUI("LevelReachedEffect", new Vector2(90, 90));
 		GameObject lockMesh = Prefab("Lock", typeof(MeshFilter));
 
-		products = ScriptableObject.CreateInstance<ProductsIAP>();
-		products.iapGoldProductIds = new[] { new ProductsIAP.ConsumableIAP { id = "gold_1000", amount = 1000 } };
-		products.iapPotionProductIds = new[] { new ProductsIAP.ConsumableIAP { id = "potions_3", amount = 3 } };
-		products.iapSkinIds = new[] { new ProductsIAP.SkinIAP { id = "skin_cowboy", skin = a.skins.skins[1] } };
-
-		Host.RegisterScene(Name, () => Scene(a, notifications, label, button, slot, reached, lockMesh));
-	}
-
-	static InfoBanner Banner(Monster monster, string name)
-	{
-		return new InfoBanner { target = monster, image = Sprite(name + "Picture"), info = Str("Strings/Monsters/" + name) };
+		Host.RegisterScene(Name, () => Scene(a, a.notifications, label, button, slot, reached, lockMesh));
 	}
 
 	static Button ButtonUI(GameObject parent, string name, params string[] children)
@@ -59,7 +42,6 @@ public static class MapScene
 		player.GetComponent<Player>().weaponsAudioSource = player.GetComponent<AudioSource>();
 		player.GetComponent<Arsenal>().weaponData = a.weapons;
 		player.GetComponent<Arsenal>().explosiveData = a.explosives;
-		new GameObject("StoreBinder", typeof(StoreBinder)).GetComponent<StoreBinder>().products = products;
 
 		Garage garage = MenuUI<Garage>(menus, "Garage");
 		ItemShop shop = MenuUI<ItemShop>(menus, "ItemShop");
@@ -82,7 +64,7 @@ public static class MapScene
 		shop.weaponbar = bar;
 
 		Home home = MenuUI<Home>(menus, "Home");
-		home.products = products;
+		home.products = a.products;
 		home.skinData = a.skins;
 		home.scrollRect = UI(home.gameObject, "Scroll", Vector2.zero, new Vector2(100, 300), typeof(ScrollRect)).GetComponent<ScrollRect>();
 		home.scrollRect.content = UI(home.scrollRect.gameObject, "Content", Vector2.zero, new Vector2(100, 300)).GetComponent<RectTransform>();
@@ -93,6 +75,10 @@ public static class MapScene
 		home.buttonEquip = ButtonUI(home.gameObject, "Equip");
 		home.buttonBuy = ButtonUI(home.gameObject, "Buy", "Price", "FetchingPrice", "BuyText");
 		home.buttonRestorePurchase = ButtonUI(home.gameObject, "Restore");
+		home.buttonUp.onClick.AddListener(home.ScrollUp);
+		home.buttonDown.onClick.AddListener(home.ScrollDown);
+		home.buttonEquip.onClick.AddListener(home.EquipSkin);
+		home.buttonBuy.onClick.AddListener(home.BuySkin);
 
 		garage.submenus = new[] {
 			new Garage.Submenu { menu = shop, button = ButtonUI(garage.gameObject, "ShopTab") },
@@ -105,13 +91,20 @@ public static class MapScene
 		}
 
 		ShopIAP iap = new GameObject("ShopIAP", typeof(ShopIAP)).GetComponent<ShopIAP>();
-		iap.products = products;
+		iap.products = a.products;
 		iap.potionItems = a.potions;
 		iap.statusMenu = MenuUI<Menu>(menus, "IAPStatus");
 		iap.iapSucceeded = MenuUI<Menu>(menus, "IAPSucceeded");
 		iap.iapFailed = MenuUI<Menu>(menus, "IAPFailed");
 		iap.skinMenu = home;
 		home.shopIAP = iap;
+		home.buttonRestorePurchase.onClick.AddListener(iap.RestorePurchases);
+		garage.closeBtn = ButtonUI(garage.gameObject, "Close");
+		garage.closeBtn.onClick.AddListener(() => { foreach (Garage.Submenu submenu in garage.submenus) submenu.menu.Hide(); menuManager.ShowMenu(hud); });
+		foreach (Menu m in new[] { iap.statusMenu, iap.iapSucceeded, iap.iapFailed }) {
+			m.closeBtn = ButtonUI(m.gameObject, "Close");
+			m.closeBtn.onClick.AddListener(m.Hide);
+		}
 
 		IAPItem gold = UI(menus, "GoldOffer", Vector2.zero, new Vector2(100, 40), typeof(IAPItem)).GetComponent<IAPItem>();
 		gold.iapShop = iap;
@@ -120,6 +113,7 @@ public static class MapScene
 		Label(gold.text.gameObject, "BuyText");
 		gold.amount = Label(gold.gameObject, "Amount");
 		gold.buyButton = ButtonUI(gold.gameObject, "BuyGold", "FetchingPrice");
+		ButtonUI(hud.gameObject, "GarageButton").onClick.AddListener(() => menuManager.ShowMenu(garage));
 	}
 
 	static void Scene(LevelAssets a, NotificationData notifications, GameObject label, GameObject button, GameObject slot, GameObject reached, GameObject lockMesh)
@@ -171,16 +165,28 @@ public static class MapScene
 		energyInfo.countdown = Label(energyInfo.gameObject, "Countdown");
 		energyInfo.refillOption = UI(energyInfo.gameObject, "RefillOption", Vector2.zero, Vector2.zero).GetComponent<RectTransform>();
 		energyInfo.refillButton = UI(energyInfo.refillOption.gameObject, "RefillButton", Vector2.zero, new Vector2(40, 40), typeof(Button)).GetComponent<Button>();
+		energyInfo.refillButton.onClick.AddListener(energyInfo.RefillNow);
 		Label(energyInfo.refillButton.gameObject, "MoneyText");
 		Settings settings = MenuUI<Settings>(menus, "Settings");
 		settings.musicOnOff = UI(settings.gameObject, "Music", Vector2.zero, new Vector2(40, 40), typeof(Toggle)).GetComponent<Toggle>();
 		settings.soundOnOff = UI(settings.gameObject, "Sound", Vector2.zero, new Vector2(40, 40), typeof(Toggle)).GetComponent<Toggle>();
 		Label(settings.gameObject, "Title").gameObject.AddComponent<LocalizedString>().strId = Str("Strings/Start/Defend");
-		foreach (Menu m in new Menu[] { energyInfo, settings }) {
+		ButtonUI(settings.gameObject, "Language").onClick.AddListener(settings.LanguageChange);
+		ButtonUI(hud.gameObject, "SettingsButton").onClick.AddListener(() => menuManager.ShowMenu(settings));
+
+		SurvivalModeStarter survival = new GameObject("SurvivalModeStarter", typeof(SurvivalModeStarter)).GetComponent<SurvivalModeStarter>();
+		survival.gameData = a.gameStructure;
+		survival.sceneManager = sceneManager;
+		survival.unlockedOnLevelReached = 2;
+		survival.lockedNotification = MenuUI<Menu>(menus, "SurvivalLocked");
+		ButtonUI(hud.gameObject, "SurvivalButton").onClick.AddListener(survival.StartSurvivalMode);
+		InfoMenu infoMenu = MenuUI<InfoMenu>(menus, "InfoMenu");
+		survival.lockedNotification.closeBtn = ButtonUI(survival.lockedNotification.gameObject, "Close");
+		survival.lockedNotification.closeBtn.onClick.AddListener(survival.lockedNotification.Hide);
+		foreach (Menu m in new Menu[] { energyInfo, settings, infoMenu }) {
 			m.closeBtn = UI(m.gameObject, "Close", Vector2.zero, new Vector2(40, 40), typeof(Button)).GetComponent<Button>();
 			m.closeBtn.onClick.AddListener(() => menuManager.ShowMenu(hud));
 		}
-		InfoMenu infoMenu = MenuUI<InfoMenu>(menus, "InfoMenu");
 		infoMenu.GetComponent<ShowInfoBannerListener>().infoButton = infoButton;
 		infoMenu.image = UI(infoMenu.gameObject, "Picture", Vector2.zero, new Vector2(64, 64), typeof(Image)).GetComponent<Image>();
 		infoMenu.text = Label(infoMenu.gameObject, "Text");
@@ -192,6 +198,7 @@ public static class MapScene
 		});
 
 		Garage(a, menus, menuManager, hud);
+		foreach (Menu m in menuManager.GetComponentsInChildren<Menu>(true)) m.pauseGame = false;
 
 		GameObject jukebox = new GameObject("Jukebox", typeof(Jukebox), typeof(JukebokLevelEndListener));
 		Jukebox music = jukebox.GetComponent<Jukebox>();
