@@ -23,11 +23,12 @@ public abstract class GameTest : IDisposable
 		UnityEngine.Random.InitState(1);
 	}
 
-	/// <summary>Forgets the loaded progress and event listeners, as quitting the game does.</summary>
+	/// <summary>Forgets the loaded progress, event listeners and spawns in progress, as quitting the game does.</summary>
 	protected static void RestartGame()
 	{
 		SetStatic(typeof(PlayerProgressInstance), "progressInstance", null);
 		SetStatic(typeof(EventManager), "eventManagerInstance", null);
+		SetStatic(typeof(MonsterSpawner), "spawnersInProgress", 0);
 	}
 
 	static void SetStatic(Type type, string field, object value)
