@@ -103,17 +103,19 @@ public class ExtrasTests : GameTest
 	}
 
 	[Fact]
-	public void TheExplosiveTutorialReplaysWhileNoExplosiveIsUsed()
+	public void TheExplosiveTutorialReplaysOnceAPeriodWhileNoExplosiveIsUsed()
 	{
 		LoadLevel();
 		Host.Step();
 		Assert.Single(Arrows(false));
 		Host.Run(10.1f);
 		Assert.Equal(2, Arrows(false).Length);
+		Host.Run(10);
+		Assert.Equal(3, Arrows(false).Length);
 
 		assets.grenade.GetComponent<Ammo>().currentAmmo--;
 		Host.Run(20.1f);
-		Assert.Equal(2, Arrows(false).Length);
+		Assert.Equal(3, Arrows(false).Length);
 	}
 
 	[Fact]

@@ -127,8 +127,9 @@ public class LevelTests : GameTest
 		Assert.Equal(10, rifle.currentAmmoInClip);
 		for (int i = 0; i < 10; i++) rifle.Shoot();
 		rifle.currentAmmo = 4;
-		rifle.Reload();
+		Assert.True(System.Threading.Tasks.Task.Run(a.rifle.GetComponent<Weapon>().InitWeapon).Wait(2000), "the reload never ends");
 		Assert.Equal(4, rifle.currentAmmoInClip);
+		Assert.False(rifle.NeedReload());
 		rifle.currentAmmo = 0;
 		Assert.False(rifle.CanRealod());
 

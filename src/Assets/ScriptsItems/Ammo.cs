@@ -83,7 +83,7 @@ public class Ammo : MonoBehaviour
 
     public bool NeedReload()
     {
-        return currentAmmoInClip < GetMaxBullets();
+        return currentAmmoInClip < GetMaxBullets() && (infiniteAmmo || currentAmmoInClip < currentAmmo);
     }
 
     public void Reload()

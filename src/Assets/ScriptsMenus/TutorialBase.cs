@@ -58,7 +58,6 @@ public abstract class TutorialBase : MonoBehaviour
         if (ReplayCondition())
         {
             PlayTutorial(parent);
-            StartCoroutine(ReplayTutorial(parent));
         }
     }
 
