@@ -83,9 +83,7 @@ public class LevelAssets
 		killer.reportCount = 100;
 		zombie = MakeMonster("Zombie", typeof(AIMelee), monsterController, 30f, 20, 10);
 		zombie.gameObject.AddComponent<Trooper>();
-		zombie.levelUnlocked = 1;
-		brute = MakeMonster("Brute", typeof(AIMelee), monsterController, 60f, 40, 15);
-		brute.levelUnlocked = 2;
+		brute = MakeMonster("Brute", typeof(AIMelee), monsterController, 60f, 40, 15, 2);
 
 		pistol = MakeWeapon("Pistol", infinite: true, clip: 6, ammo: 0, levelUnlocked: 0);
 		rifle = MakeWeapon("Rifle", infinite: false, clip: 10, ammo: 30, levelUnlocked: 1);

@@ -8,8 +8,8 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static Build;
 
-/// <summary>The level map scene as the Unity scene holds it: milestones along a scrolling camera, energy, menus,
-/// settings, monster info and the music; the host's part for the jobs between levels.</summary>
+/// <summary>The level map scene as the Unity scene holds it: milestones along a scrolling camera, energy, menus, the garage,
+/// settings, survival mode, monster info and the music; the host's part for the jobs between levels.</summary>
 public static class MapScene
 {
 	public const string Name = "Map";
