@@ -64,6 +64,36 @@ public static class Build
 		return go;
 	}
 
+	/// <summary>The in-app shop on an object, with its status, succeeded and failed menus, each closed by its button.</summary>
+	public static ShopIAP IAPShop(GameObject go, GameObject menus, LevelAssets a)
+	{
+		ShopIAP iap = go.AddComponent<ShopIAP>();
+		iap.products = a.products;
+		iap.potionItems = a.potions;
+		iap.statusMenu = MenuUI<Menu>(menus, "IAPStatus");
+		iap.iapSucceeded = MenuUI<Menu>(menus, "IAPSucceeded");
+		iap.iapFailed = MenuUI<Menu>(menus, "IAPFailed");
+		foreach (Menu m in new[] { iap.statusMenu, iap.iapSucceeded, iap.iapFailed }) {
+			m.closeBtn = UI(m.gameObject, "Close", Vector2.zero, new Vector2(40, 40), typeof(Button)).GetComponent<Button>();
+			m.closeBtn.onClick.AddListener(m.Hide);
+		}
+		return iap;
+	}
+
+	/// <summary>An in-app offer: its price with the buy text, the amount, and a buy button with the fetching-price text.</summary>
+	public static IAPItem IAPOffer(GameObject parent, string name, ShopIAP iap, IAPItem.IAPType type)
+	{
+		IAPItem offer = UI(parent, name, Vector2.zero, new Vector2(100, 40), typeof(IAPItem)).GetComponent<IAPItem>();
+		offer.iapShop = iap;
+		offer.type = type;
+		offer.text = Label(offer.gameObject, "Price");
+		Label(offer.text.gameObject, "BuyText");
+		offer.amount = Label(offer.gameObject, "Amount");
+		offer.buyButton = UI(offer.gameObject, "Buy", Vector2.zero, new Vector2(60, 30), typeof(Image), typeof(Button)).GetComponent<Button>();
+		Label(offer.buyButton.gameObject, "FetchingPrice");
+		return offer;
+	}
+
 	/// <summary>Blank placeholder art.</summary>
 	public static Sprite Sprite(string name, int size = 32)
 	{

@@ -200,20 +200,7 @@ public static class LevelScene
 		potionScreen.textCountdown = Label(potionScreen.gameObject, "Countdown", Vector2.zero);
 		potionScreen.potionItems = a.potions;
 		Menu potionShop = MenuUI<Menu>(menus, "PotionShop");
-		ShopIAP iap = potionShop.gameObject.AddComponent<ShopIAP>();
-		iap.products = a.products;
-		iap.potionItems = a.potions;
-		iap.statusMenu = MenuUI<Menu>(menus, "IAPStatus");
-		iap.iapSucceeded = MenuUI<Menu>(menus, "IAPSucceeded");
-		iap.iapFailed = MenuUI<Menu>(menus, "IAPFailed");
-		IAPItem offer = UI(potionShop.gameObject, "PotionOffer", Vector2.zero, new Vector2(100, 40), typeof(IAPItem)).GetComponent<IAPItem>();
-		offer.iapShop = iap;
-		offer.type = IAPItem.IAPType.Potion;
-		offer.text = Label(offer.gameObject, "Price");
-		Label(offer.text.gameObject, "BuyText");
-		offer.amount = Label(offer.gameObject, "Amount");
-		offer.buyButton = UI(offer.gameObject, "BuyPotions", Vector2.zero, new Vector2(60, 30), typeof(Button)).GetComponent<Button>();
-		Label(offer.buyButton.gameObject, "FetchingPrice");
+		IAPOffer(potionShop.gameObject, "PotionOffer", IAPShop(potionShop.gameObject, menus, a), IAPItem.IAPType.Potion);
 		ItemInfoMenu itemInfo = MenuUI<ItemInfoMenu>(menus, "ItemInfo");
 		itemInfo.image = UI(itemInfo.gameObject, "Image", Vector2.zero, new Vector2(64, 64), typeof(Image)).GetComponent<Image>();
 		itemInfo.itemName = Label(itemInfo.gameObject, "Name", Vector2.zero);
@@ -229,10 +216,8 @@ public static class LevelScene
 			bar.clickOnLockedItem.AddListener(() => menuManager.ShowMenu(itemInfo));
 		}
 		menuManager.currentMenu = hud;
-		foreach (Menu m in new[] { potionShop, iap.statusMenu, iap.iapSucceeded, iap.iapFailed }) {
-			m.closeBtn = UI(m.gameObject, "Close", Vector2.zero, new Vector2(40, 40), typeof(Button)).GetComponent<Button>();
-			m.closeBtn.onClick.AddListener(m == potionShop ? () => menuManager.ShowMenu(completed) : (UnityEngine.Events.UnityAction)m.Hide);
-		}
+		potionShop.closeBtn = UI(potionShop.gameObject, "Close", Vector2.zero, new Vector2(40, 40), typeof(Button)).GetComponent<Button>();
+		potionShop.closeBtn.onClick.AddListener(() => menuManager.ShowMenu(completed));
 		menus.GetComponent<LevelCompletedEventListener>().menu = completed;
 		menus.GetComponent<LevelCompletedEventListener>().potionMenu = potionScreen;
 		potionScreen.goToLevelMenu.AddListener(() => menuManager.ShowMenu(completed));

@@ -23,7 +23,7 @@ public static class MapScene
 		GameObject reached = PrefabUI("LevelReachedEffect", new Vector2(90, 90));
 		GameObject lockMesh = Prefab("Lock", typeof(MeshFilter));
 
-		Host.RegisterScene(Name, () => Scene(a, a.notifications, label, button, slot, reached, lockMesh));
+		Host.RegisterScene(Name, () => Scene(a, label, button, slot, reached, lockMesh));
 	}
 
 	static Button ButtonUI(GameObject parent, string name, params string[] children)
@@ -90,33 +90,17 @@ public static class MapScene
 			submenu.button.onClick.AddListener(() => { foreach (Garage.Submenu other in garage.submenus) other.menu.Hide(); target.Show(); });
 		}
 
-		ShopIAP iap = new GameObject("ShopIAP", typeof(ShopIAP)).GetComponent<ShopIAP>();
-		iap.products = a.products;
-		iap.potionItems = a.potions;
-		iap.statusMenu = MenuUI<Menu>(menus, "IAPStatus");
-		iap.iapSucceeded = MenuUI<Menu>(menus, "IAPSucceeded");
-		iap.iapFailed = MenuUI<Menu>(menus, "IAPFailed");
+		ShopIAP iap = IAPShop(new GameObject("ShopIAP"), menus, a);
 		iap.skinMenu = home;
 		home.shopIAP = iap;
 		home.buttonRestorePurchase.onClick.AddListener(iap.RestorePurchases);
 		garage.closeBtn = ButtonUI(garage.gameObject, "Close");
 		garage.closeBtn.onClick.AddListener(() => { foreach (Garage.Submenu submenu in garage.submenus) submenu.menu.Hide(); menuManager.ShowMenu(hud); });
-		foreach (Menu m in new[] { iap.statusMenu, iap.iapSucceeded, iap.iapFailed }) {
-			m.closeBtn = ButtonUI(m.gameObject, "Close");
-			m.closeBtn.onClick.AddListener(m.Hide);
-		}
-
-		IAPItem gold = UI(menus, "GoldOffer", Vector2.zero, new Vector2(100, 40), typeof(IAPItem)).GetComponent<IAPItem>();
-		gold.iapShop = iap;
-		gold.type = IAPItem.IAPType.Gold;
-		gold.text = Label(gold.gameObject, "Price");
-		Label(gold.text.gameObject, "BuyText");
-		gold.amount = Label(gold.gameObject, "Amount");
-		gold.buyButton = ButtonUI(gold.gameObject, "BuyGold", "FetchingPrice");
+		IAPOffer(menus, "GoldOffer", iap, IAPItem.IAPType.Gold);
 		ButtonUI(hud.gameObject, "GarageButton").onClick.AddListener(() => menuManager.ShowMenu(garage));
 	}
 
-	static void Scene(LevelAssets a, NotificationData notifications, GameObject label, GameObject button, GameObject slot, GameObject reached, GameObject lockMesh)
+	static void Scene(LevelAssets a, GameObject label, GameObject button, GameObject slot, GameObject reached, GameObject lockMesh)
 	{
 		GameObject milestones = new GameObject("Milestones");
 		new GameObject("Localization", typeof(LocalizationManager)).GetComponent<LocalizationManager>().languageData = a.languages;
@@ -152,7 +136,7 @@ public static class MapScene
 		Button infoButton = UI(canvas, "InfoButton", new Vector2(1200, 600), new Vector2(60, 60), typeof(Image), typeof(Button), typeof(InfoButton), typeof(Animator)).GetComponent<Button>();
 		infoButton.gameObject.SetActive(false);
 		canvas.GetComponent<ShowInfoBannerListener>().infoButton = infoButton;
-		new GameObject("InfoBanners", typeof(InfoBannerManager)).GetComponent<InfoBannerManager>().notifications = notifications;
+		new GameObject("InfoBanners", typeof(InfoBannerManager)).GetComponent<InfoBannerManager>().notifications = a.notifications;
 
 		GameObject menus = UI(canvas, "Menus", Vector2.zero, Vector2.zero, typeof(MenuManager));
 		MenuManager menuManager = menus.GetComponent<MenuManager>();
@@ -213,7 +197,7 @@ public static class MapScene
 			m.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
 			m.AddComponent<AudioSource>().clip = Clip("Go", 0.2f);
 			LevelMilestone milestone = m.AddComponent<LevelMilestone>();
-			milestone.notifications = notifications;
+			milestone.notifications = a.notifications;
 			milestone.itemInfo = new[] { a.weapons, a.towers };
 			milestone.itemSlotPrefab = slot.GetComponent<Image>();
 			milestone.itemInfoTrans = Build.Child(m, "ItemInfo", new Vector3(0, 2, 0)).transform;
