@@ -64,7 +64,8 @@ public static class Build
 		return go;
 	}
 
-	/// <summary>The in-app shop on an object, with its status, succeeded and failed menus, each closed by its button.</summary>
+	/// <summary>The in-app shop on an object, with its status, succeeded and failed menus, each closed by its button;
+	/// they leave the pause to the menu they open over.</summary>
 	public static ShopIAP IAPShop(GameObject go, GameObject menus, LevelAssets a)
 	{
 		ShopIAP iap = go.AddComponent<ShopIAP>();
@@ -76,6 +77,7 @@ public static class Build
 		foreach (Menu m in new[] { iap.statusMenu, iap.iapSucceeded, iap.iapFailed }) {
 			m.closeBtn = UI(m.gameObject, "Close", Vector2.zero, new Vector2(40, 40), typeof(Button)).GetComponent<Button>();
 			m.closeBtn.onClick.AddListener(m.Hide);
+			m.pauseGame = false;
 		}
 		return iap;
 	}

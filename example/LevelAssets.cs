@@ -230,8 +230,9 @@ public class LevelAssets
 		c.AddState("Heal", "GoToRangeAction", 1f).Event(1f, "OnHealCompleted");
 		doctor = MakeMonster("Doctor", typeof(AIDoctor), c, 40f, 30, 5, 2);
 		var heal = doctor.GetComponent<Doctor.Heal>();
-		heal.healRange = doctor.gameObject.AddComponent<SphereCollider>();
-		heal.healRange.radius = 50f;
+		// The heal range is a child's trigger: it is no part of the doctor that shots and blasts hit.
+		heal.healRange = Child(doctor.gameObject, "HealRange", Vector3.zero, typeof(SphereCollider)).GetComponent<SphereCollider>();
+		heal.healRange.radius = 5f;
 		heal.healRange.isTrigger = true;
 		GameObject healEffect = Prefab("HealEffect", typeof(Renderer), typeof(AnimatedTexture));
 		healEffect.GetComponent<Renderer>().material = new Material(new Shader { name = "Effect" });
@@ -349,10 +350,10 @@ public class LevelAssets
 		return go;
 	}
 
-	/// <summary>An explosive that leaves a ground effect where it lands.</summary>
+	/// <summary>An explosive that leaves a ground effect where it lands; it is locked at first, so it starts with no ammo.</summary>
 	Item MakeGroundExplosive(string name, int levelUnlocked, Effect groundEffect)
 	{
-		Item item = MakeExplosive(name, typeof(ExplosiveEnviro), 1);
+		Item item = MakeExplosive(name, typeof(ExplosiveEnviro), 0);
 		item.GetComponent<ItemProgress>().levelUnlocked = levelUnlocked;
 		item.GetComponent<ExplosiveEnviro>().groundEffect = groundEffect;
 		item.GetComponent<Damage>().minDamage = 10;

@@ -14,6 +14,7 @@ using static Build;
 public static class LevelScene
 {
 	public const string Name = "Level1";
+	const float ExplosivesBarX = 560;
 
 	public static LevelAssets assets;
 
@@ -53,7 +54,11 @@ public static class LevelScene
 		if (level == 1) {
 			waves.groups = new[] { Group(0, a.zombie, 2), Group(0, a.zombie, 1, a.brute, 1), Group(1, a.brute, 2) };
 			Tutorial<ShootingTutorial>(data);
-			Tutorial<ExplosiveTutorial>(data).replay = true;
+			ExplosiveTutorial explosiveTutorial = Tutorial<ExplosiveTutorial>(data);
+			explosiveTutorial.replay = true;
+			// Its arrow goes under the canvas at its own position: over the explosives bar's first slot, the grenade.
+			explosiveTutorial.tutorialPrefab = PrefabUI("ArrowExplosive", new Vector2(40, 40), typeof(UIOverSceneObject)).GetComponent<RectTransform>();
+			explosiveTutorial.tutorialPrefab.localPosition = new Vector2(ExplosivesBarX, 40);
 		} else if (level == 2) {
 			waves.groups = new[] {
 				Group(0, a.zombie, 2, a.shooter, 1), Group(0, a.kamikaze, 1, a.transit, 1),
@@ -211,7 +216,7 @@ public static class LevelScene
 		menus.AddComponent<ShowItemInfoListener>().menu = itemInfo;
 		MenuManager menuManager = menus.GetComponent<MenuManager>();
 		itemInfo.closeBtn.onClick.AddListener(() => menuManager.ShowMenu(hud));
-		foreach (ItemBar bar in new[] { Bar(canvas, "Weapons", a.weapons, 400), Bar(canvas, "Explosives", a.explosives, 560), Bar(canvas, "Potions", a.potions, 880) }) {
+		foreach (ItemBar bar in new[] { Bar(canvas, "Weapons", a.weapons, 400), Bar(canvas, "Explosives", a.explosives, ExplosivesBarX), Bar(canvas, "Potions", a.potions, 880) }) {
 			bar.itemInfoMenu = itemInfo;
 			bar.clickOnLockedItem.AddListener(() => menuManager.ShowMenu(itemInfo));
 		}

@@ -33,6 +33,18 @@ public static class MapScene
 		return go.GetComponent<Button>();
 	}
 
+	/// <summary>A bar of the shop's items: a slot selects its item for sale.</summary>
+	static ItemBar ShopBar(ItemShop shop, string name, ItemPool items, LevelAssets a)
+	{
+		ItemBar bar = UI(shop.gameObject, name, Vector2.zero, new Vector2(60 * items.items.Length, 60), typeof(ItemBar)).GetComponent<ItemBar>();
+		bar.itemData = items;
+		bar.hideLockedItems = false;
+		bar.lockedIcon = a.bulletIcon.GetComponent<Image>();
+		bar.slots = new Button[items.items.Length];
+		for (int i = 0; i < bar.slots.Length; i++) bar.slots[i] = ButtonUI(bar.gameObject, "Slot" + i, "Ammo");
+		return bar;
+	}
+
 	/// <summary>The garage: the item shop and the skins (home) menus, the IAP shop and the player to dress.</summary>
 	static void Garage(LevelAssets a, GameObject menus, MenuManager menuManager, Menu hud)
 	{
@@ -47,7 +59,7 @@ public static class MapScene
 		ItemShop shop = MenuUI<ItemShop>(menus, "ItemShop");
 		shop.itemName = Label(shop.gameObject, "ItemName");
 		shop.itemName.gameObject.AddComponent<LocalizedString>();
-		shop.buttonBullets = ButtonUI(shop.gameObject, "Bullets", "LabelBiggerClip", "LabelBuyAmmo", "MoneyText");
+		shop.buttonBullets = ButtonUI(shop.gameObject, "Bullets", "MoneyText", "LabelBiggerClip", "LabelBuyAmmo");
 		shop.buttonUpgrade = ButtonUI(shop.gameObject, "Upgrade", "Price");
 		shop.soundBuy = Clip("Buy");
 		shop.soundMax = Clip("Max");
@@ -56,12 +68,8 @@ public static class MapScene
 		shop.weaponUpgrade.full = Sprite("UpgradeFull", 16);
 		shop.weaponUpgrade.empty = Sprite("UpgradeEmpty", 16);
 		shop.weaponUpgrade.prefab = a.bulletIcon;
-		ItemBar bar = UI(shop.gameObject, "ShopWeapons", Vector2.zero, new Vector2(120, 60), typeof(ItemBar)).GetComponent<ItemBar>();
-		bar.itemData = a.weapons;
-		bar.hideLockedItems = false;
-		bar.lockedIcon = a.bulletIcon.GetComponent<Image>();
-		bar.slots = new[] { ButtonUI(bar.gameObject, "Slot0", "Ammo"), ButtonUI(bar.gameObject, "Slot1", "Ammo") };
-		shop.weaponbar = bar;
+		shop.weaponbar = ShopBar(shop, "ShopWeapons", a.weapons, a);
+		ShopBar(shop, "ShopExplosives", a.explosives, a);
 
 		Home home = MenuUI<Home>(menus, "Home");
 		home.products = a.products;
@@ -107,7 +115,6 @@ public static class MapScene
 		var sceneManager = new GameObject("SceneManager", typeof(global::SceneManager)).GetComponent<global::SceneManager>();
 		sceneManager.loadingMessage = Str("Strings/Loading");
 		new GameObject("EventSystem", typeof(EventSystem));
-		new GameObject("InputSpecial", typeof(InputManagerSpecial)).GetComponent<InputManagerSpecial>().onEscapeAction.AddListener(() => UnityEngine.Object.FindObjectOfType<InputManagerSpecial>().ApplicationQuit());
 
 		GameObject ground = new GameObject("Ground");
 		GameObject bounds = new GameObject("Bounds", typeof(BoxCollider));
@@ -143,6 +150,13 @@ public static class MapScene
 		Menu hud = MenuUI<Menu>(menus, "MapMenu");
 		hud.pauseGame = false;
 		menuManager.currentMenu = hud;
+		// Escape quits from the bare map only: the HUD is hidden while another menu is shown.
+		InputManagerSpecial escape = hud.gameObject.AddComponent<InputManagerSpecial>();
+		escape.onEscapeAction.AddListener(escape.ApplicationQuit);
+		ButtonUI(hud.gameObject, "MoveLeft").onClick.AddListener(scrolling.MoveLeft);
+		ButtonUI(hud.gameObject, "MoveLeftFast").onClick.AddListener(scrolling.MoveLeftFast);
+		ButtonUI(hud.gameObject, "MoveRight").onClick.AddListener(scrolling.MoveRight);
+		ButtonUI(hud.gameObject, "MoveRightFast").onClick.AddListener(scrolling.MoveRightFast);
 		EnergyInfo energyInfo = MenuUI<EnergyInfo>(menus, "EnergyInfo");
 		energyInfo.energyCmp = energy;
 		energyInfo.refillIn = Label(energyInfo.gameObject, "RefillIn");
@@ -154,6 +168,8 @@ public static class MapScene
 		Settings settings = MenuUI<Settings>(menus, "Settings");
 		settings.musicOnOff = UI(settings.gameObject, "Music", Vector2.zero, new Vector2(40, 40), typeof(Toggle)).GetComponent<Toggle>();
 		settings.soundOnOff = UI(settings.gameObject, "Sound", Vector2.zero, new Vector2(40, 40), typeof(Toggle)).GetComponent<Toggle>();
+		settings.musicOnOff.onValueChanged.AddListener(settings.MusicOnOff);
+		settings.soundOnOff.onValueChanged.AddListener(settings.SoundOnOff);
 		Label(settings.gameObject, "Title").gameObject.AddComponent<LocalizedString>().strId = Str("Strings/Start/Defend");
 		ButtonUI(settings.gameObject, "Language").onClick.AddListener(settings.LanguageChange);
 		ButtonUI(hud.gameObject, "SettingsButton").onClick.AddListener(() => menuManager.ShowMenu(settings));

@@ -1,5 +1,6 @@
 // Host-side scene of the animation viewer, built in code the way the Unity scene holds it: a canvas with the
-// monster panel (monster and clip lists, length and frame rate) and the viewer listing the game's monsters.
+// monster panel (monster and clip lists wired to the viewer, length, frame rate and a play button) and the viewer
+// listing the game's monsters.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -23,6 +24,7 @@ public static class ViewerScene
 		}
 		Host.Child(panel, "AnimLength", typeof(Text));
 		Host.Child(panel, "Frames", typeof(Text));
+		Button play = Host.Child(panel, "Play", typeof(Image), typeof(Button)).GetComponent<Button>();
 
 		// The viewer's clip data, which the Unity project fills: each monster's animations as its animator holds them.
 		AnimationViewer viewer = new GameObject("Viewer").AddComponent<AnimationViewer>();
@@ -34,5 +36,8 @@ public static class ViewerScene
 					.Select(s => new AnimationClip { name = s.name, length = s.length, frameRate = 30 }).ToArray(),
 			});
 		}
+		panel.transform.FindChild("MonstersList").GetComponent<Dropdown>().onValueChanged.AddListener(chosen => viewer.SelectMonster());
+		panel.transform.FindChild("AnimationList").GetComponent<Dropdown>().onValueChanged.AddListener(chosen => viewer.SelectAnimation());
+		play.onClick.AddListener(viewer.PlayAnimation);
 	}
 }

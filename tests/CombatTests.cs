@@ -94,7 +94,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void AnExplosiveDroppedBackOnItsButtonIsNotSpent()
+	public void AnExplosiveDroppedBackOnItsButtonOrALockedOneIsNotThrown()
 	{
 		LoadArena();
 		ExplosiveButton button = Find<ExplosiveButton>();
@@ -103,6 +103,7 @@ public class CombatTests : GameTest
 		button.OnEndDrag(new PointerEventData { position = onButton });
 
 		Assert.Equal(2, assets.grenade.GetComponent<Ammo>().currentAmmo);
+		Drag(Find<ExplosiveButton>(b => b.explosive.GetComponent<Item>() == assets.sparkbomb), new Vector3(-5, 0, 20));
 		Host.Step();
 		Assert.Null(Find<AIRooster>());
 	}

@@ -107,7 +107,7 @@ public class ExtrasTests : GameTest
 	{
 		LoadLevel();
 		Host.Step();
-		Assert.Single(Arrows(false));
+		Assert.Equal(Find<ExplosiveButton>(b => b.explosive.GetComponent<Item>() == assets.grenade).transform.position, Arrows(false).Single().transform.position);
 		Host.Run(10.1f);
 		Assert.Equal(2, Arrows(false).Length);
 		Host.Run(10);
@@ -190,13 +190,16 @@ public class ExtrasTests : GameTest
 	}
 
 	[Fact]
-	public void TheSecondLevelsFogSetsTheRenderSettings()
+	public void TheSecondLevelsFogSetsTheRenderSettingsUntilTheSceneIsLeft()
 	{
 		LoadArena(level: 2);
 		Enviro.Fog fog = Find<Enviro.Fog>();
 		Assert.Equal(fog.color, RenderSettings.fogColor);
 		Assert.Equal(fog.start, RenderSettings.fogStartDistance);
 		Assert.Equal(fog.end, RenderSettings.fogEndDistance);
+
+		Host.LoadScene(MapScene.Name);
+		Assert.NotEqual(fog.end, RenderSettings.fogEndDistance);
 	}
 
 	[Fact]
@@ -213,8 +216,6 @@ public class ExtrasTests : GameTest
 		Dropdown clips = panel.FindChild("AnimationList").GetComponent<Dropdown>();
 		Assert.Contains("Napoleon", monsters.options);
 		monsters.value = monsters.options.IndexOf("Shooter");
-		AnimationViewer viewer = Find<AnimationViewer>();
-		viewer.SelectMonster();
 		Host.Step();
 		GameObject shown = Find<Animation>().gameObject;
 		Assert.StartsWith("Shooter", shown.name);
@@ -224,9 +225,8 @@ public class ExtrasTests : GameTest
 		Assert.Equal(new[] { "Walk", "Dead", "DeadExplosion", "Attack", "Shoot" }, clips.options);
 
 		clips.value = 4;
-		viewer.SelectAnimation();
 		Assert.Equal("Length: 0.6 sec", panel.FindChild("AnimLength").GetComponent<Text>().text);
-		viewer.PlayAnimation();
+		panel.FindChild("Play").GetComponent<Button>().onClick.Invoke();
 		Assert.Equal("Shoot", shown.GetComponent<Animation>().playing);
 	}
 }

@@ -238,6 +238,9 @@ public class LevelTests : GameTest
 		Menu shop = Find<Menu>(m => m.name == "PotionShop");
 		Assert.Equal("3", shop.GetComponentInChildren<IAPItem>().amount.text);
 		Assert.False(player.IsAlive());
+		shop.GetComponentInChildren<IAPItem>().buyButton.onClick.Invoke();
+		Find<Menu>(m => m.name == "IAPFailed").closeBtn.onClick.Invoke();
+		Assert.True(PauseGame.IsPaused());
 		shop.closeBtn.onClick.Invoke();
 		Assert.NotNull(Find<LevelCompleted>());
 		Assert.Null(Find<Menu>(m => m.name == "PotionShop"));

@@ -91,13 +91,14 @@ public class MapTests : GameTest
 		Host.Step();
 		float z = cam.position.z;
 
-		Find<SideScrolling>().MoveLeft();
+		Button moveLeft = Find<Button>(b => b.name == "MoveLeft"), moveRightFast = Find<Button>(b => b.name == "MoveRightFast");
+		moveLeft.onClick.Invoke();
 		Host.Run(0.5f);
 		Assert.True(cam.position.z > z);
-		Find<SideScrolling>().MoveRightFast();
+		moveRightFast.onClick.Invoke();
 		Host.Run(3);
 		Assert.True(cam.position.z < z);
-		for (int i = 0; i < 20; i++) Find<SideScrolling>().MoveRightFast();
+		for (int i = 0; i < 20; i++) moveRightFast.onClick.Invoke();
 		Host.Run(3);
 		Assert.InRange(cam.position.z, -5, 45);
 
@@ -178,8 +179,8 @@ public class MapTests : GameTest
 		Assert.Equal("Defend the farm!", title.text);
 		float volume;
 
-		settings.MusicOnOff(false);
-		settings.SoundOnOff(false);
+		settings.musicOnOff.isOn = false;
+		settings.soundOnOff.isOn = false;
 		Assert.True(assets.mixer.GetFloat("MusicVolume", out volume) && volume == -80);
 		Assert.True(assets.mixer.GetFloat("SfxVolume", out volume) && volume == -80);
 		Assert.False(Progress.data.settings.musicOn || Progress.data.settings.sfxOn);
@@ -203,7 +204,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void MapMenusShowOneAtATimeWithoutPausingAndEscapePressesTheirCloseButton()
+	public void MapMenusShowOneAtATimeWithoutPausingAndEscapeClosesThemOrQuitsFromTheBareMap()
 	{
 		LoadMap();
 		MenuManager menus = Find<MenuManager>();
@@ -219,6 +220,10 @@ public class MapTests : GameTest
 		Assert.False(settings.gameObject.activeSelf);
 		Assert.NotNull(Find<Menu>(m => m.name == "MapMenu"));
 		Assert.False(PauseGame.IsPaused());
+		Assert.False(Host.quitRequested);
+
+		Input.ReleaseKey(KeyCode.Escape);
+		Host.Step();
 		Assert.True(Host.quitRequested);
 	}
 

@@ -63,6 +63,9 @@ public class MonsterKindTests : GameTest
 		Monster doctor = Spawn(assets.doctor, "LeftPath", 0.2f);
 		Monster patient = Stand(assets.zombie, new Vector3(-3, 0, 15), 100);
 		Host.Step();
+		Tap(patient.transform.position + Vector3.up);
+		Until(() => patient.GetComponent<Health>().health < 100, 2);
+		Assert.Equal(40, doctor.GetComponent<Health>().health);
 		patient.GetComponent<Health>().health = 40;
 
 		Until(() => patient.GetComponent<Health>().health == 70, 20);

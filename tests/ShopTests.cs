@@ -30,7 +30,7 @@ public class ShopTests : GameTest
 		LoadGarage(2);
 		ItemShop shop = Find<ItemShop>();
 		Assert.True(shop.buttonBullets.transform.FindChild("LabelBiggerClip").gameObject.activeSelf);
-		Assert.Equal("100", shop.buttonBullets.GetComponentInChildren<Text>().text);
+		Assert.Equal("100", TextOf(shop.buttonBullets, "MoneyText"));
 		Assert.Equal("150", shop.buttonUpgrade.GetComponentInChildren<Text>().text);
 
 		shop.OnItemSelected(assets.rifle);
@@ -52,6 +52,11 @@ public class ShopTests : GameTest
 		Assert.Contains(Analytics.events, e => e.Key == "ItemUpgrade" && (int)e.Value["level"] == 1);
 		Assert.Equal(800, Serializer.Load().money);
 		Assert.Equal(1, Serializer.Load().items[1].damageLevel);
+
+		Find<ItemBar>(b => b.name == "ShopExplosives").slots[1].onClick.Invoke();
+		shop.buttonBullets.onClick.Invoke();
+		Assert.Equal(1, assets.firebomb.GetComponent<Ammo>().currentAmmo);
+		Assert.Equal(750, Progress.data.money);
 	}
 
 	[Fact]

@@ -83,6 +83,7 @@ namespace UnityEngine
 				return;
 			}
 			loadedScene = name;
+			RenderSettings.Reset();
 			BuildScene(build);
 		}
 
@@ -106,6 +107,7 @@ namespace UnityEngine
 			platform = RuntimePlatform.WindowsPlayer;
 			Time.Reset();
 			Input.Reset();
+			RenderSettings.Reset();
 			Physics.overlaps.Clear();
 			Analytics.Analytics.events.Clear();
 			Purchasing.UnityPurchasing.approvePurchases = false;

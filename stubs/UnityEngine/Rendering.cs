@@ -23,6 +23,16 @@ namespace UnityEngine
 		public static Color fogColor { get; set; }
 		public static float fogStartDistance { get; set; }
 		public static float fogEndDistance { get; set; }
+
+		static RenderSettings() { Reset(); }
+
+		/// <summary>Each scene applies its own settings: a loaded scene starts from Unity's defaults.</summary>
+		internal static void Reset()
+		{
+			fogColor = new Color(0.5f, 0.5f, 0.5f);
+			fogStartDistance = 0;
+			fogEndDistance = 300;
+		}
 	}
 
 	public static class Graphics

@@ -95,7 +95,16 @@ namespace UnityEngine.UI
 
 	public class Toggle : Selectable
 	{
-		public bool isOn { get; set; } = true;
+		bool on = true;
+
+		public UnityEvent<bool> onValueChanged { get; set; } = new UnityEvent<bool>();
+
+		/// <summary>A new value raises onValueChanged, as a player's tap does.</summary>
+		public bool isOn
+		{
+			get { return on; }
+			set { if (on == value) return; on = value; onValueChanged.Invoke(value); }
+		}
 	}
 
 	public class ScrollRect : MonoBehaviour
@@ -110,26 +119,30 @@ namespace UnityEngine.UI
 	{
 		public List<string> options = new List<string>();
 		public Text captionText { get; set; }
+		public UnityEvent<int> onValueChanged { get; set; } = new UnityEvent<int>();
+		int chosen;
 
-		/// <summary>The option chosen; its text is shown in the caption.</summary>
+		/// <summary>The option chosen, shown in the caption; a player's new choice raises onValueChanged.</summary>
 		public int value
 		{
-			get { return Math.Max(0, options.IndexOf(captionText.text)); }
-			set { captionText.text = value < options.Count ? options[value] : ""; }
+			get { return chosen; }
+			set { if (chosen == value) return; chosen = value; RefreshShownValue(); onValueChanged.Invoke(value); }
 		}
 
 		public void ClearOptions()
 		{
 			options.Clear();
-			captionText.text = "";
+			chosen = 0;
+			RefreshShownValue();
 		}
 
 		public void AddOptions(List<string> newOptions)
 		{
-			bool wasEmpty = options.Count == 0;
 			options.AddRange(newOptions);
-			if (wasEmpty) value = 0;
+			RefreshShownValue();
 		}
+
+		void RefreshShownValue() { captionText.text = chosen < options.Count ? options[chosen] : ""; }
 	}
 }
 

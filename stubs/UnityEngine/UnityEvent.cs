@@ -5,6 +5,7 @@ using System.Collections.Generic;
 namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
 
 	[Serializable]
 	public class UnityEvent
@@ -20,6 +21,26 @@ namespace UnityEngine.Events
 			foreach (UnityAction call in listeners.ToArray()) {
 				try {
 					call();
+				} catch (Exception e) {
+					Debug.LogException(e);
+				}
+			}
+		}
+	}
+
+	/// <summary>An event with one argument, as a toggle's or a dropdown's onValueChanged.</summary>
+	[Serializable]
+	public class UnityEvent<T0>
+	{
+		List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+
+		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
+
+		public void Invoke(T0 arg0)
+		{
+			foreach (UnityAction<T0> call in listeners.ToArray()) {
+				try {
+					call(arg0);
 				} catch (Exception e) {
 					Debug.LogException(e);
 				}
