@@ -60,8 +60,7 @@ public class LevelAssets
 		monsterController = new RuntimeAnimatorController { name = "Monster" };
 		monsterController.AddState("Walk", "GoToWalk", 1f, loop: true, rootSpeed: 1.2f, speedParameter: "WalkSpeed").Event(0.5f, "OnFootstep");
 		monsterController.AddState("Attack", "GoToAttack", 1f, loop: true).Event(0.5f, "OnAttack");
-		monsterController.AddState("Dead", "GoToDead", 1.5f, final: true).Event(1.5f, "Dead");
-		monsterController.AddState("DeadExplosion", "GoToDeadExplosion", 1.5f, final: true).Event(1.5f, "Dead");
+		Deaths(monsterController, 1.5f);
 
 		coin = Add<Coin>(Prefab("Coin", typeof(Animator)));
 		coin.GetComponent<Animator>().runtimeAnimatorController = Effect(1f, "OnMoneyTake", "OnEffectCompleted");
@@ -187,10 +186,16 @@ public class LevelAssets
 	{
 		var c = new RuntimeAnimatorController { name = name };
 		c.AddState("Walk", "GoToWalk", 1f, loop: true, rootSpeed: speed, speedParameter: "WalkSpeed");
-		c.AddState("Dead", "GoToDead", 1f, final: true).Event(1f, "Dead");
-		c.AddState("DeadExplosion", "GoToDeadExplosion", 1f, final: true).Event(1f, "Dead");
+		Deaths(c, 1f);
 		c.AddState("Attack", "GoToAttack", 1f, loop: true).Event(0.5f, "OnAttack");
 		return c;
+	}
+
+	/// <summary>A monster's two deaths: final states that end with the Dead event.</summary>
+	static void Deaths(RuntimeAnimatorController c, float length)
+	{
+		c.AddState("Dead", "GoToDead", length, final: true).Event(length, "Dead");
+		c.AddState("DeadExplosion", "GoToDeadExplosion", length, final: true).Event(length, "Dead");
 	}
 
 	static MonsterGroup Group(Monster m, int count)
@@ -261,8 +266,7 @@ public class LevelAssets
 		c = new RuntimeAnimatorController { name = "Napoleon" };
 		c.AddState("Idle", "GoToIdle", 1f, loop: true);
 		c.AddState("Spawn", "GoToSpawn", 1f).Event(0.3f, "OnSpawn").Event(1f, "OnSpawnCompleted");
-		c.AddState("Dead", "GoToDead", 1f, final: true).Event(1f, "Dead");
-		c.AddState("DeadExplosion", "GoToDeadExplosion", 1f, final: true).Event(1f, "Dead");
+		Deaths(c, 1f);
 		napoleon = MakeMonster("Napoleon", typeof(AINapoleon), c, 300f, 200, 0, 3);
 		napoleon.GetComponent<Napoleon.Idle>().idleTimeMin = 3;
 		napoleon.GetComponent<Napoleon.Idle>().idleTimeMax = 6;

@@ -14,18 +14,16 @@ public static class ViewerScene
 		Host.RegisterScene(Name, () => Scene(a));
 	}
 
+	/// <summary>A list of the panel with its caption.</summary>
+	static Dropdown PanelList(GameObject panel, string name)
+	{
+		Dropdown dropdown = Host.Child(panel, name, typeof(Dropdown)).GetComponent<Dropdown>();
+		dropdown.captionText = Host.Child(dropdown.gameObject, "Caption", typeof(Text)).GetComponent<Text>();
+		return dropdown;
+	}
+
 	static void Scene(LevelAssets a)
 	{
-		GameObject canvas = new GameObject("Canvas", typeof(Canvas));
-		GameObject panel = Host.Child(canvas, "MonsterPanel");
-		foreach (string list in new[] { "MonstersList", "AnimationList" }) {
-			Dropdown dropdown = Host.Child(panel, list, typeof(Dropdown)).GetComponent<Dropdown>();
-			dropdown.captionText = Host.Child(dropdown.gameObject, "Caption", typeof(Text)).GetComponent<Text>();
-		}
-		Host.Child(panel, "AnimLength", typeof(Text));
-		Host.Child(panel, "Frames", typeof(Text));
-		Button play = Host.Child(panel, "Play", typeof(Image), typeof(Button)).GetComponent<Button>();
-
 		// The viewer's clip data, which the Unity project fills: each monster's animations as its animator holds them.
 		AnimationViewer viewer = new GameObject("Viewer").AddComponent<AnimationViewer>();
 		viewer.monsters = a.gameStructure.episodes[0].monsters.Concat(new[] { a.napoleon }).ToArray();
@@ -36,8 +34,13 @@ public static class ViewerScene
 					.Select(s => new AnimationClip { name = s.name, length = s.length, frameRate = 30 }).ToArray(),
 			});
 		}
-		panel.transform.FindChild("MonstersList").GetComponent<Dropdown>().onValueChanged.AddListener(chosen => viewer.SelectMonster());
-		panel.transform.FindChild("AnimationList").GetComponent<Dropdown>().onValueChanged.AddListener(chosen => viewer.SelectAnimation());
-		play.onClick.AddListener(viewer.PlayAnimation);
+
+		GameObject canvas = new GameObject("Canvas", typeof(Canvas));
+		GameObject panel = Host.Child(canvas, "MonsterPanel");
+		PanelList(panel, "MonstersList").onValueChanged.AddListener(chosen => viewer.SelectMonster());
+		PanelList(panel, "AnimationList").onValueChanged.AddListener(chosen => viewer.SelectAnimation());
+		Host.Child(panel, "AnimLength", typeof(Text));
+		Host.Child(panel, "Frames", typeof(Text));
+		Host.Child(panel, "Play", typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(viewer.PlayAnimation);
 	}
 }

@@ -18,12 +18,16 @@ namespace UnityEngine.Events
 
 		public void Invoke()
 		{
-			foreach (UnityAction call in listeners.ToArray()) {
-				try {
-					call();
-				} catch (Exception e) {
-					Debug.LogException(e);
-				}
+			foreach (UnityAction call in listeners.ToArray()) Call(call.Invoke);
+		}
+
+		/// <summary>Calls a listener; what it throws is logged and the other listeners still run, as in Unity.</summary>
+		internal static void Call(Action call)
+		{
+			try {
+				call();
+			} catch (Exception e) {
+				Debug.LogException(e);
 			}
 		}
 	}
@@ -38,13 +42,7 @@ namespace UnityEngine.Events
 
 		public void Invoke(T0 arg0)
 		{
-			foreach (UnityAction<T0> call in listeners.ToArray()) {
-				try {
-					call(arg0);
-				} catch (Exception e) {
-					Debug.LogException(e);
-				}
-			}
+			foreach (UnityAction<T0> call in listeners.ToArray()) UnityEvent.Call(() => call(arg0));
 		}
 	}
 }
