@@ -1,5 +1,6 @@
 // Host-side helpers to make what the Unity editor would hold: prefabs, UI rects, placeholder art, animator data.
 using System;
+using HUD;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -62,6 +63,20 @@ public static class Build
 		foreach (Type t in components) go.AddComponent(t);
 		foreach (Graphic g in go.GetComponents<Graphic>()) g.raycastTarget = false;
 		return go;
+	}
+
+	/// <summary>An item bar over its slots, showing locked items with a lock, painted as the game's bars are:
+	/// grey when locked, yellow when selected, red with no ammo.</summary>
+	public static ItemBar ItemBarOf(ItemBar bar, ItemPool items, Button[] slots, LevelAssets a)
+	{
+		bar.itemData = items;
+		bar.slots = slots;
+		bar.hideLockedItems = false;
+		bar.lockedIcon = a.bulletIcon.GetComponent<Image>();
+		bar.lockedItemColor = new Color(0.5f, 0.5f, 0.5f);
+		bar.selectedItem = new Color(1, 1, 0);
+		bar.emptyAmmo = new Color(1, 0, 0);
+		return bar;
 	}
 
 	/// <summary>The in-app shop on an object, with its status, succeeded and failed menus, each closed by its button;

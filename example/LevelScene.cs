@@ -57,7 +57,10 @@ public static class LevelScene
 			ExplosiveTutorial explosiveTutorial = Tutorial<ExplosiveTutorial>(data);
 			explosiveTutorial.replay = true;
 			// Its arrow goes under the canvas at its own position: over the explosives bar's first slot, the grenade.
-			explosiveTutorial.tutorialPrefab = PrefabUI("ArrowExplosive", new Vector2(40, 40), typeof(UIOverSceneObject)).GetComponent<RectTransform>();
+			// A one-shot effect, shown for less than the replay interval: one arrow per replay.
+			Effect arrow = PrefabUI("ArrowExplosive", new Vector2(40, 40), typeof(UIOverSceneObject), typeof(Animator)).AddComponent<Effect>();
+			arrow.GetComponent<Animator>().runtimeAnimatorController = Effect(4f, "OnEffectCompleted");
+			explosiveTutorial.tutorialPrefab = arrow.GetComponent<RectTransform>();
 			explosiveTutorial.tutorialPrefab.localPosition = new Vector2(ExplosivesBarX, 40);
 		} else if (level == 2) {
 			waves.groups = new[] {
@@ -130,15 +133,7 @@ public static class LevelScene
 			slots[i] = slot.GetComponent<Button>();
 			if (items.items[i].GetComponent<Explosive>() != null) slot.AddComponent<ExplosiveButton>().explosive = items.items[i].GetComponent<Explosive>();
 		}
-		ItemBar itemBar = bar.GetComponent<ItemBar>();
-		itemBar.itemData = items;
-		itemBar.slots = slots;
-		itemBar.hideLockedItems = false;
-		itemBar.lockedIcon = assets.bulletIcon.GetComponent<Image>();
-		itemBar.lockedItemColor = new Color(0.5f, 0.5f, 0.5f);
-		itemBar.selectedItem = new Color(1, 1, 0);
-		itemBar.emptyAmmo = new Color(1, 0, 0);
-		return itemBar;
+		return ItemBarOf(bar.GetComponent<ItemBar>(), items, slots, assets);
 	}
 
 	static void Scene()
@@ -204,6 +199,7 @@ public static class LevelScene
 		PotionScreen potionScreen = MenuUI<PotionScreen>(menus, "PotionScreen");
 		potionScreen.textCountdown = Label(potionScreen.gameObject, "Countdown", Vector2.zero);
 		potionScreen.potionItems = a.potions;
+		UI(potionScreen.gameObject, "Resurrect", Vector2.zero, new Vector2(80, 40), typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(potionScreen.Resurrect);
 		Menu potionShop = MenuUI<Menu>(menus, "PotionShop");
 		IAPOffer(potionShop.gameObject, "PotionOffer", IAPShop(potionShop.gameObject, menus, a), IAPItem.IAPType.Potion);
 		ItemInfoMenu itemInfo = MenuUI<ItemInfoMenu>(menus, "ItemInfo");

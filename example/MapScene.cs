@@ -36,13 +36,10 @@ public static class MapScene
 	/// <summary>A bar of the shop's items: a slot selects its item for sale.</summary>
 	static ItemBar ShopBar(ItemShop shop, string name, ItemPool items, LevelAssets a)
 	{
-		ItemBar bar = UI(shop.gameObject, name, Vector2.zero, new Vector2(60 * items.items.Length, 60), typeof(ItemBar)).GetComponent<ItemBar>();
-		bar.itemData = items;
-		bar.hideLockedItems = false;
-		bar.lockedIcon = a.bulletIcon.GetComponent<Image>();
-		bar.slots = new Button[items.items.Length];
-		for (int i = 0; i < bar.slots.Length; i++) bar.slots[i] = ButtonUI(bar.gameObject, "Slot" + i, "Ammo");
-		return bar;
+		GameObject bar = UI(shop.gameObject, name, Vector2.zero, new Vector2(60 * items.items.Length, 60), typeof(ItemBar));
+		var slots = new Button[items.items.Length];
+		for (int i = 0; i < slots.Length; i++) slots[i] = ButtonUI(bar, "Slot" + i, "Ammo");
+		return ItemBarOf(bar.GetComponent<ItemBar>(), items, slots, a);
 	}
 
 	/// <summary>The garage: the item shop and the skins (home) menus, the IAP shop and the player to dress.</summary>
@@ -179,11 +176,13 @@ public static class MapScene
 		survival.sceneManager = sceneManager;
 		survival.unlockedOnLevelReached = 2;
 		survival.lockedNotification = MenuUI<Menu>(menus, "SurvivalLocked");
-		ButtonUI(hud.gameObject, "SurvivalButton").onClick.AddListener(survival.StartSurvivalMode);
+		ButtonUI(hud.gameObject, "SurvivalButton").onClick.AddListener(() => {
+			survival.StartSurvivalMode();
+			// The locked notice shows itself; as the current menu it hides the HUD, and its close button brings it back.
+			if (survival.lockedNotification.gameObject.activeSelf) menuManager.ShowMenu(survival.lockedNotification);
+		});
 		InfoMenu infoMenu = MenuUI<InfoMenu>(menus, "InfoMenu");
-		survival.lockedNotification.closeBtn = ButtonUI(survival.lockedNotification.gameObject, "Close");
-		survival.lockedNotification.closeBtn.onClick.AddListener(survival.lockedNotification.Hide);
-		foreach (Menu m in new Menu[] { energyInfo, settings, infoMenu }) {
+		foreach (Menu m in new Menu[] { energyInfo, settings, infoMenu, survival.lockedNotification }) {
 			m.closeBtn = UI(m.gameObject, "Close", Vector2.zero, new Vector2(40, 40), typeof(Button)).GetComponent<Button>();
 			m.closeBtn.onClick.AddListener(() => menuManager.ShowMenu(hud));
 		}

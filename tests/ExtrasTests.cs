@@ -108,14 +108,16 @@ public class ExtrasTests : GameTest
 		LoadLevel();
 		Host.Step();
 		Assert.Equal(Find<ExplosiveButton>(b => b.explosive.GetComponent<Item>() == assets.grenade).transform.position, Arrows(false).Single().transform.position);
-		Host.Run(10.1f);
-		Assert.Equal(2, Arrows(false).Length);
+		Host.Run(5);
+		Assert.Empty(Arrows(false));
+		Host.Run(5.1f);
+		Assert.Single(Arrows(false));
 		Host.Run(10);
-		Assert.Equal(3, Arrows(false).Length);
+		Assert.Single(Arrows(false));
 
 		assets.grenade.GetComponent<Ammo>().currentAmmo--;
 		Host.Run(20.1f);
-		Assert.Equal(3, Arrows(false).Length);
+		Assert.Empty(Arrows(false));
 	}
 
 	[Fact]

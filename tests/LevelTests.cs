@@ -225,7 +225,7 @@ public class LevelTests : GameTest
 		Health player = Find<Player>().GetComponent<Health>();
 		player.ApplyDamage(player.health, Health.DamageFrom.Bullets);
 		Host.Step();
-		Find<PotionScreen>().Resurrect();
+		Find<Button>(b => b.name == "Resurrect").onClick.Invoke();
 		Host.Step();
 		Assert.Equal(player.maxHealth, player.health);
 		Assert.Equal(0, assets.potion.GetComponent<Ammo>().currentAmmo);
@@ -234,7 +234,7 @@ public class LevelTests : GameTest
 
 		player.ApplyDamage(player.health, Health.DamageFrom.Bullets);
 		Host.Step();
-		Find<PotionScreen>().Resurrect();
+		Find<Button>(b => b.name == "Resurrect").onClick.Invoke();
 		Menu shop = Find<Menu>(m => m.name == "PotionShop");
 		Assert.Equal("3", shop.GetComponentInChildren<IAPItem>().amount.text);
 		Assert.False(player.IsAlive());

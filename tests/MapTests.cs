@@ -222,6 +222,16 @@ public class MapTests : GameTest
 		Assert.False(PauseGame.IsPaused());
 		Assert.False(Host.quitRequested);
 
+		// On a save with levelReached 1 the survival button shows its locked notice in place of the HUD.
+		Find<Button>(b => b.name == "SurvivalButton").onClick.Invoke();
+		Assert.NotNull(Find<Menu>(m => m.name == "SurvivalLocked"));
+		Assert.Null(Find<Menu>(m => m.name == "MapMenu"));
+		Input.ReleaseKey(KeyCode.Escape);
+		Host.Step();
+		Assert.Null(Find<Menu>(m => m.name == "SurvivalLocked"));
+		Assert.NotNull(Find<Menu>(m => m.name == "MapMenu"));
+		Assert.False(Host.quitRequested);
+
 		Input.ReleaseKey(KeyCode.Escape);
 		Host.Step();
 		Assert.True(Host.quitRequested);

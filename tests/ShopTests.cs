@@ -33,8 +33,14 @@ public class ShopTests : GameTest
 		Assert.Equal("100", TextOf(shop.buttonBullets, "MoneyText"));
 		Assert.Equal("150", shop.buttonUpgrade.GetComponentInChildren<Text>().text);
 
-		shop.OnItemSelected(assets.rifle);
+		ItemBar weapons = Find<ItemBar>(b => b.name == "ShopWeapons"), bombs = Find<ItemBar>(b => b.name == "ShopExplosives");
+		weapons.slots[1].onClick.Invoke();
+		Host.Step();
 		Assert.Equal("Rifle", shop.itemName.text);
+		// Painted as in the level: the selected weapon yellow, a bomb with no ammo red, a locked bomb grey.
+		Assert.Equal(new Color(1, 1, 0), weapons.slots[1].GetComponent<Image>().color);
+		Assert.Equal(new Color(1, 0, 0), bombs.slots[1].GetComponent<Image>().color);
+		Assert.Equal(new Color(0.5f, 0.5f, 0.5f), bombs.slots[3].GetComponent<Image>().color);
 		Ammo rifle = assets.rifle.GetComponent<Ammo>();
 		Assert.Equal(rifle.ammoPrice * 10 + "", TextOf(shop.buttonBullets, "MoneyText"));
 		Progress.data.money = 1000;
@@ -53,7 +59,7 @@ public class ShopTests : GameTest
 		Assert.Equal(800, Serializer.Load().money);
 		Assert.Equal(1, Serializer.Load().items[1].damageLevel);
 
-		Find<ItemBar>(b => b.name == "ShopExplosives").slots[1].onClick.Invoke();
+		bombs.slots[1].onClick.Invoke();
 		shop.buttonBullets.onClick.Invoke();
 		Assert.Equal(1, assets.firebomb.GetComponent<Ammo>().currentAmmo);
 		Assert.Equal(750, Progress.data.money);
