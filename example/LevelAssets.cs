@@ -48,8 +48,8 @@ public class LevelAssets
 			new Language { textData = new TextAsset(File.ReadAllText(System.IO.Path.Combine(LanguageFolder(), "English.xml"))) },
 			new Language { textData = new TextAsset(File.ReadAllText(System.IO.Path.Combine(LanguageFolder(), "Hebrew.xml"))), reversed = true },
 		};
-		mixer = new AudioMixer { name = "Music" };
-		backgroundMixer = new AudioMixer { name = "Background" };
+		mixer = new AudioMixer("StartLevel", "Winner", "Loser", "Menu", "Ingame") { name = "Music" };
+		backgroundMixer = new AudioMixer("Background") { name = "Background" };
 
 		playerController = new RuntimeAnimatorController { name = "Player" };
 		playerController.AddState("Idle", "GoToIdle", 1f, loop: true);

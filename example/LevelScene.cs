@@ -276,11 +276,11 @@ public static class LevelScene
 		GameObject jukebox = new GameObject("Jukebox", typeof(Jukebox), typeof(JukebokLevelStartListener), typeof(JukebokLevelEndListener), typeof(JukeboxLevelCompletedListener));
 		Jukebox music = jukebox.GetComponent<Jukebox>();
 		music.mixer = a.mixer;
-		music.startLevel = new AudioMixerSnapshot { name = "StartLevel", audioMixer = a.mixer };
-		music.winnerPresets = new AudioMixerSnapshot { name = "Winner", audioMixer = a.mixer };
-		music.loserPresets = new AudioMixerSnapshot { name = "Loser", audioMixer = a.mixer };
-		music.menuPresets = new AudioMixerSnapshot { name = "Menu", audioMixer = a.mixer };
-		music.ingamePresets = new AudioMixerSnapshot { name = "Ingame", audioMixer = a.mixer };
-		music.backgroundPreset = new AudioMixerSnapshot { name = "Background", audioMixer = a.backgroundMixer };
+		music.startLevel = a.mixer.FindSnapshot("StartLevel");
+		music.winnerPresets = a.mixer.FindSnapshot("Winner");
+		music.loserPresets = a.mixer.FindSnapshot("Loser");
+		music.menuPresets = a.mixer.FindSnapshot("Menu");
+		music.ingamePresets = a.mixer.FindSnapshot("Ingame");
+		music.backgroundPreset = a.backgroundMixer.FindSnapshot("Background");
 	}
 }

@@ -202,8 +202,8 @@ public static class MapScene
 		GameObject jukebox = new GameObject("Jukebox", typeof(Jukebox), typeof(JukebokLevelEndListener));
 		Jukebox music = jukebox.GetComponent<Jukebox>();
 		music.mixer = a.mixer;
-		music.startLevel = new AudioMixerSnapshot { name = "StartLevel", audioMixer = a.mixer };
-		music.menuPresets = new AudioMixerSnapshot { name = "Menu", audioMixer = a.mixer };
+		music.startLevel = a.mixer.FindSnapshot("StartLevel");
+		music.menuPresets = a.mixer.FindSnapshot("Menu");
 
 		for (int level = 1; level <= 3; level++) {
 			GameObject m = Host.Child(milestones, "Level" + level);

@@ -38,6 +38,9 @@ public class CombatTests : GameTest
 		Assert.Equal(0, assets.potion.GetComponent<Ammo>().currentAmmo);
 		Host.Step();
 		Assert.Equal("0", Bar("Potions").slots[0].GetComponentInChildren<Text>().text);
+
+		Progress.data.episodeReached = 2;
+		Assert.False(assets.rifle.GetComponent<ItemProgress>().IsLocked());
 	}
 
 	[Fact]
@@ -202,6 +205,12 @@ public class CombatTests : GameTest
 		Monster monster = Stand(assets.zombie, new Vector3(6, 0, 14), 1000);
 		Until(() => monster.GetComponent<Health>().health < 1000, 5);
 		Assert.Equal(monster, tower.target);
+
+		AITower instant = Object.Instantiate(assets.towers.items[0], new Vector3(40, 0, 60), Quaternion.identity).GetComponent<AITower>();
+		instant.GetComponent<Tower.Shoot>().animLength = 0;
+		Stand(assets.zombie, new Vector3(40, 0, 62), 1000);
+		Host.Run(2);
+		Assert.IsType<Tower.Idle>(StateOf(instant));
 	}
 
 	[Fact]

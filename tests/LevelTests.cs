@@ -112,6 +112,27 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void EachBulletOfAShotSpreadsAroundTheAimPoint()
+	{
+		LoadArena();
+		Weapon pistol = assets.pistol.GetComponent<Weapon>();
+		pistol.useKickback = false;
+		pistol.spread = 2;
+		pistol.superBullets = 10;
+		Monster monster = Stand(assets.zombie, new Vector3(0, 0, 20));
+		Host.Step();
+
+		Tap(monster.transform.position + Vector3.up);
+		Until(() => Find<Bullets>() != null, 3);
+		Transform shooter = Find<PlayerAI.Shoot>().transform;
+		Vector3 aim = Find<PlayerAI.Turn>().bulletPosition;
+		float spread = pistol.GetSpread(Vector3.Distance(shooter.position, aim));
+		Bullets[] bullets = Object.FindObjectsOfType<Bullets>();
+		Assert.Equal(pistol.superBullets, bullets.Length);
+		Assert.All(bullets, b => Assert.InRange(Vector3.Distance(b.target, aim), 0, spread + 0.01f));
+	}
+
+	[Fact]
 	public void AClipReloadsFromItsAmmoAndInfiniteAmmoNeverRunsOut()
 	{
 		LevelAssets a = LevelScene.Register();

@@ -114,7 +114,7 @@ public class MonsterKindTests : GameTest
 		Assert.True(statue == null);
 		Assert.Equal(at, napoleon.transform.position);
 		Assert.IsType<Napoleon.Idle>(StateOf(napoleon));
-		Until(() => Object.FindObjectsOfType<Monster>().Length == 2, 8);
+		Until(() => Object.FindObjectsOfType<Monster>().Length > 1, 8);
 		Until(() => StateOf(napoleon) is Napoleon.Idle, 2);
 	}
 

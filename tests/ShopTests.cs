@@ -160,6 +160,10 @@ public class ShopTests : GameTest
 		Home home = Menu<Home>();
 		Find<MenuManager>().ShowMenu(home);
 		Assert.Equal(2, home.scrollRect.content.childCount);
+		Find<MenuManager>().ShowMenu(Menu<Garage>());
+		Find<MenuManager>().ShowMenu(home);
+		Host.Step();
+		Assert.Equal(2, home.scrollRect.content.childCount);
 		Assert.False(home.buttonUp.interactable);
 		Assert.True(home.buttonEquip.interactable);
 		Assert.False(home.buttonBuy.gameObject.activeSelf);
@@ -193,13 +197,25 @@ public class ShopTests : GameTest
 		Assert.Equal(50, killer.currenProgress);
 
 		for (int i = 0; i < 2; i++) {
-			Monster zombie = Stand(assets.zombie, new Vector3(3 * i, 0, 20));
-			Host.Step();
-			zombie.GetComponent<Health>().Kill();
-			Until(() => zombie.GetComponent<Monster>() == null, 3);
+			KillAZombie(i);
 			Assert.Equal(50 + 25 * (i + 1), Social.ProgressOf("killer"));
 		}
 		Assert.True(killer.completed);
 		Assert.True(GameCenterPlatform.bannerShown);
+
+		killer.completed = false;
+		killer.currenProgress = 50;
+		killer.reportCount = 6;
+		for (int i = 0; i < 3; i++) KillAZombie(i);
+		Assert.Equal(100, Social.ProgressOf("killer"));
+		Assert.True(killer.completed);
+	}
+
+	void KillAZombie(int i)
+	{
+		Monster zombie = Stand(assets.zombie, new Vector3(3 * i, 0, 20));
+		Host.Step();
+		zombie.GetComponent<Health>().Kill();
+		Until(() => zombie.GetComponent<Monster>() == null, 3);
 	}
 }

@@ -23,7 +23,8 @@ namespace UnityEngine
 
 		public void StopCoroutine(Coroutine routine)
 		{
-			if (routine != null) routine.done = true;
+			if (routine == null) throw new NullReferenceException("routine is null");
+			routine.done = true;
 		}
 
 		public void Invoke(string methodName, float time)

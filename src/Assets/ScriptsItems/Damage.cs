@@ -26,6 +26,6 @@ public class Damage : MonoBehaviour
             upgradeDamage *= 2;
         }
 
-        return Random.Range(minDamage + upgradeDamage, maxDamage + upgradeDamage);
+        return Random.Range(minDamage + upgradeDamage, maxDamage + upgradeDamage + 1);
     }
 }

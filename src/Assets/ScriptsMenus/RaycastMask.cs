@@ -39,11 +39,6 @@ public class RaycastMask : MonoBehaviour, ICanvasRaycastFilter {
 
         try
         {   float Alfa = _sprite.texture.GetPixel(w, h).a;
-            if (Alfa > 0f)
-            {
-                _sprite.texture.SetPixel((int)localPos.x, (int)localPos.y, Color.red);
-                _sprite.texture.Apply();
-            }
 			return Alfa > 0;
     }
     catch (UnityException ex)

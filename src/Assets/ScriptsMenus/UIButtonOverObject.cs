@@ -17,8 +17,8 @@ public class UIButtonOverObject : MonoBehaviour
     {
         BoxCollider boxCollider = root.GetComponent<BoxCollider>();
 
-        points[0] = boxCollider.center + boxCollider.size / 2;
-        points[1] = boxCollider.center - boxCollider.size / 2;
+        points[0] = Vector3.Scale(boxCollider.center + boxCollider.size / 2, root.lossyScale);
+        points[1] = Vector3.Scale(boxCollider.center - boxCollider.size / 2, root.lossyScale);
         points[2] = new Vector3(points[0].x, points[0].y, points[1].z);
         points[3] = new Vector3(points[0].x, points[1].y, points[0].z);
         points[4] = new Vector3(points[1].x, points[0].y, points[0].z);

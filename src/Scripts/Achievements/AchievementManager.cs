@@ -41,8 +41,6 @@ public class AchievementManager : MonoBehaviour{
 				}
 			}
 		}
-
-		Social.ReportProgress("TestAchievement", 100, null);
 	}
 
 	private void OnReportAchievement(AchievementData data) {
@@ -52,6 +50,9 @@ public class AchievementManager : MonoBehaviour{
 
 		double percent = 100.0f / data.reportCount;
 		data.currenProgress = Mathf.Clamp((float)(data.currenProgress + percent), 0, 100);
+		if (100.0f - data.currenProgress < percent / 2) {
+			data.currenProgress = 100;
+		}
 
 		Social.ReportProgress(data.id, data.currenProgress, ReportAchievementCallback);
 

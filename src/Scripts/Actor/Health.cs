@@ -66,7 +66,7 @@ public class Health : MonoBehaviour {
 			}
 		} else {
 			if (healthbarInst) {
-        if (damageFrom == DamageFrom.Bullets || damageFrom == DamageFrom.Explosive) {
+        if (animator != null && (damageFrom == DamageFrom.Bullets || damageFrom == DamageFrom.Explosive)) {
   				animator.SetTrigger("GoToTakeHit");
         }
 				healthbarInst.Show();

@@ -125,7 +125,7 @@ namespace HUD
 
     void Update()
     {
-      for(int i = 0;  i < itemData.items.Length; i++)
+      for(int i = 0;  i < itemData.items.Length && i < transform.childCount; i++)
       {
         Item item = itemData.items[i];          
 

@@ -8,11 +8,11 @@ public class ItemProgress : MonoBehaviour {
 	public int levelUnlocked;
 
 	public bool IsLocked() {
-		return !(episodeUnlocked < PlayerProgressInstance.instance.data.episodeReached && levelUnlocked < PlayerProgressInstance.instance.data.levelReached);
+		return !(episodeUnlocked + 1 < PlayerProgressInstance.instance.data.episodeReached || (episodeUnlocked < PlayerProgressInstance.instance.data.episodeReached && levelUnlocked < PlayerProgressInstance.instance.data.levelReached));
 	}
 
 	public bool IsLocked(int episode, int level) {
-		return !(episodeUnlocked < episode && levelUnlocked < level);
+		return !(episodeUnlocked + 1 < episode || (episodeUnlocked < episode && levelUnlocked < level));
 	}
 
 }

@@ -96,10 +96,11 @@ public class Weapon : MonoBehaviour {
 
 			float dist = Vector3.Distance(trans.position, target);
 			Vector2 offset = UnityEngine.Random.onUnitSphere * GetSpread(dist);
-			target.x += offset.x;
-			target.z += offset.y;
+			Vector3 bulletTarget = target;
+			bulletTarget.x += offset.x;
+			bulletTarget.z += offset.y;
 
-			go.BroadcastMessage("SetTarget", target);
+			go.BroadcastMessage("SetTarget", bulletTarget);
         }
 
 	    if (useRandSeed) {

@@ -44,7 +44,7 @@ public class GiftManager : MonoBehaviour {
     }
 
     IEnumerator SpawnGift() {
-        int waitTime = Random.Range(minGiftTime, maxGiftTime);
+        int waitTime = Random.Range(minGiftTime, maxGiftTime + 1);
         yield return new WaitForSeconds(waitTime);
 
         var giftIndex = Random.Range(0, avaliableGifts.Length);

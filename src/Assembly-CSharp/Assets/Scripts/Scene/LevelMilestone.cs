@@ -110,6 +110,7 @@ public class LevelMilestone : MonoBehaviour
 					image.sprite = item.GetComponent<ItemUI>().icon;
 					if (transInverted) {
 						InvertPos(itemInfoTrans);
+						transInverted = false;
 					}
 					
 					image.GetComponent<UIOverSceneObject>().root = itemInfoTrans;

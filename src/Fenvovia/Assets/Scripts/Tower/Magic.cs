@@ -29,6 +29,9 @@ namespace Tower
 		[AnimationEventCallback]
 		public void OnAttack()
 		{
+			if (aiTower.target == null)
+				return;
+
 			GameObject o = (GameObject)GameObject.Instantiate(magicPrefab);
 			o.transform.SetParent(aiTower.target.transform, false);
 

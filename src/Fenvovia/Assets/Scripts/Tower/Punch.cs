@@ -41,6 +41,8 @@ namespace Tower
 				Monster[] monsters = Helpers.GetMonstersInRange(sCollider);
 				foreach(Monster monster in monsters)
 				{
+					if (monster == aiTower.target)
+						continue;
 					monster.GetComponent<Health>().ApplyDamage(damageAmount, damage.type);
 				}
 			}

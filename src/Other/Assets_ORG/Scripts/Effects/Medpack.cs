@@ -7,6 +7,9 @@ public class Medpack : Effect {
 
 	void OnDestroy() {
 		Player player = FindObjectOfType<Player>();
+		if (player == null) {
+			return;
+		}
 		Health h = player.GetComponent<Health>();
 		h.Heal(health);
 	}

@@ -37,7 +37,7 @@ public class AIRooster : MonoBehaviour {
         pathWalker.atProgress = targetProgress;
         pathWalker.target = walkState.explosivePosition;
 
-        gameObject.transform.LookAt(closestPath.GetDir(0.99f) * -1.0f);
+        gameObject.transform.LookAt(gameObject.transform.position + closestPath.GetDir(0.99f) * -1.0f);
     }
 
     void Start() {

@@ -19,8 +19,8 @@ namespace Tower
 
 		public override void Enter()
 		{
-			coroutine = StartCoroutine(OnAttackCompleted());
 			goToIdleInvoked = false;
+			coroutine = StartCoroutine(OnAttackCompleted());
 
 			if (aiTower == null)
 			{
@@ -30,7 +30,8 @@ namespace Tower
 		
 		public override void Exit()
 		{
-			StopCoroutine(coroutine);
+			if (coroutine != null)
+				StopCoroutine(coroutine);
 		}
 
 		void Update()

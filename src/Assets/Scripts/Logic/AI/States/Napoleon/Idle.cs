@@ -14,7 +14,7 @@ public class Idle : State {
     }
 
     IEnumerator WaitBeforeSpawn() {
-        int secondsToWait = Random.Range(idleTimeMin, idleTimeMax);
+        int secondsToWait = Random.Range(idleTimeMin, idleTimeMax + 1);
         yield return new WaitForSeconds(secondsToWait);
 
         StateMachine fsm = GetComponent<StateMachine>();

@@ -16,7 +16,7 @@ public class Spawn : State {
             return;
         }
 
-        int randomSpawnCount = Random.Range(1, pathsInScene.Length);
+        int randomSpawnCount = Random.Range(1, pathsInScene.Length + 1);
         for (int i = 0; i < randomSpawnCount; i++) {
             StartCoroutine(SpawnCoroutine(i));
         }
