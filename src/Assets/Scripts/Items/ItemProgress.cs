@@ -8,7 +8,7 @@ public class ItemProgress : MonoBehaviour {
 	public int levelUnlocked;
 
 	public bool IsLocked() {
-		return !(episodeUnlocked + 1 < PlayerProgressInstance.instance.data.episodeReached || (episodeUnlocked < PlayerProgressInstance.instance.data.episodeReached && levelUnlocked < PlayerProgressInstance.instance.data.levelReached));
+		return IsLocked(PlayerProgressInstance.instance.data.episodeReached, PlayerProgressInstance.instance.data.levelReached);
 	}
 
 	public bool IsLocked(int episode, int level) {
