@@ -273,7 +273,7 @@ public static class LevelScene
 		reached.effectParent = canvas.transform;
 		reached.presentEffect = a.itemPresent;
 
-		GameObject jukebox = new GameObject("Jukebox", typeof(Jukebox), typeof(JukebokLevelStartListener), typeof(JukebokLevelEndListener), typeof(JukeboxLevelCompletedListener));
+		GameObject jukebox = new GameObject("Jukebox", typeof(Jukebox), typeof(JukeboxLevelStartListener), typeof(JukeboxLevelEndListener), typeof(JukeboxLevelCompletedListener));
 		Jukebox music = jukebox.GetComponent<Jukebox>();
 		music.mixer = a.mixer;
 		music.startLevel = a.mixer.FindSnapshot("StartLevel");

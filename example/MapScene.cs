@@ -199,7 +199,7 @@ public static class MapScene
 		Garage(a, menus, menuManager, hud);
 		foreach (Menu m in menuManager.GetComponentsInChildren<Menu>(true)) m.pauseGame = false;
 
-		GameObject jukebox = new GameObject("Jukebox", typeof(Jukebox), typeof(JukebokLevelEndListener));
+		GameObject jukebox = new GameObject("Jukebox", typeof(Jukebox), typeof(JukeboxLevelEndListener));
 		Jukebox music = jukebox.GetComponent<Jukebox>();
 		music.mixer = a.mixer;
 		music.startLevel = a.mixer.FindSnapshot("StartLevel");

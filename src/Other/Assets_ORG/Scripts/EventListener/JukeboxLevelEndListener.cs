@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [AddComponentMenu("Scripts/EventListener/JukeboxLevelEnd")]
-public class JukebokLevelEndListener : EventListener<LevelEndEvent> {
+public class JukeboxLevelEndListener : EventListener<LevelEndEvent> {
 
 	public override void OnEvent(LevelEndEvent e) {
 		Jukebox jukebox = GetComponent<Jukebox>();

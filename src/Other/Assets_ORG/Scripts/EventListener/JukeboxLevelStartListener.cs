@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [AddComponentMenu("Scripts/EventListener/JukeboxLevelStart")]
-public class JukebokLevelStartListener : EventListener<LevelStartEvent> {
+public class JukeboxLevelStartListener : EventListener<LevelStartEvent> {
 
 	public override void OnEvent(LevelStartEvent e) {
 		Jukebox jukebox = GetComponent<Jukebox>();
