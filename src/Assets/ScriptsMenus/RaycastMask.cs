@@ -24,7 +24,7 @@ public class RaycastMask : MonoBehaviour, ICanvasRaycastFilter {
 
         Vector2 localPos;
 
-        RectTransformUtility.ScreenPointToLocalPointInRectangle((RectTransform)transform, sp, eventCamera,out localPos);
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(r, sp, eventCamera,out localPos);
 
 		// This functions gets the normalized position in a rect from a world position
         Vector2 scalevector = new Vector2(

@@ -12,9 +12,7 @@ public class WeaponSwitchTutorial : TutorialBase
 
 	public override bool TerminateCondition()
 	{
-		bool terminate = true;
-
-		return weaponSwitched == terminate;
+		return weaponSwitched;
 	}
 
 	public void OnItemSelected(Item item)

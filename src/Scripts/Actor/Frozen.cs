@@ -25,7 +25,7 @@ public class Frozen : MonoBehaviour {
 	}
 
 	IEnumerator DurationCoroutine() {
-		yield return new WaitForSeconds((float)durationReference.GetTime());
+		yield return new WaitForSeconds(durationReference.GetTime());
 		GetComponent<Effect>().OnEffectCompleted();
 		yield return 0;
 	}

@@ -43,7 +43,7 @@ public class Monster : MonoBehaviour {
 	}
 	
 	void OnDying() {
-		GameObject moneyObj = Instantiate(moneyMesh, transform.position, Quaternion.identity) as GameObject;
+		GameObject moneyObj = Instantiate(moneyMesh, transform.position, Quaternion.identity);
 		Coin coinComp = moneyObj.GetComponent<Coin>();
 		coinComp.money = moneyDrop;
 

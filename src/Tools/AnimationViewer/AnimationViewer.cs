@@ -81,7 +81,7 @@ public class AnimationViewer : MonoBehaviour {
 				break;
 			}
 		}
-		currentMonster = Instantiate(monster.gameObject, Vector3.zero, Quaternion.identity) as GameObject;
+		currentMonster = Instantiate(monster.gameObject, Vector3.zero, Quaternion.identity);
 		DestroyComponents(currentMonster);
 		
 		//add animation.

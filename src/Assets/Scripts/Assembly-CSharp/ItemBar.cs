@@ -112,7 +112,7 @@ namespace HUD
 
             if(prg.IsLocked())
             {
-              Image lockInstance = (Image)Instantiate(lockedIcon);
+              Image lockInstance = Instantiate(lockedIcon);
               lockInstance.transform.SetParent(slots[i].transform, false);
             }
           }

@@ -36,8 +36,8 @@ public class TowerCreator : MonoBehaviour
   {
     CancelInvoke("HideSlots");
 
-    GameObject go = Instantiate(towers.items[index].gameObject,
-      milestone.transform.position, milestone.transform.rotation) as GameObject;
+    Instantiate(towers.items[index].gameObject,
+      milestone.transform.position, milestone.transform.rotation);
 
     Destroy(milestone);
     Destroy(gameObject);

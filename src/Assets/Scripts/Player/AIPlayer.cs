@@ -49,7 +49,7 @@ public class AIPlayer : MonoBehaviour {
 	void OnExplosiveDrag(Explosive explosive) {
 		Arsenal arsenal = GetComponentInParent<Arsenal>();
 
-		GameObject roosterGO = Instantiate(arsenal.roosterData.rooster.gameObject, transform.position, Quaternion.identity) as GameObject;
+		GameObject roosterGO = Instantiate(arsenal.roosterData.rooster.gameObject, transform.position, Quaternion.identity);
 		roosterGO.GetComponent<Rooster.Walk>().explosivePosition = GetComponent<ExplosiveDragListener>().explosivePosition;
 		roosterGO.GetComponent<Rooster.Throw>().explosiveToThrow = explosive;
 	}

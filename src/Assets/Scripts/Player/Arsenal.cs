@@ -67,7 +67,7 @@ public class Arsenal : MonoBehaviour {
             if (weapon.visual.mesh != null) {
                 Transform parent = Helpers.FindRecursive(transform, weapon.visual.snapTransformName);
 
-                GameObject go = Instantiate(weapon.visual.mesh, parent.position, parent.rotation) as GameObject;
+                GameObject go = Instantiate(weapon.visual.mesh, parent.position, parent.rotation);
                 go.transform.parent = parent;
             }
         }

@@ -29,7 +29,7 @@ public class ExplosiveEnviro : Explosive {
         }
         
 	    if (groundEffect) {
-	        var go = Instantiate(groundEffect.gameObject, transform.position, transform.rotation) as GameObject;
+	        Instantiate(groundEffect.gameObject, transform.position, transform.rotation);
 	    }
 	}
 	

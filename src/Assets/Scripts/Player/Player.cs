@@ -21,7 +21,7 @@ public class Player : MonoBehaviour {
             DestroyImmediate(currentSkin);
         }
 
-        currentSkin = Instantiate(skinData.skins[skinId].gameObject, transform.position, transform.rotation) as GameObject;
+        currentSkin = Instantiate(skinData.skins[skinId].gameObject, transform.position, transform.rotation);
         currentSkin.transform.parent = transform;
         currentSkin.AddComponent<AIPlayer>();
 

@@ -90,7 +90,7 @@ public class Weapon : MonoBehaviour {
 	    }
 
 		for (int i = 0; i < superBullets; i++) {
-            GameObject go = Instantiate(visual.bulletsEffect.gameObject, visual.shotFireTrans.position, trans.rotation) as GameObject;
+            GameObject go = Instantiate(visual.bulletsEffect.gameObject, visual.shotFireTrans.position, trans.rotation);
 			Bullets bullets = go.GetComponent<Bullets>();
 			bullets.weaponDamage = GetComponent<Damage>();
 

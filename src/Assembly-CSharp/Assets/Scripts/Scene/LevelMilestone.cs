@@ -39,7 +39,7 @@ public class LevelMilestone : MonoBehaviour
 	private void Start () {
 		if (PlayerProgressInstance.instance.data.levelReached < levelIndex) {
 			this.enabled = false;
-			var lockObj = (GameObject)Instantiate(lockMesh, this.transform.position, this.transform.rotation);
+			var lockObj = Instantiate(lockMesh, this.transform.position, this.transform.rotation);
 			var e = Vector3.zero;
 			e.x = this.GetComponent<CapsuleCollider>().radius; 
 			lockObj.transform.position -= e; 
@@ -55,18 +55,18 @@ public class LevelMilestone : MonoBehaviour
 		
 		if (this.enabled) {
 			if (PlayerProgressInstance.instance.data.levelReached == levelIndex) {
-				levelReachedInst = Instantiate(levelReachedEffect) as GameObject;
+				levelReachedInst = Instantiate(levelReachedEffect);
 				
 				levelReachedInst.transform.SetParent(millestoneParent, false);
 				
 			}
 			
-			labelInst = Instantiate(label) as Text; 
+			labelInst = Instantiate(label); 
 			labelInst.transform.SetParent(millestoneParent, false);
 			labelInst.text = levelString.GetString() + levelIndex;
 			labelInst.GetComponent<UIOverSceneObject>().root = this.transform;
 
-			buttonInst = Instantiate(button) as Button; 
+			buttonInst = Instantiate(button); 
 			buttonInst.transform.SetParent(millestoneParent, false);
 			buttonInst.GetComponent<UIOverSceneObject>().root = this.transform;
 			buttonInst.GetComponent<UIButtonOverObject>().root = this.transform;			
@@ -92,7 +92,7 @@ public class LevelMilestone : MonoBehaviour
 	private void ShowMonsterInfo() {
 		foreach (InfoBanner infoBanner in notifications.monsterNotifications) {
 			if (infoBanner.target.GetComponent<Monster>().levelUnlocked == levelIndex) {
-				var monster = (GameObject)Instantiate(infoBanner.target.gameObject, this.transform.position, Quaternion.identity);
+				var monster = Instantiate(infoBanner.target.gameObject, this.transform.position, Quaternion.identity);
 				float monsterScale = 0.25f;
 				monster.transform.localScale = new Vector3(monsterScale, monsterScale, monsterScale);
 				monster.transform.position -= monsterOffset;

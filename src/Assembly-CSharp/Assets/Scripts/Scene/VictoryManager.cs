@@ -32,7 +32,7 @@ public class VictoryManager : MonoBehaviour
 	
 	private void Start()
 	{	
-		spawnersInScene = FindObjectsOfType<MonsterSpawner>() as MonsterSpawner[];
+		spawnersInScene = FindObjectsOfType<MonsterSpawner>();
 		var player = FindObjectOfType<Player>();
 		playerHealth = player.GetComponent<Health>();
 		EventManager.instance.RaiseEvent(new LevelStartEvent());

@@ -137,8 +137,7 @@ public class MonsterSpawner : MonoBehaviour
 	
             //randomize offset with respect to spawn range and create monster.
             Vector3 offset = new Vector3(Random.Range(0.0f, range), 0.0f, Random.Range(-range, range));
-			GameObject gameObj = Instantiate(type.entity.gameObject, spawnPos + offset, new Quaternion())
-                as GameObject;
+			GameObject gameObj = Instantiate(type.entity.gameObject, spawnPos + offset, new Quaternion());
 
             SetupEntityOnPath(gameObj, walkPath, offset + baseOffset, progress);
 			

@@ -40,24 +40,22 @@ public class TargetPathWalker : MonoBehaviour
 		progress = Mathf.Clamp(progress, 0, 1);
 
 		// calculate new position, if we stay on same distance from origin as we started
-		Vector3 originTarget = (Vector3)path.GetPos(progress); // new position on path
+		Vector3 originTarget = path.GetPos(progress); // new position on path
 		Vector3 origin =  target - transform.localPosition;
 		Vector3 originTargetTowards = transform.localPosition + origin.normalized * magnitude;
 		
 		// lerp between empty path lerp and same distance lerp, where 
 		// on end of path we will receive same distance to end point as if we never changed path
 		// so we can walk to our target.
-		Vector3 resultPosition = originTarget;
 		float whereWeAreFactor = Mathf.Abs(1 - progress) / (1 - atProgress);
-		resultPosition = Vector3.Lerp(originTarget, originTargetTowards, whereWeAreFactor);
+		Vector3 resultPosition = Vector3.Lerp(originTarget, originTargetTowards, whereWeAreFactor);
 		
 		// do same for facing direction
-		Vector3 dir = (Vector3)path.GetDir(progress); // new direction on path
+		Vector3 dir = path.GetDir(progress); // new direction on path
 		Vector3 lookInDirection = transform.localPosition + dir.normalized * direction;
 		Vector3 lookToTarget = transform.localPosition + origin.normalized;
 		
-		Vector3 resultDirection = lookInDirection;
-		resultDirection = Vector3.Lerp(lookInDirection, lookToTarget, whereWeAreFactor);
+		Vector3 resultDirection = Vector3.Lerp(lookInDirection, lookToTarget, whereWeAreFactor);
 		
 		transform.localPosition = resultPosition;
 		Quaternion rotation;

@@ -31,7 +31,7 @@ public class DPSEnviro : MonoBehaviour {
 	}
 
 	private void CreateActorDPS(Monster monster) {
-		GameObject o = Instantiate(actorEffect.gameObject, monster.transform.position, monster.transform.rotation) as GameObject;
+		GameObject o = Instantiate(actorEffect.gameObject, monster.transform.position, monster.transform.rotation);
 		o.transform.SetParent(monster.transform);
 	}
 

@@ -7,7 +7,7 @@ public class GiftGold : Gift {
 	public int money = 20;
 
 	public override void Open() {
-		Coin coin_i = Instantiate(coin, transform.position, transform.rotation) as Coin;
+		Coin coin_i = Instantiate(coin, transform.position, transform.rotation);
 		coin_i.money = money;
 	}
 

@@ -6,7 +6,7 @@ public class GiftHealth : Gift {
 	public Medpack medpack;
 
 	public override void Open() {
-		Medpack medpack_i = Instantiate(medpack, transform.position, transform.rotation) as Medpack;
+		Instantiate(medpack, transform.position, transform.rotation);
 	}
 
 	public override bool IsAvailable() {

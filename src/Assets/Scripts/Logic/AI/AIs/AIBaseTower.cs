@@ -61,10 +61,9 @@ public class AIBaseTower : MonoBehaviour {
 	{
 		if (target != null)
 		{
-			float angleDelta;
 			Quaternion targetRotation;
 			Vector3 position = new Vector3(target.transform.position.x, transform.position.y, target.transform.position.z);
-			angleDelta = Helpers.LookAtOverTime(transform, position, 6, out targetRotation);
+			Helpers.LookAtOverTime(transform, position, 6, out targetRotation);
 			transform.rotation = targetRotation;
 		}
 	}

@@ -19,7 +19,7 @@ namespace Tower {
       }
       GameObject bulletObj = Instantiate(explosiveToThrow.gameObject, 
                                          snapThrow.position, 
-                                         gameObject.transform.rotation) as GameObject;
+                                         gameObject.transform.rotation);
       Explosive b = bulletObj.GetComponent<Explosive>();
       b.target = aiTower.target.transform.position;
     }

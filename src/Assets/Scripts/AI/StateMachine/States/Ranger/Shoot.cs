@@ -22,7 +22,7 @@ namespace Shooter
 		public void ShotHit()
 		{
 			rifleFireEffect.Start(transform);
-			GameObject bulletsObj = GameObject.Instantiate(bullets.gameObject, rifleFireEffect.parent.position, transform.rotation) as GameObject;
+			GameObject bulletsObj = GameObject.Instantiate(bullets.gameObject, rifleFireEffect.parent.position, transform.rotation);
 			
 			Player player = FindObjectOfType<Player>();
 			Vector3 targetPosition = player.transform.position + player.GetComponent<SphereCollider>().center;
@@ -50,9 +50,8 @@ namespace Shooter
 		{
 			if (lookAtTarget)
 			{
-				float angleDelta;
 				Quaternion targetRotation;
-				angleDelta = Helpers.LookAtOverTime(transform, lookAtTarget.position, 2, out targetRotation);
+				Helpers.LookAtOverTime(transform, lookAtTarget.position, 2, out targetRotation);
 				transform.rotation = targetRotation;
 			}
 

@@ -11,7 +11,7 @@ namespace Rooster
 		[AnimationEventCallback]
 		public void OnExplosiveThrown()
 		{
-			GameObject explosive = GameObject.Instantiate(explosiveToThrow.gameObject, gameObject.transform.position, gameObject.transform.rotation) as GameObject;
+			GameObject explosive = GameObject.Instantiate(explosiveToThrow.gameObject, gameObject.transform.position, gameObject.transform.rotation);
 			Explosive e1 = explosive.GetComponent<Explosive>();
 			e1.target = GetComponent<Walk>().explosivePosition;	
 			TargetPathWalker pathWalker = gameObject.GetComponent<TargetPathWalker>();

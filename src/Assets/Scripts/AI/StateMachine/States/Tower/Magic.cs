@@ -32,10 +32,10 @@ namespace Tower
 			if (aiTower.target == null)
 				return;
 
-			GameObject o = (GameObject)GameObject.Instantiate(magicPrefab);
+			GameObject o = GameObject.Instantiate(magicPrefab);
 			o.transform.SetParent(aiTower.target.transform, false);
 
-			GameObject laserObj = (GameObject)GameObject.Instantiate(magicLaserPrefab);
+			GameObject laserObj = GameObject.Instantiate(magicLaserPrefab);
 			laserInst = laserObj.GetComponent<LineRenderer>();
 			DrawLaser();
 		}
