@@ -27,8 +27,8 @@ namespace CameraEffects {
 				index = levelMilestones.transform.childCount - 1;
 			}
 
-			Transform mlstone = levelMilestones.transform.GetChild(index);
-			Vector3 pos = mlstone.position;
+			Transform milestone = levelMilestones.transform.GetChild(index);
+			Vector3 pos = milestone.position;
 			Vector3 prevPos = transform.position;
 			prevPos.z = pos.z;
 			transform.position = prevPos;
@@ -129,8 +129,8 @@ namespace CameraEffects {
 			Vector3 prevPoint = Vector3.zero;
 			Vector3 curPoint = Vector3.zero;
 
-			Ray prevRay = Camera.main.ScreenPointToRay(cur);
-			Ray curRay = Camera.main.ScreenPointToRay(prev);
+			Ray prevRay = Camera.main.ScreenPointToRay(prev);
+			Ray curRay = Camera.main.ScreenPointToRay(cur);
 
       float dist = 0.0f;
 
@@ -142,7 +142,7 @@ namespace CameraEffects {
 			}
 
 			Vector3 dif = Vector3.zero;
-			dif.z = -(prevPoint.z - curPoint.z);
+			dif.z = -(curPoint.z - prevPoint.z);
 
 			Vector3 pos = transform.position + dif;
 			if (boundingCollider.bounds.Contains(pos)) {

@@ -11,15 +11,15 @@ public class TowerMilestone : MonoBehaviour {
 	}
 
 	void Start() {
-		bool allTowerLocked = false;
+		bool anyTowerUnlocked = false;
 		foreach (Item t in towerPool.items) {
 			ItemProgress tp = t.GetComponent<ItemProgress>();
 			if (!tp.IsLocked()) {
-				allTowerLocked = true;
+				anyTowerUnlocked = true;
 			}
 		}
 
-		if (!allTowerLocked) {
+		if (!anyTowerUnlocked) {
 			Destroy(gameObject);
 			return;
 		}

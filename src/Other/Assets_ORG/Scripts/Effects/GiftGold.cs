@@ -7,8 +7,8 @@ public class GiftGold : Gift {
 	public int money = 20;
 
 	public override void Open() {
-		Coin coin_i = Instantiate(coin, transform.position, transform.rotation);
-		coin_i.money = money;
+		Coin coinInst = Instantiate(coin, transform.position, transform.rotation);
+		coinInst.money = money;
 	}
 
 	public override bool IsAvailable() {

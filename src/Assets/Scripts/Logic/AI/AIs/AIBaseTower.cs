@@ -17,22 +17,22 @@ public class AIBaseTower : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other)
 	{
-		Monster tmp = other.GetComponent<Monster>();
-		if (tmp != null)
+		Monster monster = other.GetComponent<Monster>();
+		if (monster != null)
 		{
-			monstersInRange.Add(tmp);
+			monstersInRange.Add(monster);
 			if (target == null)
-				BroadcastMessage("AttackMonster", tmp);
+				BroadcastMessage("AttackMonster", monster);
 		}
 	}
 
 	void OnTriggerExit(Collider other)
 	{
-	    Monster tmp = other.GetComponent<Monster>();
-		if (tmp != null)
+	    Monster monster = other.GetComponent<Monster>();
+		if (monster != null)
 		{
-			monstersInRange.Remove(tmp);
-			if (tmp == target)
+			monstersInRange.Remove(monster);
+			if (monster == target)
 				target = null;
 		}
 	}

@@ -17,11 +17,11 @@ namespace Tower {
       if (!aiTower.target) {
         return;
       }
-      GameObject bulletObj = Instantiate(explosiveToThrow.gameObject, 
+      GameObject explosiveObj = Instantiate(explosiveToThrow.gameObject, 
                                          snapThrow.position, 
                                          gameObject.transform.rotation);
-      Explosive b = bulletObj.GetComponent<Explosive>();
-      b.target = aiTower.target.transform.position;
+      Explosive explosive = explosiveObj.GetComponent<Explosive>();
+      explosive.target = aiTower.target.transform.position;
     }
 
     public override void Exit() {

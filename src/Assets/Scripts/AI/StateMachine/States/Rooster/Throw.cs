@@ -12,8 +12,8 @@ namespace Rooster
 		public void OnExplosiveThrown()
 		{
 			GameObject explosive = GameObject.Instantiate(explosiveToThrow.gameObject, gameObject.transform.position, gameObject.transform.rotation);
-			Explosive e1 = explosive.GetComponent<Explosive>();
-			e1.target = GetComponent<Walk>().explosivePosition;	
+			Explosive explosiveScript = explosive.GetComponent<Explosive>();
+			explosiveScript.target = GetComponent<Walk>().explosivePosition;	
 			TargetPathWalker pathWalker = gameObject.GetComponent<TargetPathWalker>();
 			pathWalker.target = pathWalker.path.GetPos(1);
 			pathWalker.direction = 1;
