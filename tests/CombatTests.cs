@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 5 to 8: the items bar and weapons, explosives, towers and gifts.</summary>
+/// <summary>The items bar and weapons, explosives, towers and gifts.</summary>
 public class CombatTests : GameTest
 {
 	static ItemBar Bar(string name) { return Find<ItemBar>(b => b.name == name); }

@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 16, 19, 20 and 22: survival mode, tutorials, HUD and effects, the animation viewer.</summary>
+/// <summary>Survival mode, tutorials, HUD and effects, the animation viewer.</summary>
 public class ExtrasTests : GameTest
 {
 	/// <summary>Presses the map's survival mode button.</summary>

@@ -9,7 +9,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 9, 10, 14, 15, 17 and 21: the level map, energy, first start, settings, monster info and menus.</summary>
+/// <summary>The level map, energy, first start, settings, monster info and menus.</summary>
 public class MapTests : GameTest
 {
 	static LevelMilestone Milestone(int level) { return Find<LevelMilestone>(m => m.levelIndex == level); }

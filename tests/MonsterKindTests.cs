@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 4: each monster kind of the start's levels runs its states on the level's paths.</summary>
+/// <summary>Each monster kind of the start's levels runs its states on the level's paths.</summary>
 public class MonsterKindTests : GameTest
 {
 	static int Count(Monster prefab) { return Object.FindObjectsOfType<Monster>().Count(m => m.name.StartsWith(prefab.name)); }

@@ -9,7 +9,7 @@ using UnityEngine.SocialPlatforms.GameCenter;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 11, 12, 13 and 18: the item shop, in-app purchases, skins and achievements.</summary>
+/// <summary>The item shop, in-app purchases, skins and achievements.</summary>
 public class ShopTests : GameTest
 {
 	void LoadGarage(int levelReached = 1)
