@@ -43,7 +43,7 @@ public static class MapScene
 	}
 
 	/// <summary>The garage: the item shop and the skins (home) menus, the IAP shop and the player to dress.</summary>
-	static void Garage(LevelAssets a, GameObject menus, MenuManager menuManager, Menu hud)
+	static ShopIAP Garage(LevelAssets a, GameObject menus, MenuManager menuManager, Menu hud)
 	{
 		GameObject player = new GameObject("Player", typeof(Player), typeof(Arsenal), typeof(AudioSource));
 		player.GetComponent<Animator>().runtimeAnimatorController = a.playerController;
@@ -103,6 +103,7 @@ public static class MapScene
 		garage.closeBtn.onClick.AddListener(() => { foreach (Garage.Submenu submenu in garage.submenus) submenu.menu.Hide(); menuManager.ShowMenu(hud); });
 		IAPOffer(menus, "GoldOffer", iap, IAPItem.IAPType.Gold);
 		ButtonUI(hud.gameObject, "GarageButton").onClick.AddListener(() => menuManager.ShowMenu(garage));
+		return iap;
 	}
 
 	static void Scene(LevelAssets a, GameObject label, GameObject button, GameObject slot, GameObject reached, GameObject lockMesh)
@@ -149,7 +150,6 @@ public static class MapScene
 		menuManager.currentMenu = hud;
 		// Escape quits from the bare map only: the HUD is hidden while another menu is shown.
 		InputManagerSpecial escape = hud.gameObject.AddComponent<InputManagerSpecial>();
-		escape.onEscapeAction.AddListener(escape.ApplicationQuit);
 		ButtonUI(hud.gameObject, "MoveLeft").onClick.AddListener(scrolling.MoveLeft);
 		ButtonUI(hud.gameObject, "MoveLeftFast").onClick.AddListener(scrolling.MoveLeftFast);
 		ButtonUI(hud.gameObject, "MoveRight").onClick.AddListener(scrolling.MoveRight);
@@ -196,7 +196,9 @@ public static class MapScene
 			infoButton.gameObject.SetActive(false);
 		});
 
-		Garage(a, menus, menuManager, hud);
+		ShopIAP iap = Garage(a, menus, menuManager, hud);
+		// The purchase menus show over the HUD: while one is, Escape closes only it.
+		escape.onEscapeAction.AddListener(() => { if (!Array.Exists(new[] { iap.statusMenu, iap.iapSucceeded, iap.iapFailed }, m => m.gameObject.activeSelf)) escape.ApplicationQuit(); });
 		foreach (Menu m in menuManager.GetComponentsInChildren<Menu>(true)) m.pauseGame = false;
 
 		GameObject jukebox = new GameObject("Jukebox", typeof(Jukebox), typeof(JukeboxLevelEndListener));

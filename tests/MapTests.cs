@@ -232,6 +232,15 @@ public class MapTests : GameTest
 		Assert.NotNull(Find<Menu>(m => m.name == "MapMenu"));
 		Assert.False(Host.quitRequested);
 
+		// The gold offer's Buy on the bare map: the unpaid store's failure menu shows over the HUD, and Escape closes only it.
+		Find<IAPItem>().buyButton.onClick.Invoke();
+		Assert.NotNull(Find<Menu>(m => m.name == "IAPFailed"));
+		Input.ReleaseKey(KeyCode.Escape);
+		Host.Step();
+		Assert.Null(Find<Menu>(m => m.name == "IAPFailed"));
+		Assert.NotNull(Find<Menu>(m => m.name == "MapMenu"));
+		Assert.False(Host.quitRequested);
+
 		Input.ReleaseKey(KeyCode.Escape);
 		Host.Step();
 		Assert.True(Host.quitRequested);
